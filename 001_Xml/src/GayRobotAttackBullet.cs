@@ -1,0 +1,32 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class GayRobotAttackBullet : NormalEnemyController
+{
+    public GameObject deathEffect;
+
+    public float damage = 10;
+
+    private void OnEnable()
+    {
+        if (BossDataMgr.instance.currentBossType == BossType.GayBoss)
+        {
+            damage = 19 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+        }
+        else
+        {
+            damage = 18 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+        }
+    }
+
+    public override void OnHit(float damage, bool isSkillHit)
+    {
+        UIObjectPool.instance.GetObjectByName(deathEffect, null, true, false, transform.position + new Vector3(0.0f, 0.0f, 0.0f));
+        GameHelper.SetActiveSafely(gameObject, false);
+    }
+
+    public override void OnTriggerEnter(Collider other)
+    {
+        base.OnTriggerEnter(other);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemInfo : MonoBehaviour
+{
+	public int indexId;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LTLog
+{
+    public static void Log()
+    {
+    }
+}

@@ -1,0 +1,54 @@
+/*
+ * Shows the trial character panel and pauses the game with timeScale 0 in Start, restoring 1 when
+ * SetExitSelf closes it. Start runs only once, so a reshow through SetShowPanel does not pause
+ * again.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TrailRolePanel : UIPanelBase
+{
+    public static TrailRolePanel instance;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void Start()
+    {
+        if (Time.timeScale != 0)
+        {
+            Time.timeScale = 0;
+        }
+    }
+
+    /// <summary>
+    /// 开启
+    /// </summary>
+    public static void SetOpenSelf()
+    {
+        if (instance == null)
+        {
+            UImgr.SetOpenSelf(UImgr.instance.uipanels.trailRolePanel);
+        }
+        else
+        {
+            UImgr.SetShowPanel(instance.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// 关闭
+    /// </summary>
+    public void SetExitSelf()
+    {
+        // Hides first, then restores normal time only if it is not already 1.
+        GameHelper.SetActiveSafely(gameObject, false);
+
+        if (Time.timeScale != 1)
+        {
+            Time.timeScale = 1;
+        }
+    }
+}
