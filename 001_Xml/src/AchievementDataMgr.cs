@@ -154,7 +154,6 @@ public class AchievementDataMgr : MonoBehaviour
             {
                 curwidth += fightUI.originAchiSchduleWidth / count * 5 * Time.deltaTime;
             }
-			curwidth += fightUI.originAchiSchduleWidth / count * 5 * Time.deltaTime;
 			if (FightUIPanelMgr.instance != null)
 			{
 				fightUI.achievementSchdule.sizeDelta = new Vector2(curwidth, fightUI.achievementSchdule.rect.height);				

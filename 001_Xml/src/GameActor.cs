@@ -494,7 +494,7 @@ public class GameActor : MonoBehaviour, IGameActor
 
     public bool IsAlive
     {
-        get { return (m_flags.m_hp > 0) && (m_stateMachine.GetCurrentState() < GameActorState.kGameActorState_Die); }
+        get { return (m_flags.m_hp > 0) && (m_stateMachine.GetCurrentState() != ActionType.Dead); }
     }
 
     public virtual float GetMoveSpeed()

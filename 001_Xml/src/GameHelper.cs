@@ -5,7 +5,7 @@ using System.Collections.Generic;
  
 public static class GameHelper
 {
-    public static void SetActiveSafely(this GameObject go, bool active)
+    public static void SetActiveSafely(this GameObject go, bool active = false)
     {
         if (go.activeSelf == active)
         {

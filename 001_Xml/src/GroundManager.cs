@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security;
 using DG.Tweening;
-using LSAData;
 using Mono.Xml;
 using UnityEngine;
 
@@ -430,6 +429,7 @@ public class GroundManager : MonoBehaviour
 
                 oldPreRoad = m_preRoad;
                 oldCurrentRoad = currentRoad;
+                oldThemeType = m_themeType;
             }
 
             oldCurrentRoadIndex = m_currentRoadIndex;
@@ -519,6 +519,7 @@ public class GroundManager : MonoBehaviour
 
             m_preRoad = oldPreRoad;
             currentRoad = oldCurrentRoad;
+            m_themeType = oldThemeType;
             m_preRoad.RoadIndex = m_lastRoadIndex;
 
             if (UImgr.instance.showCurRoadIndex && FightUIPanelMgr.instance != null)
@@ -867,6 +868,7 @@ public class GroundManager : MonoBehaviour
     private int oldLastRoadIndex;
     private Ground oldPreRoad;
     private Ground oldCurrentRoad;
+    private ThemeType oldThemeType;
     public bool isOriginPosRevive = false;
 }
 

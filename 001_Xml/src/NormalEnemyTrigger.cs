@@ -4,7 +4,6 @@
  * only once.
  */
 using UnityEngine;
-using LitJson;
 
 public class NormalEnemyTrigger : MonoBehaviour
 {

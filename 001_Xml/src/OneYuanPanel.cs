@@ -88,7 +88,7 @@ public class OneYuanPanel : UIPanelBase {
 	
 	private void OnBuyGiftRusult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.FINISH ) {
+		if (result.code == PayResultCode.计费成功 ) {
 			SetDoSomethingAfterBuyGift();
 		}
 	}

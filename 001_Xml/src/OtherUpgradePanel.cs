@@ -122,7 +122,7 @@ public class OtherUpgradePanel : UIPanelBase
 	public void VideoFailueCallBack () {
 		AdPlayResultCode finishType = SDKManager.instance.adResType;
 		switch (finishType) {
-		case AdPlayResultCode.AD_PLAY_RESULT_CLOSED:
+		case AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY:
 			MessageController.SetShowMessage("视频已达上限，明日再来！",Color.red, "middle");
 			break;
 		default:
@@ -180,7 +180,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyItemResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			SetActionAfterConfimBuyThing ();
 		}
 	}
@@ -189,7 +189,7 @@ public class OtherUpgradePanel : UIPanelBase
 		switch (typeId) {
 		case 0:
 			if (LItemManager.Instance.GetItem (tempPetProperty [itemId].itemId).Count == 0) {
-				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPetProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPetProperty [itemId].itemId, 1, DealPayReason.购买, false);
 				if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 					if (UImgr.instance.isSpecialUser) {
 						UImgr.instance.tempBuyItemId = 1;
@@ -213,7 +213,7 @@ public class OtherUpgradePanel : UIPanelBase
 			break;
 		case 1:
 			if (LItemManager.Instance.GetItem (tempWingProperty [itemId].itemId).Count == 0) {
-				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempWingProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempWingProperty [itemId].itemId, 1, DealPayReason.购买, false);
 				if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 					if (UImgr.instance.isSpecialUser) {
 						UImgr.instance.tempBuyItemId = 1;
@@ -240,7 +240,7 @@ public class OtherUpgradePanel : UIPanelBase
 				itemId = MountDataMgr.defaultMountId;
 			}
 			if (LItemManager.Instance.GetItem (tempMountProperty [itemId].itemId).Count == 0) {
-				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempMountProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+				LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempMountProperty [itemId].itemId, 1, DealPayReason.购买, false);
 				if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 					if (UImgr.instance.isSpecialUser) {
 						UImgr.instance.tempBuyItemId = 1;
@@ -285,7 +285,7 @@ public class OtherUpgradePanel : UIPanelBase
 					default:
 						break;
 					}
-					LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPackageProperty[itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+					LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPackageProperty[itemId].itemId, 1, DealPayReason.购买, false);
 					string messagetext = ConstString.whetherSpend + UImgr.instance.GetCurThingPrice (item) + ConstString.buy + thingName;
 					WhetherContinuePanel.SetOpenSelf (SetActionAfterConfirmBuyPackage, SetAutoToNextPanel, messagetext);
 					return;
@@ -717,7 +717,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	public void SetShowThingPrice(int itemid){
-		LPayItem item = LPaymentConfigManager.GetPayConfigItem (itemid, 1, DealPayReason.BuyNewItem,true);
+		LPayItem item = LPaymentConfigManager.GetPayConfigItem (itemid, 1, DealPayReason.购买,true);
 		if (item.priceInFragments != null) {
 			if (item.priceInFragments [0].Count > 0) {
 				GameHelper.SetActiveSafely (fragmentObj, true);
@@ -834,7 +834,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyActionResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			switch (typeId) {
 			case 0:
 				UImgr.instance.SetBuyThingPassSDK (tempPetProperty [itemId].itemId, 1, true, OnBuyPetResult);
@@ -855,7 +855,7 @@ public class OtherUpgradePanel : UIPanelBase
 		UImgr.instance.oldTotalPower = UImgr.instance.GetCurTotalPower (CurTypeOfPower.None);
 		switch (typeId) {
 		case 0:
-			LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPetProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+			LPayItem item = LPaymentConfigManager.GetPayConfigItem (tempPetProperty [itemId].itemId, 1, DealPayReason.购买, false);
 			if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 				if (UImgr.instance.isSpecialUser) {
 					UImgr.instance.tempBuyItemId = 1;
@@ -870,7 +870,7 @@ public class OtherUpgradePanel : UIPanelBase
 			}
 			break;
 		case 1:
-			item = LPaymentConfigManager.GetPayConfigItem (tempWingProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+			item = LPaymentConfigManager.GetPayConfigItem (tempWingProperty [itemId].itemId, 1, DealPayReason.购买, false);
 			if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 				if (UImgr.instance.isSpecialUser) {
 					UImgr.instance.tempBuyItemId = 1;
@@ -885,7 +885,7 @@ public class OtherUpgradePanel : UIPanelBase
 			}
 			break;
 		case 2:
-			item = LPaymentConfigManager.GetPayConfigItem (tempMountProperty [itemId].itemId, 1, DealPayReason.BuyNewItem, false);
+			item = LPaymentConfigManager.GetPayConfigItem (tempMountProperty [itemId].itemId, 1, DealPayReason.购买, false);
 			if (item.priceInDiamond > LItemManager.Instance.GetItem (1).Count) {
 				if (UImgr.instance.isSpecialUser) {
 					UImgr.instance.tempBuyItemId = 1;
@@ -969,7 +969,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyPetResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			GetPetFunc ();
 		}
 	}
@@ -986,7 +986,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyWingResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			GetWingFunc ();
 		}
 	}
@@ -1003,7 +1003,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyMountResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			GetMountFunc ();
 		}
 	}
@@ -1020,7 +1020,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	void OnBuyPackageResult(PayResult result,int param1,int payType){
-		if (result.code == PayResultCode.PayResultOK) {
+		if (result.code == PayResultCode.计费成功) {
 			SetRefreshPackage ();
 			if (isAutoToNextPanel) {
 				isAutoToNextPanel = false;

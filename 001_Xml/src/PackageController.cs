@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LSDK;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -35,7 +34,7 @@ public class PackageController : MonoBehaviour
                 {
                     ShowBtUI.instance.SetJudgeIsLooseUI(false,buyObjStrict, buyObjLosse);
                     GameHelper.SetActiveSafely(priceTextLoose.gameObject,false);
-                    LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(505, 1, DealPayReason.Pay, true);
+                    LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(505, 1, DealPayReason.购买, true);
                     UImgr.instance.SetShowThingPrice(priceImg, priceText, buyPackageItem, priceNumbers);
 
                 }
@@ -45,7 +44,7 @@ public class PackageController : MonoBehaviour
                     if (!ShowBtUI.instance.isLooseUI)
                     {
                         GameHelper.SetActiveSafely(priceTextLoose.gameObject,false);
-                        LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(505, 1, DealPayReason.Pay, true);
+                        LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(505, 1, DealPayReason.购买, true);
                         UImgr.instance.SetShowThingPrice(priceImg, priceText, buyPackageItem, priceNumbers);
 
                     }
@@ -79,7 +78,7 @@ public class PackageController : MonoBehaviour
                 ShowBtUI.instance.SetJudgeIsLooseUI(false,buyObjStrict, buyObjLosse);
                 GameHelper.SetActiveSafely(priceTextLoose.gameObject,false);
 
-                LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(PackageDataMgr.instance.allPackageProperties[packageId].itemId, 1, DealPayReason.Pay, true);
+                LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(PackageDataMgr.instance.allPackageProperties[packageId].itemId, 1, DealPayReason.购买, true);
                 UImgr.instance.SetShowThingPrice(priceImg, priceText, buyPackageItem, priceNumbers);
 
             }
@@ -91,7 +90,7 @@ public class PackageController : MonoBehaviour
                 {
                     GameHelper.SetActiveSafely(priceTextLoose.gameObject,false);
 
-                    LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(PackageDataMgr.instance.allPackageProperties[packageId].itemId, 1, DealPayReason.Pay, true);
+                    LPayItem buyPackageItem = LPaymentConfigManager.GetPayConfigItem(PackageDataMgr.instance.allPackageProperties[packageId].itemId, 1, DealPayReason.购买, true);
                     UImgr.instance.SetShowThingPrice(priceImg, priceText, buyPackageItem, priceNumbers);
 
                 }
@@ -128,7 +127,7 @@ public class PackageController : MonoBehaviour
     //返回购买vip结果
     void OnBuyVipRusult(PayResult result, int param1, int payType)
     {
-        if(result.code == PayResultCode.ok)
+        if(result.code == PayResultCode.计费成功)
         {
             if (UImgr.isInFighting)
             {
@@ -239,7 +238,7 @@ public class PackageController : MonoBehaviour
     //返回购买礼包结果
     void OnBuyPackageRusult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.ok)
+        if (result.code == PayResultCode.计费成功)
         {
             if (UImgr.isInFighting)
             {

@@ -1,4 +1,3 @@
-using LSDK;
 using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine;
@@ -174,7 +173,7 @@ public class PackagePanel : UIPanelBase
                 ShowGiftBox.instance.hadShowGiftIndexs.Clear();
                 UImgr.instance.autoEnterPackagePanel = false;
 
-                if (RankDataMgr.instance.rankUpgradeType != RankUpgradeType.None)//排行保级或升级
+                if (RankDataMgr.instance.rankUpgradeType != RankUpgradType.None)//排行保级或升级
                 {
                     RankUpgradePanel.SetOpenSelf();
                 }

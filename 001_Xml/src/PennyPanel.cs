@@ -1,4 +1,3 @@
-using LSDK;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -76,7 +75,7 @@ public class PennyPanel : UIPanelBase
 
     void OnBuyGiftRusult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.ok)
+        if (result.code == PayResultCode.计费成功)
         {
             SetDoSomethingAfterBuyGift();
         }

@@ -92,8 +92,8 @@ public class PetPropertyPanel : BasePropertyPanel
 			nextScoreAddi.text = (item.scoreAddition[curLevel] * 100 * (curLevel + 1)).ToString() + "%";
 			nextCoinAddi.text = (item.coinAddition[curLevel] * 100 * (curLevel + 1)).ToString() + "%";
 
-			UImgr.instance.SetShowThingPrice (upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem (item.itemId, curLevel + 1, DealPayReason.Upgrade), null);
-			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, 5, DealPayReason.OnceFullLevelUpgrad), oneKeyPriceNumbers);
+			UImgr.instance.SetShowThingPrice (upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem (item.itemId, curLevel + 1, DealPayReason.升级), null);
+			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, 5, DealPayReason.一键满级), oneKeyPriceNumbers);
 		}
 
 		OtherUpgradePanel.instance.SetShowTotalPower ();
@@ -103,7 +103,7 @@ public class PetPropertyPanel : BasePropertyPanel
 	{
 		int petLevel = PetDataMgr.instance.GetPetCurGrade (PetDataMgr.instance.curTempPetId);
 
-		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PetDataMgr.instance.GetCurPetData ().itemId, petLevel + 1, DealPayReason.Upgrade);
+		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PetDataMgr.instance.GetCurPetData ().itemId, petLevel + 1, DealPayReason.升级);
 
 		int priceType = 1;
 		int price = 0;
@@ -139,7 +139,7 @@ public class PetPropertyPanel : BasePropertyPanel
 
 	void OnBuyActionResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			int petLevel = PetDataMgr.instance.GetPetCurGrade (PetDataMgr.instance.curTempPetId);
 
 			UImgr.instance.SetUpgrade (PetDataMgr.instance.GetCurPetData ().itemId, petLevel + 1, OnUpgradeResult);
@@ -148,14 +148,14 @@ public class PetPropertyPanel : BasePropertyPanel
 
 	public void OnUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.Pet));
 		}
 	}
 
 	public void SetOneKeyFullLevel()
 	{
-		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PetDataMgr.instance.GetCurPetData ().itemId, 5, DealPayReason.OnceFullLevelUpgrad);
+		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PetDataMgr.instance.GetCurPetData ().itemId, 5, DealPayReason.一键满级);
 
 		if (config.priceInDiamond > LItemManager.Instance.GetItem(1).Count) {
 			if (UImgr.instance.isSpecialUser) {
@@ -180,14 +180,14 @@ public class PetPropertyPanel : BasePropertyPanel
 
 	void OnOneKeyFullLevelResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			UImgr.instance.SetOneKeyFullLevel (PetDataMgr.instance.GetCurPetData ().itemId, PetDataMgr.maxGrade, OnQuickUpgradeResult);
 		}
 	}
 
 	public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.Pet));
 		}
 	}

@@ -278,7 +278,7 @@ public class PlayerAnimatorReciver : MonoBehaviour
                 BaseBossController boss = hit.collider.gameObject.GetComponent<BaseBossController>();
                 if (boss != null)
                 {
-                    boss.SetReciveDamage(realDamageVelue);
+                    boss.SetReciveDamage((int)realDamageVelue);
                 }
                 UIObjectPool.instance.GetObjectByName(player.bulletHitEffect, null, true, false, hit.point + new Vector3(1f, 0f, 0f), true);
             }

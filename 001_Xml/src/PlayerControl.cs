@@ -201,6 +201,7 @@ public class PlayerControl : GameActor
 
         //主角更换需要保留之前动画状态
         Destroy(m_playerModelTran.gameObject);
+        m_headTran = null;
 
         Transform[] ts = modelobject.GetComponentsInChildren<Transform>();
 

@@ -75,8 +75,8 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 			ShowBtUI.instance.SetJudgeIsLooseUI (ShowBtUI.instance.isLooseUI, buyImgStrict, buyImgLoose);
 
-			UImgr.instance.SetShowThingPrice (upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem (item.itemId, curLevel + 1, DealPayReason.Upgrade), null);
-			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, 5, DealPayReason.OnceFullLevelUpgrad), oneKeyPriceNumbers);
+			UImgr.instance.SetShowThingPrice (upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem (item.itemId, curLevel + 1, DealPayReason.升级), null);
+			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, 5, DealPayReason.一键满级), oneKeyPriceNumbers);
 		}
 	}
 
@@ -86,7 +86,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 		int playerLevel = PlayerDataMgr.instance.GetPlayerCurGrade (PlayerDataMgr.instance.curTempPlayerId);
 
-		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PlayerDataMgr.instance.GetCurPlayerData ().itemId, playerLevel + 1, DealPayReason.Upgrade);
+		LPayItem config = LPaymentConfigManager.GetPayConfigItem (PlayerDataMgr.instance.GetCurPlayerData ().itemId, playerLevel + 1, DealPayReason.升级);
 
 		int priceType = 1;
 		int price = 0;
@@ -122,7 +122,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 	void OnBuyActionResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			int playerLevel = PlayerDataMgr.instance.GetPlayerCurGrade (PlayerDataMgr.instance.curTempPlayerId);
 
 			UImgr.instance.SetUpgrade (PlayerDataMgr.instance.GetCurPlayerData ().itemId, playerLevel + 1, OnUpgradeResult);
@@ -131,7 +131,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 	public void OnUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			SelectRolePanelMgr.instance.SetShowTotalPower ();
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.Player));
 		}
@@ -155,7 +155,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 	public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			SelectRolePanelMgr.instance.SetShowTotalPower ();
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.Player));
 		}

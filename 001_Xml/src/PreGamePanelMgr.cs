@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LitJson;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -270,7 +269,7 @@ public class PreGamePanelMgr : UIPanelBase
         //判断是否为宽松界面
         ShowBtUI.instance.SetJudgeIsLooseUI(ShowBtUI.instance.isLooseUI, buyImgStrict, buyImgLoose);
         UImgr.instance.SetShowThingPrice(oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem(
-             PlayerDataMgr.instance.GetPlayerData(PlayerDataMgr.instance.curPlayerId).itemId, PlayerDataMgr.maxGrade, DealPayReason.PayReasonForUpgradeAll), oneKeyPriceNumbers);
+             PlayerDataMgr.instance.GetPlayerData(PlayerDataMgr.instance.curPlayerId).itemId, PlayerDataMgr.maxGrade, DealPayReason.一键满级), oneKeyPriceNumbers);
     }
 
     public void SetOneKeyFullLevel()
@@ -292,7 +291,7 @@ public class PreGamePanelMgr : UIPanelBase
 
     public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.OK)
+        if (result.code == PayResultCode.计费成功)
         {
             GameHelper.SetActiveSafely(btnOneKeyFullLevel, false);
             PowerUpPanel.SetOpenSelf(UImgr.instance.GetCurTotalPower(CurTypeOfPower.None));

@@ -100,8 +100,8 @@ public class MountPropertyPanel : BasePropertyPanel
             nextMaxHpText.text = mount.maxHp[grade].ToString();//最大血量值
             nextScoreAddi.text = (mount.scoreAddition[grade] * 100 * (grade + 1)).ToString() + "%";
             nextCoinAddi.text = (mount.coinAddition[grade] * 100 * (grade + 1)).ToString() + "%";
-            UImgr.instance.SetShowThingPrice(upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem(mount.itemId, grade + 1, DealPayReason.PayReasonForUpgradeOne));
-            UImgr.instance.SetShowThingPrice(oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem(mount.itemId, 5, DealPayReason.PayReasonForUpgradeAll), oneKeyPriceNumbers);
+            UImgr.instance.SetShowThingPrice(upgradePriceImg, needMoney, LPaymentConfigManager.GetPayConfigItem(mount.itemId, grade + 1, DealPayReason.升级));
+            UImgr.instance.SetShowThingPrice(oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem(mount.itemId, 5, DealPayReason.一键满级), oneKeyPriceNumbers);
 
         }
         OtherUpgradePanel.instance.SetShowTotalPower();
@@ -111,7 +111,7 @@ public class MountPropertyPanel : BasePropertyPanel
     {
         int grade = MountDataMgr.instance.GetMountCurGrade(MountDataMgr.instance.curTempMountId);
 
-        LPayItem tempPayItem = LPaymentConfigManager.GetPayConfigItem(MountDataMgr.instance.GetCurMountData().itemId, grade + 1, DealPayReason.PayReasonForUpgradeOne);
+        LPayItem tempPayItem = LPaymentConfigManager.GetPayConfigItem(MountDataMgr.instance.GetCurMountData().itemId, grade + 1, DealPayReason.升级);
 
         int curBuyItemId = 1;
         int curConsumeCount = 0;
@@ -156,7 +156,7 @@ public class MountPropertyPanel : BasePropertyPanel
 
     private void OnBuyActionResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.OK)
+        if (result.code == PayResultCode.计费成功)
         {
             int grade = MountDataMgr.instance.GetMountCurGrade(MountDataMgr.instance.curTempMountId);
             UImgr.instance.SetUpgrade(MountDataMgr.instance.GetCurMountData().itemId, grade + 1, OnUpgradeResult);
@@ -165,7 +165,7 @@ public class MountPropertyPanel : BasePropertyPanel
 
     public void OnUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.OK)
+        if (result.code == PayResultCode.计费成功)
         {
             PowerUpPanel.SetOpenSelf(UImgr.instance.GetCurTotalPower(CurTypeOfPower.Mount));
         }
@@ -173,7 +173,7 @@ public class MountPropertyPanel : BasePropertyPanel
 
     public void SetOneKeyFullLevel()
     {
-        LPayItem tempPayItem = LPaymentConfigManager.GetPayConfigItem(MountDataMgr.instance.GetCurMountData().itemId, 5, DealPayReason.PayReasonForUpgradeAll);
+        LPayItem tempPayItem = LPaymentConfigManager.GetPayConfigItem(MountDataMgr.instance.GetCurMountData().itemId, 5, DealPayReason.一键满级);
 
         if (tempPayItem.priceInDiamond > LItemManager.Instance.GetItem(1).Count)
         {
@@ -202,7 +202,7 @@ public class MountPropertyPanel : BasePropertyPanel
 
     private void OnOneKeyFullLevelResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.OK)
+        if (result.code == PayResultCode.计费成功)
         {
             UImgr.instance.SetOneKeyFullLevel(MountDataMgr.instance.GetCurMountData().itemId, MountDataMgr.maxGrade, OnQuickUpgradeResult);
         }
@@ -210,7 +210,7 @@ public class MountPropertyPanel : BasePropertyPanel
 
     public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.OK)
+        if (result.code == PayResultCode.计费成功)
         {
             PowerUpPanel.SetOpenSelf(UImgr.instance.GetCurTotalPower(CurTypeOfPower.Mount));
         }

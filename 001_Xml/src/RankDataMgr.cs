@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum RankUpgradType //等级信息
-{
-    VipRewardRank=1,
-    RewardVipRank=10,
-    LevelUpVip=11,
-    UpVipLevelUp=100
-}
 public class RankDataMgr : MonoBehaviour
 { 
     public static RankDataMgr instance;
@@ -52,6 +45,8 @@ public class RankDataMgr : MonoBehaviour
     void Awake()
     {
         instance = this;
+        oldRankLevel = curRankLevel;
+        oldRankStage = curRankStage;
     }
     public bool GetIsFinalRank()
     {

@@ -117,7 +117,7 @@ public class RevivePanel : UIPanelBase
         // The displayed price comes from UImgr.SetShowThingPrice. The returned string picks the
         // first positive price in the order coins, diamonds, RMB: a config with 0 coins and 20
         // diamonds gives "20钻石". A missing config gives an empty string.
-        LPayItem payInfo = LPaymentConfigManager.GetPayConfigItem(5, 1, DealPayReason.PR_COUNT_REVIVE_COST);
+        LPayItem payInfo = LPaymentConfigManager.GetPayConfigItem(5, 1, DealPayReason.购买);
         UImgr.instance.SetShowThingPrice(relivePriceImg , relivePriceText , payInfo);
         if (payInfo == null)
         {
@@ -144,7 +144,7 @@ public class RevivePanel : UIPanelBase
         {
             return;
         }
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(5, 1, DealPayReason.PR_COUNT_REVIVE_COST);
+        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(5, 1, DealPayReason.购买);
         // Compares the diamond price with the count of item 1. When the count covers the price,
         // the purchase goes straight through the SDK.
         if(payItem.priceInDiamond > LItemManager.Instance.GetItem(1).Count)
@@ -177,7 +177,7 @@ public class RevivePanel : UIPanelBase
     private void OnBuyActionResult(PayResult result, int param1, int payType)
     {
         // Only PAY_OK retries the revive purchase; any other result leaves the panel open.
-        if (result.code == PayResultCode.PAY_OK)
+        if (result.code == PayResultCode.计费成功)
         {
             UImgr.instance.SetBuyThingPassSDK(5 , 1 , true , OnBuyResult);
         }
@@ -207,7 +207,7 @@ public class RevivePanel : UIPanelBase
     void OnBuyResult(PayResult result, int param1, int payType)
     {
         // Any result other than PAY_OK keeps the game paused with the offer still shown.
-        if (result.code == PayResultCode.PAY_OK)
+        if (result.code == PayResultCode.计费成功)
         {
             SetExitSelf();
             GameManager.instance.Player.Relive();

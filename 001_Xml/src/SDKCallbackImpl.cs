@@ -4,9 +4,6 @@
  * maximum score of 111.
  */
 using System.Collections.Generic;
-using GST;
-using Game.Util.FileData;
-using HotUpdate;
 using UnityEngine;
 
 public class SDKCallbackImpl : SDKCallback

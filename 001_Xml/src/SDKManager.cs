@@ -83,6 +83,7 @@ public class SDKManager : MonoBehaviour {
                                 failueAct();
                             }
                             break;
+                        case AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY:
                         case AdPlayResultCode.AD_PLAY_FAILD:
                             adResType = resultCode;
                             isLookSuccess = false;

@@ -79,7 +79,7 @@ public class SelectRolePanelMgr : UIPanelBase
     public void VideoFailueCallBack()
     {
         var videoRe = SDKManager.instance.adResType;
-        if (videoRe == AdPlayResultCode.VideoNumLimit)
+        if (videoRe == AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY)
         {
             MessageController.SetShowMessage("视频已达上限，明日再来！", Color.red);
         }
@@ -214,7 +214,7 @@ public class SelectRolePanelMgr : UIPanelBase
         {
             if (UImgr.instance.guideIndex == GuideIndex.SecondStep)
             {
-                if (RankDataMgr.instance.rankUpgradeType != RankUpgradeType.None)
+                if (RankDataMgr.instance.rankUpgradeType != RankUpgradType.None)
                 {
                     RankUpgradePanel.SetOpenSelf();
                 }
@@ -240,7 +240,7 @@ public class SelectRolePanelMgr : UIPanelBase
             }
             else
             {
-                if (RankDataMgr.instance.rankUpgradeType != RankUpgradeType.None)
+                if (RankDataMgr.instance.rankUpgradeType != RankUpgradType.None)
                 {
                     RankUpgradePanel.SetOpenSelf();
                 }
@@ -260,7 +260,7 @@ public class SelectRolePanelMgr : UIPanelBase
             }
             else
             {
-                if (RankDataMgr.instance.rankUpgradeType != RankUpgradeType.None)
+                if (RankDataMgr.instance.rankUpgradeType != RankUpgradType.None)
                 {
                     RankUpgradePanel.SetOpenSelf();
                 }
@@ -298,7 +298,7 @@ public class SelectRolePanelMgr : UIPanelBase
             }
             else
             {
-                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.BUY_ITEM);
+                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.购买);
                 string dialogText = ConstString.whetherSpend + UImgr.instance.GetCurThingPrice(dataNoJudgeIsClose) + ConstString.buy + LItemManager.Instance.GetItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId).name + "？";
 
                 WhetherContinuePanel.SetOpenSelf(SetButPlayerBeforeToNextState, SetToNextPanel,dialogText);
@@ -347,7 +347,7 @@ public class SelectRolePanelMgr : UIPanelBase
             }
             else
             {
-                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.BUY_ITEM);
+                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.购买);
                 string dialogText = ConstString.whetherSpend + UImgr.instance.GetCurThingPrice(dataNoJudgeIsClose) + ConstString.buy + LItemManager.Instance.GetItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId).name + "？";
                 WhetherContinuePanel.SetOpenSelf(SetButPlayerBeforeToNextState, SetToNextPanel,dialogText);
             }
@@ -377,7 +377,7 @@ public class SelectRolePanelMgr : UIPanelBase
             }
             else
             {
-                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.BUY_ITEM);
+                LPayItem dataNoJudgeIsClose = LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId, 1, DealPayReason.购买);
                 string dialogText = ConstString.whetherSpend + UImgr.instance.GetCurThingPrice(dataNoJudgeIsClose) + ConstString.buy + LItemManager.Instance.GetItem(playerDataMgr.GetPlayerData(playerDataMgr.curTempPlayerId).itemId).name + "？";
 
                 WhetherContinuePanel.SetOpenSelf(SetButPlayerBeforeToTrainState, SetToTrainPanel, dialogText);
@@ -398,7 +398,7 @@ public class SelectRolePanelMgr : UIPanelBase
 
     public void OnBuyPlayerBeforToNextStateResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.SUCCESS)
+        if (result.code == PayResultCode.计费成功)
         {
             playerDataMgr.curPlayerId = playerDataMgr.curTempPlayerId;
             if (playerPropertyPanel.activeSelf)
@@ -418,7 +418,7 @@ public class SelectRolePanelMgr : UIPanelBase
 
     public void OnBuyPlayerBeforToTrainStateResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.SUCCESS)
+        if (result.code == PayResultCode.计费成功)
         {
             playerDataMgr.curPlayerId = playerDataMgr.curTempPlayerId;
             if (playerPropertyPanel.activeSelf)
@@ -511,7 +511,7 @@ public class SelectRolePanelMgr : UIPanelBase
                 GameHelper.SetActiveSafely(unlocakStrictImg, true);
             }
             
-            UImgr.instance.SetShowThingPrice(priceImg, priceText, LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetCurPlayerData().itemId, 1, DealPayReason.BUY_ITEM, true), priceNumbers);
+            UImgr.instance.SetShowThingPrice(priceImg, priceText, LPaymentConfigManager.GetPayConfigItem(playerDataMgr.GetCurPlayerData().itemId, 1, DealPayReason.购买, true), priceNumbers);
         }
     }
     public void SetHidePlayerPrice()
@@ -539,7 +539,7 @@ public class SelectRolePanelMgr : UIPanelBase
     
     public void OnBuyResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.SUCCESS)
+        if (result.code == PayResultCode.计费成功)
         {
             playerDataMgr.curPlayerId = playerDataMgr.curTempPlayerId;
             if (playerPropertyPanel.activeSelf)
@@ -759,7 +759,7 @@ public class SelectRolePanelMgr : UIPanelBase
         if (tempGiftTypeInlet == -1)
         {
             UImgr.instance.autoEnterPackagePanel = false;
-            if (RankDataMgr.instance.rankUpgradeType != RankUpgradeType.None)
+            if (RankDataMgr.instance.rankUpgradeType != RankUpgradType.None)
             {
                 RankUpgradePanel.SetOpenSelf();
             }

@@ -153,7 +153,7 @@ public class ShopPanel : UIPanelBase
 
     void OnBuyResult(PayResult result,int param1,int payType)
     {
-        if (result.code == PayResultCode.success)
+        if (result.code == PayResultCode.计费成功)
         {
             switch (tempIndex)
             {

@@ -79,7 +79,7 @@ public class SuccessPanel : UIPanelBase
     {
         switch (SDKManager.instance.adResType)
         {
-            case AdPlayResultCode.failedLimit:
+            case AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY:
                 MessageController.SetShowMessage("视频已达上限，明日再来！", Color.red, "middle");
                 break;
             default:

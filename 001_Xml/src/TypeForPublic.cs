@@ -106,7 +106,8 @@ public enum BiontType
 public enum BonusType
 {
     Coin,
-    Star
+    Star,
+    Gold = Coin
 }
 
 public enum BossType
@@ -129,7 +130,8 @@ public enum ConsumeType
 {
     Buy,
     Upgrade,
-    OnKeyFullLevel
+    OnKeyFullLevel,
+    Exchange = Buy
 }
 
 public enum CurTypeOfPower
@@ -273,7 +275,8 @@ public enum LevelType
 {
     Normal,
     Endless,
-    Boss
+    Boss,
+    Easy = Normal
 }
 
 public enum MountIndex
@@ -290,7 +293,10 @@ public enum MountType
 {
     Moto,
     Animal,
-    Dragon
+    Dragon,
+    Character,
+    Car = Moto,
+    Bird = Moto
 }
 
 public enum MusicClipFight
@@ -355,7 +361,10 @@ public enum MusicClipFight
     SoundBounceSpring,
     SoundHitGoblin,
     SoundAttackPropHit,
-    SoundHitWinZone
+    SoundHitWinZone,
+    SoundCatchNearPlayer,
+    SoundMonseterDeath = SoundMonsterDeathNecessary,
+    SoundHitGoldBox = SoundHitGoblin
 }
 
 public enum MusicClipUI
@@ -383,7 +392,8 @@ public enum MusicClipUI
     SoundZsSolgan,
     SoundPowerUp,
     SoundVipPackage,
-    SoundHomePage
+    SoundHomePage,
+    SoundVip = SoundVipPackage
 }
 
 public enum MusicType

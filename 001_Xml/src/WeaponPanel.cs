@@ -60,7 +60,7 @@ public class WeaponPanel : UIPanelBase
     /// </summary>
     private void SetInitPrice()
     {
-        UImgr.instance.SetShowThingPrice(oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem(WeaponDataMgr.instance.GetCurWeaponData().itemId, WeaponDataMgr.maxGrade, DealPayReason.UpgradeWeaponAwake, false), oneKeyPriceNumbers);
+        UImgr.instance.SetShowThingPrice(oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem(WeaponDataMgr.instance.GetCurWeaponData().itemId, WeaponDataMgr.maxGrade, DealPayReason.一键满级, false), oneKeyPriceNumbers);
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ public class WeaponPanel : UIPanelBase
     /// <param name="result">Result.</param>
     public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.Succ)
+        if (result.code == PayResultCode.计费成功)
         {
             GameHelper.SetActiveSafely(btnOneKeyFullLevel, false);
             PowerUpPanel.SetOpenSelf(UImgr.instance.GetCurTotalPower());

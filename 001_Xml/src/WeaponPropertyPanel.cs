@@ -57,7 +57,7 @@ public class WeaponPropertyPanel : BasePropertyPanel
 
 			ShowBtUI.instance.SetJudgeIsLooseUI (ShowBtUI.instance.isLooseUI, buyImgStrict, buyImgLoose);
 
-			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, WeaponDataMgr.maxGrade, DealPayReason.OnceFullLevelUpgrad), oneKeyPriceNumbers);
+			UImgr.instance.SetShowThingPrice (oneKeyPriceImg, oneKeyPriceText, LPaymentConfigManager.GetPayConfigItem (item.itemId, WeaponDataMgr.maxGrade, DealPayReason.一键满级), oneKeyPriceNumbers);
 		}
 
 		OtherUpgradePanel.instance.SetShowTotalPower ();
@@ -72,7 +72,7 @@ public class WeaponPropertyPanel : BasePropertyPanel
 
 	public void OnUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.None));
 			if (SceneAndCameraManager.instance != null) {
 				SceneAndCameraManager.instance.SetChangeWeapon ();
@@ -96,7 +96,7 @@ public class WeaponPropertyPanel : BasePropertyPanel
 
 	public void OnQuickUpgradeResult(PayResult result, int param1, int payType)
 	{
-		if (result.code == PayResultCode.Ok) {
+		if (result.code == PayResultCode.计费成功) {
 			PowerUpPanel.SetOpenSelf (UImgr.instance.GetCurTotalPower (CurTypeOfPower.None));
 			if (SceneAndCameraManager.instance != null) {
 				SceneAndCameraManager.instance.SetChangeWeapon ();

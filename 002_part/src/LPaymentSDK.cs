@@ -6,10 +6,8 @@
  * the editor it instead reports a result to LJavaInterface.self, either through the
  * LTestPayConfirm dialog or directly through testSuccess.
  */
-using SimpleJSON;
 using System;
 using UnityEngine;
-using LPackage;
 using System.Linq;
 using UnityEngine.UI;
 

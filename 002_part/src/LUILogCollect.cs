@@ -6,7 +6,6 @@
  * the first write on a device, any existing log.txt is moved once to a numbered backup file.
  */
 using UnityEngine;
-using LPackage;
 using System;
 using System.IO;
 using System.Linq;
@@ -24,7 +23,7 @@ internal class LUILogCollect : MonoBehaviour
 
     void Start()
     {
-
+        Application.logMessageReceived += OnLogger;
     }
 
     /// <summary>

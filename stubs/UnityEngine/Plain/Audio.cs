@@ -1,0 +1,41 @@
+// Part of the Unity engine stand-in: audio, plain. Nothing is heard; a source remembers what it was told to play.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+
+        public bool loop { get; set; }
+
+        public float volume { get; set; } = 1f;
+
+        public bool mute { get; set; }
+
+        // True from Play or PlayOneShot until Stop (clips have no length here).
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = clip != null;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            PlayOneShot(clip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            isPlaying = isPlaying || clip != null;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+    }
+}

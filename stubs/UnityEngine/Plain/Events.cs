@@ -1,0 +1,52 @@
+// Part of the Unity engine stand-in: UnityEngine.Events and UnityEngine.EventSystems, plain.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> m_calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { m_calls.Add(call); }
+
+        public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
+
+        public void RemoveAllListeners() { m_calls.Clear(); }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in m_calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+}

@@ -1,0 +1,59 @@
+// Part of the Unity engine stand-in: physics, plain. No body moves and no collision is computed;
+// trigger and collision messages reach a component only when a caller delivers them.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; set; }
+
+        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+
+        public bool useGravity { get; set; } = true;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+
+        public Collider collider { get; set; }
+    }
+
+    // No geometry is simulated, so a ray or a line never hits anything.
+    public static class Physics
+    {
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        {
+            return Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            return false;
+        }
+
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
+        {
+            RaycastHit hitInfo;
+            return Linecast(start, end, out hitInfo, layerMask);
+        }
+
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            return false;
+        }
+    }
+}
