@@ -1279,6 +1279,7 @@ public class FightUIPanelMgr : UIPanelBase
                 Time.timeScale = 0;
                 UImgr.instance.isOpenPackagePanelInFighting = true;
                 PackagePanel.SetOpenSelf(random);
+                break;
             }
         }
     }

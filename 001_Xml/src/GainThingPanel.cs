@@ -95,7 +95,7 @@ public class GainThingPanel : UIPanelBase
 		{
 			GameHelper.SetActiveSafely(base.gameObject, false);
 		}
-		StartCoroutine(SetDelayShowPowerUpPanel());
+		UImgr.instance.StartCoroutine(SetDelayShowPowerUpPanel());	//面板0.3秒后隐藏，协程放在UImgr上才不会被停掉
 	}
 
 	private IEnumerator SetDelayShowPowerUpPanel()

@@ -43,6 +43,7 @@ public class GoblinNewController : NormalEnemyController
         }
 
         hitedLight = GetComponent<HitedLightController>();
+        GameManager.instance.curGoblin = gameObject;
     }
     #endregion    
 

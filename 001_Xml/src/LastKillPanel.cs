@@ -97,7 +97,7 @@ public class LastKillPanel : MonoBehaviour
 			GameHelper.SetSprite(skillNumImgs[0], "00" + bith);
 		}
 		int ten = (skillNum % 100) / 10;
-		if(ten == 0){
+		if(ten == 0 && bith == 0){
 			GameHelper.SetActiveSafely(skillNumImgs[1].gameObject, false);
 		}else{
 			GameHelper.SetActiveSafely(skillNumImgs[1].gameObject, true);

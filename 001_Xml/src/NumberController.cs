@@ -65,7 +65,8 @@ public class NumberController : MonoBehaviour {
 			numberparent.DOLocalMoveY (originPosY + bitnumber * 50, intervalTime).SetUpdate (true).OnComplete (() => {
 				if (isFinalState) {
 					isFinalState = false;
-					SuccessPanel.instance.SetShowAccountData();
+					if (SuccessPanel.instance != null && SuccessPanel.instance.scorePanel == gameObject)
+						SuccessPanel.instance.SetShowAccountData();
 				}
 				numberparent.DOKill ();
 			});
@@ -111,6 +112,11 @@ public class NumberController : MonoBehaviour {
 				SetSlideNumber (numberParents [i], eachBitNums [i]);
 				yield return new WaitForSeconds (intervalTime);
 			}
+		}
+		if ( !judgefirstbitiszero ) {
+			GameHelper.SetActiveSafely (numberObjs [numberObjs.Length - 1], true);
+			isFinalState = true;
+			SetSlideNumber (numberParents [eachBitNums.Length - 1], 0);
 		}
 	}
 

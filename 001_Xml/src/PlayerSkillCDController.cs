@@ -57,7 +57,7 @@ public class PlayerSkillCDController : MonoBehaviour
 
         if (WeaponDataMgr.instance.GetWeaponIsFullLevel(GameManager.instance.Player.m_testRoleID))
         {
-            curPlayerSkillCD = (int)(originPlayerSkillCD * 0.8f);
+            curPlayerSkillCD = originPlayerSkillCD = (int)(originPlayerSkillCD * 0.8f);
         }
         else
         {

@@ -49,6 +49,10 @@ public class SevenDaysAwardPanel : UIPanelBase
 
     public void SetGetAward()
     {
+        if (!UImgr.instance.canGetAward)
+        {
+            return;
+        }
         UImgr.instance.canGetAward = false;
         for (int i = 0; i < sevenDayAwards[UImgr.instance.dayIndex].awards.Length; i++)
         {

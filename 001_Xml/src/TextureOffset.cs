@@ -39,7 +39,7 @@ public class TextureOffset: MonoBehaviour
     {
         speed = (int)((Time.time - time) / Mathf.Max(duration, 0.001f));
         float tempOffsetX = offsetX * (speed % SizeX);
-        float tempOffsetY = offsetY * (speed / SizeY + SizeY - 1);
+        float tempOffsetY = offsetY * (SizeY - 1 - (speed / SizeX) % SizeY);
 
         tempOffsetX = Mathf.Repeat(tempOffsetX, 1);
         tempOffsetY = Mathf.Repeat(tempOffsetY, 1);

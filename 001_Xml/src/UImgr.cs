@@ -3,9 +3,10 @@
  * (the panel's Awake runs inside the call); the panels register themselves on the current-panel list
  * and the Esc action stack, and the back buttons pop and run the last action. It keeps the state the
  * panels share (level, mode, guide, gift and VIP flow, purchases in progress); the progress flags are
- * saved with LPlayerUtils. Purchases: a price in coins, diamonds or fragments is settled here through
- * LItemManager, only an RMB price (chargeId > 0) goes through LPayment. Start opens the loading screen
- * that loads the main city and then the home screen; SetBackToMainCity loads it again after a fight.
+ * saved with LPlayerUtils. Purchases: a price in fragments (when there are enough of them; else the coin
+ * and diamond price) is settled here through LItemManager, only an RMB price (chargeId > 0) goes through
+ * LPayment. Start opens the loading screen that loads the main city and then the home screen;
+ * SetBackToMainCity loads it again after a fight.
  */
 using System;
 using System.Collections;
@@ -547,18 +548,20 @@ public class UImgr : MonoBehaviour
 	void SetPayWithCurrency(LPayItem payItem, int itemid, int count, DealPayReason reason, Action<PayResult, int, int> callback)
 	{
 		PayResult result = new PayResult();
-		string lackName = GetLackThingName(payItem);
+		//碎片是另一种价格（装备界面碎片足够时隐藏钻石价格）：碎片足够只扣碎片，否则扣金币、钻石
+		bool payFragments = payItem.priceInFragments != null && GetLackThingName(payItem, true) == null;
+		string lackName = GetLackThingName(payItem, payFragments);
 		if (lackName == null)
 		{
-			if (payItem.priceInCoin > 0)
+			if (payItem.priceInCoin > 0 && !payFragments)
 			{
 				LItemManager.Instance.AddItem(2, -payItem.priceInCoin);
 			}
-			if (payItem.priceInDiamond > 0)
+			if (payItem.priceInDiamond > 0 && !payFragments)
 			{
 				LItemManager.Instance.AddItem(1, -payItem.priceInDiamond);
 			}
-			if (payItem.priceInFragments != null)
+			if (payFragments)
 			{
 				for (int i = 0; i < payItem.priceInFragments.Count; i++)
 				{
@@ -592,18 +595,18 @@ public class UImgr : MonoBehaviour
 		}
 	}
 
-	//返回不足的物品名，足够时返回null
-	string GetLackThingName(LPayItem payItem)
+	//返回不足的物品名，足够时返回null；fragments时只看碎片，否则只看金币、钻石
+	string GetLackThingName(LPayItem payItem, bool fragments)
 	{
-		if (payItem.priceInCoin > LItemManager.Instance.GetItem(2).Count)
+		if (!fragments && payItem.priceInCoin > LItemManager.Instance.GetItem(2).Count)
 		{
 			return LItemManager.Instance.GetItem(2).name;
 		}
-		if (payItem.priceInDiamond > LItemManager.Instance.GetItem(1).Count)
+		if (!fragments && payItem.priceInDiamond > LItemManager.Instance.GetItem(1).Count)
 		{
 			return LItemManager.Instance.GetItem(1).name;
 		}
-		if (payItem.priceInFragments != null)
+		if (fragments)
 		{
 			for (int i = 0; i < payItem.priceInFragments.Count; i++)
 			{

@@ -72,7 +72,7 @@ public class LPlayerUtils
     {
         int result = defaultValue;
         bool parsed = int.TryParse(LMD5Code.Decode(PlayerPrefs.GetString(LMD5Code.Encode(key + imei), LMD5Code.Encode(defaultValue.ToString()))), out result);
-        return result;
+        return parsed ? result : defaultValue;
     }
 
     public static void Save(string key, float value)
@@ -83,8 +83,8 @@ public class LPlayerUtils
     public static float GetFloat(string key, float defaultValue)
     {
         float result = defaultValue;
-        float.TryParse(LMD5Code.Decode(PlayerPrefs.GetString(LMD5Code.Encode(key + imei), LMD5Code.Encode(defaultValue.ToString()))), out result);
-        return result;
+        bool parsed = float.TryParse(LMD5Code.Decode(PlayerPrefs.GetString(LMD5Code.Encode(key + imei), LMD5Code.Encode(defaultValue.ToString()))), out result);
+        return parsed ? result : defaultValue;
     }
 
     public static bool HasKey(string key)

@@ -73,9 +73,10 @@ namespace UnityEngine
             FlushDestroy();
         }
 
-        /// <summary>A fresh start for tests: every object goes without messages, time and pending work are cleared, PlayerPrefs reloaded from its file.</summary>
+        /// <summary>A fresh start for tests: the live objects quit (OnDisable, OnDestroy), then every object goes, time and pending work are cleared, PlayerPrefs reloaded from its file.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_objects.ToArray()) if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyNow(go);
             foreach (GameObject go in s_objects)
             {
                 go.m_destroyed = true;

@@ -1,0 +1,276 @@
+// The end of a run (J60-J63): the result screen, the revive offer, the treasure chest and the rank, reached from a fight.
+using UnityEngine;
+using Xunit;
+
+public class EndTests : GameTest
+{
+    // From the home screen into the first level (or Endless) the way the level select and the pre-game screen do.
+    static GameManager StartRun(LevelType type = LevelType.Normal)
+    {
+        Home();
+        Do("SelectLevelPanelMgr.SetOpenSelf");
+        SelectLevelPanelMgr.instance.SetTempValue(0, type, BossType.None, 0, 1f);
+        Do("SelectLevelPanelMgr.SetNextState");
+        Do("PreGamePanelMgr.SetStartGame");
+        Assert.True(WaitFor(() => GameManager.instance != null && !GameManager.instance.stateBeforeBeginGame));
+        return GameManager.instance;
+    }
+
+    // The hero screen: from the start screen at boot, or after a fight's loading screen.
+    static void Home()
+    {
+        Assert.True(WaitFor(() => Screen().Contains("[LoginPanelMgr] 开始游戏") || (SelectRolePanelMgr.instance != null && SelectRolePanelMgr.instance.gameObject.activeInHierarchy && LoadingPanelMgr.instance == null)));
+        if (Screen().Contains("[LoginPanelMgr]"))
+        {
+            Do("LoginPanelMgr.SetToSelectRolePanel");
+        }
+    }
+
+    static bool WaitFor(System.Func<bool> done)
+    {
+        for (int i = 0; i < 100 && !done(); i++)
+        {
+            Wait(0.1f);
+        }
+        return done();
+    }
+
+    // Wins the run with the given score added, as the boss's death does, and waits for the score roll and the rank
+    // bar; returns the run's score.
+    static int Win(int score)
+    {
+        GameManager.instance.AddScore(score);
+        score = GameManager.instance.GetScore();
+        Do("PlayerControl.SetFuncOfAfterWin");
+        Wait(11);
+        return score;
+    }
+
+    static void Die()
+    {
+        GameManager.instance.Player.OnHurt(100000f);
+        Wait(1.5f);
+    }
+
+    static int Items(int id)
+    {
+        return LItemManager.Instance.GetItem(id).Count;
+    }
+
+    [Fact]
+    public void J60_WinLevel_ResultScreenShowsScoreStarsCoinsAndSavesProgress()
+    {
+        StartRun();
+        UImgr.instance.gotCoinThinsLevel = 120;
+        int coins = Items(2);
+        int score = Win(4500);
+        Assert.Contains("[SuccessPanel] 120 | 0 | 0 | 0 | 0 | 200/200", Screen());
+        Assert.Equal(score.ToString("D8"), string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
+        Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
+        Assert.True(SuccessPanel.instance.stars[1].activeSelf);
+        Assert.False(SuccessPanel.instance.stars[2].activeSelf);
+        Assert.Equal(2, LevelStarDataMgr.instance.curLevelStarNum);
+        Assert.Equal(coins + 120, Items(2));
+        Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
+    }
+
+    [Fact]
+    public void J60_Stars_OneBelowSecondStandard_SavedBestKept()
+    {
+        LevelStarDataMgr.instance.curLevelStarNum = 3;
+        StartRun();
+        Win(100);
+        Assert.Equal(1, LevelStarDataMgr.thisLevelStarNum);
+        Assert.True(SuccessPanel.instance.stars[0].activeSelf);
+        Assert.False(SuccessPanel.instance.stars[1].activeSelf);
+        Assert.Equal(3, LevelStarDataMgr.instance.curLevelStarNum);
+    }
+
+    [Fact]
+    public void J60_ZeroScore_EndlessGiveUpStillEndsWithTheContinueButton()
+    {
+        StartRun(LevelType.Endless);
+        Die();
+        Assert.Equal(0, GameManager.instance.GetScore());
+        Do("RevivePanel.SetCancelRevive");
+        Wait(11);
+        Assert.Contains("[SuccessPanel]", Screen());
+        Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
+    }
+
+    [Fact]
+    public void J61_Revive_WithEnoughDiamondsRevives()
+    {
+        GameManager gm = StartRun();
+        LItemManager.Instance.AddItem(1, 50 - Items(1));
+        Die();
+        Assert.Contains("[RevivePanel]", Screen());
+        Assert.Equal(0f, Time.timeScale);
+        Do("RevivePanel.SetBuyRevive");
+        Wait(3);
+        Assert.DoesNotContain("[RevivePanel]", Screen());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, Items(1));
+        Assert.Equal(1, gm.reviveTimes);
+        Assert.True(gm.Player.m_flags.m_hp > 0);
+    }
+
+    [Fact]
+    public void J61_Revive_NotEnoughDiamondsIsRefused()
+    {
+        GameManager gm = StartRun();
+        LItemManager.Instance.AddItem(1, 49 - Items(1));
+        Die();
+        Do("RevivePanel.SetBuyRevive");
+        Wait(0.5f);
+        Assert.Equal("钻石不足", MessageText());
+        Assert.Contains("[RevivePanel]", Screen());
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(49, Items(1));
+        Assert.Equal(0, gm.reviveTimes);
+    }
+
+    static string MessageText()
+    {
+        GameObject message = GameObject.Find("MessageController");
+        return message == null ? "" : message.GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void J61_Revive_SpecialUserBuysTheShortfall_UnpaidStaysDeadPaidRevives()
+    {
+        GameManager gm = StartRun();
+        UImgr.instance.isSpecialUser = true;
+        Die();
+        Do("RevivePanel.SetBuyRevive");
+        Do("SpecialSecondConfirmPanel.SetBtnDone");
+        Wait(1);
+        Assert.Contains("[RevivePanel]", Screen());
+        Assert.Equal(0, gm.reviveTimes);
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(0.5f);
+        Do("RevivePanel.SetBuyRevive");
+        Do("SpecialSecondConfirmPanel.SetBtnDone");
+        Wait(3);
+        Assert.DoesNotContain("[RevivePanel]", Screen());
+        Assert.Equal(1, gm.reviveTimes);
+    }
+
+    [Fact]
+    public void J61_Revive_VideoRevives_DailyLimitRefuses()
+    {
+        GameManager gm = StartRun();
+        Die();
+        Do("RevivePanel.GetVideoAward");
+        Wait(3);
+        Assert.DoesNotContain("[RevivePanel]", Screen());
+        Assert.Equal(1, gm.reviveTimes);
+        PlayerPrefs.SetInt("GMGSDK_video_" + System.DateTime.Now.ToString("yyyyMMdd"), GMGSDK.VideoLimitPerDay);
+        Die();
+        Do("RevivePanel.GetVideoAward");
+        Assert.Equal("视频已达上限，明日再来！", MessageText());
+        Assert.Contains("[RevivePanel]", Screen());
+    }
+
+    [Fact]
+    public void J61_GiveUp_LevelGoesHome()
+    {
+        StartRun();
+        Die();
+        Do("RevivePanel.SetCancelRevive");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain("[RevivePanel]", Screen());
+        Home();
+        Assert.True(UImgr.isBackFromFight);
+        Assert.Equal(0, LPlayerUtils.GetInt("passLevelNum", 0));
+    }
+
+    [Fact]
+    public void J62_TreasureChest_OpensWithOneAwardAStar()
+    {
+        StartRun();
+        Win(6000);
+        Do("SuccessPanel.SetBtnContinue");
+        Wait(1.5f);
+        Assert.Contains("[TreasureOpenPanel]", Screen());
+        Assert.True(TreasureOpenPanel.instance.treasureModels[2].activeSelf);
+        Assert.True(TreasureOpenPanel.instance.btnOpenTreasure.activeSelf);
+        Do("TreasureOpenPanel.SetOpenTreasure");
+        Wait(3);
+        Assert.True(UImgr.instance.autoBackToMainCity);
+        Assert.Equal(3, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Home();
+        Assert.True(UImgr.isBackFromFight);
+    }
+
+    [Fact]
+    public void J62_Endless_CompletedChallengesListedBeforeTheChest()
+    {
+        StartRun(LevelType.Endless);
+        Wait(1);
+        Achievement done = AchievementDataMgr.instance.allAchievements.Find(x => (AchievementType)x.achievementId == AchievementDataMgr.curAchievementId);
+        GameManager.instance.AddAchievemetnNum(AchievementDataMgr.curAchievementId, done.count);
+        Die();
+        Do("RevivePanel.SetCancelRevive");
+        Wait(11);
+        Do("SuccessPanel.SetBtnContinue");
+        Wait(0.2f);
+        Assert.Contains("[TreasureOpenPanel] " + done.description[0] + done.count + done.description[1], Screen());
+        Assert.True(WaitFor(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf));
+        Assert.True(TreasureOpenPanel.instance.treasureModels[0].activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void J63_Rank_ExpAndStageAfterRun_StageUpShownAtHome()
+    {
+        StartRun();
+        int score = Win(100);
+        Assert.Contains(score + "/200", Screen());
+        Assert.Equal(score, RankDataMgr.instance.curRankExp);
+        Assert.Equal(3 - score / 66, RankDataMgr.instance.curRankStage);
+        Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Wait(1.5f);
+        Assert.True(RankUpgradePanel.instance.rankStageUpgradeObj.activeSelf);
+        Wait(2);
+        Assert.DoesNotContain("[RankUpgradePanel]", Screen());
+        Assert.Equal(RankUpgradType.None, RankDataMgr.instance.rankUpgradeType);
+    }
+
+    [Fact]
+    public void J63_Rank_ReachingTheNextRankLevelsUp()
+    {
+        RankDataMgr.instance.curRankExp = 150;
+        StartRun();
+        Win(500);
+        Assert.Equal(1, RankDataMgr.instance.curRankLevel);
+        Assert.Equal(0, RankDataMgr.instance.curRankExp);
+        Assert.Equal(RankUpgradType.RankUpgrade, RankDataMgr.instance.rankUpgradeType);
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Wait(1.5f);
+        Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
+        Wait(2);
+        Assert.DoesNotContain("[RankUpgradePanel]", Screen());
+        Assert.Equal(1, RankDataMgr.instance.oldRankLevel);
+    }
+
+    [Fact]
+    public void J63_RankLadder_MarksTheCurrentRank()
+    {
+        Home();
+        RankDataMgr.instance.curRankLevel = 2;
+        Do("SelectRolePanelMgr.SetEnterRankInfoPanel");
+        Assert.False(RankInfoPanel.instance.arrowTran.gameObject.activeSelf);
+        Wait(2.5f);
+        Assert.True(RankInfoPanel.instance.arrowTran.gameObject.activeSelf);
+        Assert.Equal(RankInfoPanel.instance.arrowPos[2].position, RankInfoPanel.instance.arrowTran.position);
+        Do("RankInfoPanel.SetBackFunc");
+        Assert.DoesNotContain("[RankInfoPanel]", Screen());
+    }
+}

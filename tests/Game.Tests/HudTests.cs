@@ -1,0 +1,250 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class HudTests : GameTest
+{
+    static FightUIPanelMgr Hud { get { return FightUIPanelMgr.instance; } }
+
+    // From the level select (or the pre-game screen for Endless) into a run, as a player gets there.
+    static void StartRun(int level, LevelType type = LevelType.Normal)
+    {
+        Wait(3);
+        UImgr.instance.guideIndex = GuideIndex.None;
+        LItemManager.Instance.AddItem(4, level - LItemManager.Instance.GetItem(4).Count);
+        if (type == LevelType.Endless)
+        {
+            UImgr.instance.currentLevelType = LevelType.Endless;
+            Do("PreGamePanelMgr.SetOpenSelf");
+        }
+        else
+        {
+            Do("SelectLevelPanelMgr.SetOpenSelf");
+            SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
+        }
+        Do("PreGamePanelMgr.SetStartGame");
+        Wait(3);
+        Assert.True(Hud.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J28_HudSetUp_StarScoresAndFullHp()
+    {
+        StartRun(2);
+        var star = LevelStarDataMgr.instance.GetLevelStarStandar(1);
+        Assert.Equal(star.firstStarStandar.ToString(), Hud.scoreOfEachStar[0].text);
+        Assert.Equal(star.thirdStarStandar.ToString(), Hud.scoreOfEachStar[2].text);
+        Assert.False(Hud.theHighestScorePanel.activeSelf);
+        int maxHp = (int)GameManager.instance.Player.m_flags.m_maxHp;
+        Assert.Contains("[RoleInfoPanelMgr] " + maxHp + "/" + maxHp, Screen());
+    }
+
+    [Fact]
+    public void J29_ScoreCoinsAndDashBonus()
+    {
+        StartRun(1);
+        int before = GameManager.instance.GetScore();
+        GameManager.instance.AddScore(50);
+        Assert.Equal((before + 50).ToString(), Hud.gameScore.text);
+        Assert.Contains(Hud.GetComponentsInChildren<AddScorePanel>(), p => p.addScoreText.text == "50");
+        GameManager.instance.AddCoin(3);
+        Assert.Equal("3", Hud.gotCoinText.text);
+        Assert.Equal(3, UImgr.instance.gotCoinThinsLevel);
+        Hud.SetBeginOverWall();
+        Wait(1);
+        before = GameManager.instance.GetScore();
+        Hud.SetEndOverWall();
+        Assert.InRange(GameManager.instance.GetScore() - before, 104, 106);
+        Wait(1.1f);
+        Assert.False(Hud.overWallPanel.activeSelf);
+    }
+
+    [Fact]
+    public void J30_KillCombo_CountsStagesAndResetsOnHurt()
+    {
+        StartRun(1);
+        for (int i = 0; i < 5; i++) Hud.SetShowLastKillPanel();
+        LastKillPanel combo = Hud.lastKillPanel.GetComponent<LastKillPanel>();
+        Assert.Equal(5, combo.skillNum);
+        Assert.True(Hud.stageimgs[0].gameObject.activeSelf);
+        Hud.SetResetLastKillPanel();
+        Wait(0.6f);
+        Assert.False(Hud.lastKillPanel.activeSelf);
+        Hud.SetShowLastKillPanel();
+        Assert.Equal(1, combo.skillNum);
+    }
+
+    [Fact]
+    public void J30_KillCombo_105ShowsItsTensZero()
+    {
+        StartRun(1);
+        for (int i = 0; i < 105; i++) Hud.SetShowLastKillPanel();
+        Image[] digits = Hud.lastKillPanel.GetComponent<LastKillPanel>().skillNumImgs;
+        Assert.True(digits[0].gameObject.activeSelf);
+        Assert.True(digits[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J31_MountEnergyAndHpBars()
+    {
+        StartRun(1);
+        Hud.SetRefreshMountEnergy(30, 60);
+        Assert.Equal("50%", Hud.mountEnergyPercent.text);
+        Assert.Equal(100f, Hud.mountEnergySchdule.sizeDelta.x, 1);
+        Hud.SetRefreshMountHp(20, 80);
+        Assert.Equal("20", Hud.mountHpText.text);
+        Assert.Equal(50f, Hud.mountHpSchdule.sizeDelta.x, 1);
+        Assert.False(Hud.mountEnergyPanel.activeSelf);
+        Hud.SetTrialMountHp(0);
+        Assert.Equal("试用中", Hud.mountHpText.text);
+    }
+
+    [Fact]
+    public void J32_Pause_ResumeThenQuitToMainCity()
+    {
+        StartRun(1);
+        Do("FightUIPanelMgr.SetToWhetherContinuePanel");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("[TipPanel]", Screen());
+        Wait(0.3f);
+        Do("TipPanel.SetBtnNo");
+        Assert.Equal(1f, Time.timeScale);
+        Wait(0.5f);
+        Do("FightUIPanelMgr.SetToWhetherContinuePanel");
+        Wait(0.3f);
+        Do("TipPanel.SetBtnYes");
+        Wait(0.3f);
+        Do("SecondTipPanel.SetConfirmFunc");
+        Wait(4);
+        Assert.Equal("main", SceneManager.GetActiveScene().name);
+        Assert.Contains("[SelectRolePanelMgr]", Screen());
+        Assert.DoesNotContain("[FightUIPanelMgr]", Screen());
+    }
+
+    [Fact]
+    public void J32_PauseSettings_SwapJumpAndAttackAndSaveIt()
+    {
+        StartRun(1);
+        Vector3 jump = Hud.btnJump.localPosition;
+        Do("FightUIPanelMgr.SetToWhetherContinuePanel");
+        Do("TipPanel.SetRightBtnExchange");
+        Assert.Equal(jump, Hud.btnAttack.localPosition);
+        Assert.Equal(1, LPlayerUtils.GetInt("operationDefaultDirect", 0));
+        Assert.True(TipPanel.instance.selectedDirect[1].activeSelf);
+    }
+
+    [Fact]
+    public void J33_ChangeHero_OpensTheVipPackAndPauses()
+    {
+        StartRun(1);
+        Do("FightUIPanelMgr.SetBtnChangeRoleFunc");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(UImgr.instance.isOpenPackagePanelInFighting);
+        Assert.Contains("[PackagePanel]", Screen());
+    }
+
+    [Fact]
+    public void J33_PackButton_OpensOnePackOnce()
+    {
+        StartRun(1);
+        int panels = UImgr.instance.curOpenedPanels.Count;
+        Do("FightUIPanelMgr.SetEnterPackagePanle");
+        Assert.Equal(panels + 1, UImgr.instance.curOpenedPanels.Count);
+    }
+
+    [Fact]
+    public void J34_CastSkill_CutInThenCooldown()
+    {
+        StartRun(1);
+        Do("FightUIPanelMgr.SetCastSkill");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(PlayerSkillCDController.instance.canCastSkill);
+        Assert.True(Hud.playerSkillImgShowPanel.activeSelf);
+        Wait(2);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Hud.playerSkillImgShowPanel.activeSelf);
+        Assert.True(PlayerSkillCDController.instance.cdText.gameObject.activeSelf);
+        Wait(6);
+        Assert.True(PlayerSkillCDController.instance.canCastSkill);
+    }
+
+    [Fact]
+    public void J34_CastSkill_RefusedInABossLevel()
+    {
+        StartRun(5);
+        Do("FightUIPanelMgr.SetCastSkill");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(PlayerSkillCDController.instance.canCastSkill);
+        Assert.Equal("此模式下不能释放该技能", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
+    }
+
+    [Fact]
+    public void J34_FullLevelWeapon_CutsEveryCooldown()
+    {
+        Wait(1);
+        LItemManager.Instance.UpgradeItemTo(WeaponDataMgr.instance.GetCurWeaponData().itemId, WeaponDataMgr.maxGrade);
+        StartRun(1);
+        for (int i = 0; i < 2; i++)
+        {
+            Do("FightUIPanelMgr.SetCastSkill");
+            Wait(2);
+            Wait(4);
+            Assert.True(PlayerSkillCDController.instance.canCastSkill);
+        }
+    }
+
+    [Fact]
+    public void J35_HurtFlashAndPartsSlideOut()
+    {
+        StartRun(1);
+        Hud.SetShowHurtImg();
+        Assert.True(Hud.playerHurtImg.gameObject.activeSelf);
+        float top = Hud.allParts[0].localPosition.y;
+        Hud.SetDisappearEveryPart();
+        Wait(1.1f);
+        Assert.False(Hud.playerHurtImg.gameObject.activeSelf);
+        Assert.Equal(top + 500, Hud.allParts[0].localPosition.y, 1);
+        Hud.SetAppearEveryPart();
+        Wait(0.6f);
+        Assert.Equal(top, Hud.allParts[0].localPosition.y, 1);
+        Assert.False(Hud.fightUIPanelBackImg.activeSelf);
+    }
+
+    [Fact]
+    public void J36_BossHpBarAndIntroduction()
+    {
+        StartRun(5);
+        BossDataMgr.instance.currentBossType = BossType.GayBoss;
+        float max = BossDataMgr.instance.GetBossMaxHp();
+        GameHelper.SetActiveSafely(Hud.bossHpPanel, true);
+        Assert.Contains(max + "/" + max, Screen());
+        Assert.Contains(BossDataMgr.instance.GetBossData().bossName, Screen());
+        BossHpController.instance.SetRefreshBossHp(max / 2);
+        Assert.Contains(max / 2 + "/" + max, Screen());
+        Assert.Equal(0.5f, BossHpController.instance.bossHpSchdule.fillAmount, 2);
+        Hud.SetShowBossIntroduction();
+        Wait(0.5f);
+        Assert.Equal(0f, Hud.bossIntroductionPanel.transform.localPosition.x, 1);
+        Wait(2);
+        Assert.False(Hud.bossIntroductionPanel.activeSelf);
+    }
+
+    [Fact]
+    public void J37_EndlessChallenge_CompletesAndDrawsTheNext()
+    {
+        StartRun(1, LevelType.Endless);
+        Assert.True(Hud.achievementPanel.activeSelf);
+        Assert.True(Hud.theHighestScorePanel.activeSelf);
+        AchievementType first = AchievementDataMgr.curAchievementId;
+        string text = Hud.achievementDiscription.text;
+        Assert.NotEqual(AchievementType.None, first);
+        Achievement achi = AchievementDataMgr.instance.allAchievements.First(a => (AchievementType)a.achievementId == first);
+        GameManager.instance.AddAchievemetnNum(first, achi.count);
+        Assert.Single(AchievementDataMgr.instance.completeAchievements);
+        Wait(3);
+        Assert.NotEqual(first, AchievementDataMgr.curAchievementId);
+        Assert.NotEqual(text, Hud.achievementDiscription.text);
+    }
+}

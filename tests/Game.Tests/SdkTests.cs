@@ -1,0 +1,173 @@
+// The SDK layer (J64-J70): payment, price table, the native payment SDK, ads, saved data and the error log.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class SdkTests : GameTest
+{
+    static int Count(int itemid)
+    {
+        return LItemManager.Instance.GetItem(itemid).Count;
+    }
+
+    static void SetCount(int itemid, int count)
+    {
+        LItemManager.Instance.AddItem(itemid, count - Count(itemid));
+    }
+
+    [Fact]
+    public void J64_Payment_PaidFullLevelUpgradesTheHeroAndIsCounted()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        PayResult got = null;
+        int charge = 0;
+        UImgr.instance.SetOneKeyFullLevel(1001, 5, (r, c, t) => { got = r; charge = c; });
+        Wait(0.2f);
+        Assert.Equal(PayResultCode.计费成功, got.code);
+        Assert.Equal(18, charge);
+        Assert.Equal(5, LItemManager.Instance.GetItem(1001).level);
+        Assert.Equal(20f, LPayment.Instance.TodayPay);
+        Assert.Equal(1, LPayment.Instance.GetPaySuccessTimes(18));
+    }
+
+    [Fact]
+    public void J64_Payment_UnpaidEndsFailedAndASecondChargeMeanwhileIsRefused()
+    {
+        Wait(1);
+        PayResult first = null, second = null;
+        UImgr.instance.SetBuyThingPassSDK(1002, 1, true, (r, c, t) => first = r);
+        UImgr.instance.SetBuyThingPassSDK(1003, 1, true, (r, c, t) => second = r);
+        Assert.Equal(PayResultCode.计费中, second.code);
+        Wait(0.2f);
+        Assert.Equal(PayResultCode.计费失败, first.code);
+        Assert.True(LPayment.Instance.IsCanPay);
+        Assert.Equal(0, Count(1002));
+        Assert.Equal(0f, LPayment.Instance.TotalPay);
+    }
+
+    [Fact]
+    public void J64_Currency_CoinPriceIsTakenFromTheInventoryOrRefused()
+    {
+        Wait(1);
+        LItemManager.Instance.AddItem(101, 1);
+        SetCount(2, 1999);
+        PayResult got = null;
+        UImgr.instance.SetUpgrade(101, 2, (r, c, t) => got = r);
+        Assert.Equal(PayResultCode.计费失败, got.code);
+        Assert.Equal("金币不足", got.message);
+        Assert.Equal(1999, Count(2));
+        Assert.Equal(1, LItemManager.Instance.GetItem(101).level);
+        SetCount(2, 2000);
+        UImgr.instance.SetUpgrade(101, 2, (r, c, t) => got = r);
+        Assert.Equal(PayResultCode.计费成功, got.code);
+        Assert.Equal(0, Count(2));
+        Assert.Equal(2, LItemManager.Instance.GetItem(101).level);
+    }
+
+    [Fact]
+    public void J64_Currency_EnoughFragmentsPayInsteadOfDiamonds()
+    {
+        Wait(1);
+        SetCount(1, 300);
+        SetCount(601, 30);
+        UImgr.instance.SetBuyThingPassSDK(101, 1, true, null);
+        Assert.Equal(1, Count(101));
+        Assert.Equal(0, Count(601));
+        Assert.Equal(300, Count(1));
+        SetCount(602, 29);
+        UImgr.instance.SetBuyThingPassSDK(102, 1, true, null);
+        Assert.Equal(1, Count(102));
+        Assert.Equal(29, Count(602));
+        Assert.Equal(0, Count(1));
+    }
+
+    [Fact]
+    public void J65_PriceTable_FirstEntryAtLeastTheCountAndItsFallbacks()
+    {
+        Wait(1);
+        LPayItem item = LPaymentConfigManager.GetPayConfigItem(1, 600, DealPayReason.购买);
+        Assert.Equal(1100, item.count);
+        Assert.Equal(10f, item.priceInRMB);
+        Assert.Equal(4000, LPaymentConfigManager.GetPayConfigItem(1, 99999, DealPayReason.购买).count);
+        Assert.Null(LPaymentConfigManager.GetPayConfigItem(1, 600, DealPayReason.购买, true));
+        Assert.Null(LPaymentConfigManager.GetPayConfigItem(101, 9, DealPayReason.升级));
+        Assert.Equal(3000, LPaymentConfigManager.GetPayConfigItem(101, 3, DealPayReason.升级).priceInCoin);
+        PayResult got = null;
+        LPayment.Instance.StartBuyItem(999, 1, (r, c, t) => got = r, LogData.Get(LPayReason.购买, 999, 1), false);
+        Assert.Equal(PayResultCode.配置未找到, got.code);
+    }
+
+    [Fact]
+    public void J66_NativeSdk_AnswersTheChargeThroughTheJavaInterface()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        int code = 0;
+        LJavaInterface.self.OnPayResultHandle += (c, id, price) => code = c;
+        PayResult got = null;
+        LPayment.Instance.StartBuyCharge(12, (r, c, t) => got = r, null, LogData.Get(LPayReason.购买, 506, 1), false);
+        Wait(0.1f);
+        Assert.Equal(LPaymentResultCode.PAYMENT_SUCCESS, code);
+        Assert.Equal("计费点12支付成功", got.message);
+        Assert.False(LPayment.Instance.paySDK.IsCMCard);
+    }
+
+    [Fact]
+    public void J67_Ads_RewardedVideoRunsTheRewardThenTheFailureAtTheDailyLimit()
+    {
+        Wait(1);
+        int ok = 0, fail = 0;
+        for (int i = 0; i < GMGSDK.VideoLimitPerDay; i++)
+        {
+            SDKManager.instance.OnVideoGiftPackgeClick(-2, () => ok++, () => fail++);
+        }
+        Assert.Equal(AdPlayResultCode.AD_PLAY_COMPLETED, SDKManager.instance.adResType);
+        Assert.False(SDKManager.instance.OnVideoGiftPackgeClick(-2, () => ok++, () => fail++));
+        Assert.Equal(GMGSDK.VideoLimitPerDay, ok);
+        Assert.Equal(1, fail);
+        Assert.Equal(AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY, SDKManager.instance.adResType);
+    }
+
+    [Fact]
+    public void J68_SdkCallback_ReportsTheUserData()
+    {
+        SDKCallbackImpl callback = new SDKCallbackImpl();
+        Assert.Equal("100_1_5,101_1_3,102_1_1,103_0_0,104_0_0", callback.GetUserData());
+        Assert.Equal(111, callback.GetMaxScore());
+    }
+
+    [Fact]
+    public void J69_SavedData_SurvivesARestart()
+    {
+        Wait(1);
+        LPlayerUtils.Save("shop_int", 42);
+        LPlayerUtils.Save("shop_float", 1.5f);
+        LPlayerUtils.Save("shop_string", "钻石");
+        Boot.Start();
+        Wait(1);
+        Assert.Equal(42, LPlayerUtils.GetInt("shop_int", 0));
+        Assert.Equal(1.5f, LPlayerUtils.GetFloat("shop_float", 0));
+        Assert.Equal("钻石", LPlayerUtils.GetString("shop_string", ""));
+        Assert.False(LPlayerUtils.HasKey("shop_none"));
+    }
+
+    [Fact]
+    public void J69_SavedData_TextThatIsNoNumberReadsAsTheDefault()
+    {
+        Wait(1);
+        LPlayerUtils.Save("shop_text", "abc");
+        Assert.Equal(7, LPlayerUtils.GetInt("shop_text", 7));
+        Assert.Equal(2.5f, LPlayerUtils.GetFloat("shop_text", 2.5f));
+    }
+
+    [Fact]
+    public void J70_ErrorLog_CrashLogsGoOnceToTheService()
+    {
+        Wait(1);
+        string mark = Guid.NewGuid().ToString();
+        Debug.LogError("StackOverflowException " + mark);
+        Debug.LogError("plain error " + mark);
+        Assert.Single(LAldenia.Instance.errorLogs.FindAll(l => l.Contains(mark)));
+    }
+}

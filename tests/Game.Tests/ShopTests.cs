@@ -1,0 +1,195 @@
+// Shop, gifts and purchases (J18-J24), played through the panels' own buttons.
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShopTests : GameTest
+{
+    static int Count(int itemid)
+    {
+        return LItemManager.Instance.GetItem(itemid).Count;
+    }
+
+    static string Message()
+    {
+        GameObject toast = GameObject.Find("MessageController");
+        return toast == null ? "" : toast.GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void J18_Shop_PaidDiamondsAreGivenAndCounted()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        int diamonds = Count(1);
+        Do("ShopPanel.SetOpenSelf");
+        Do("ShopPanel.SetBuyThing 1");
+        Wait(0.2f);
+        Assert.Equal(diamonds + 1100, Count(1));
+        Assert.Contains("钻石x1100", Screen());
+        Assert.Equal(10f, LPayment.Instance.TotalPay);
+        Assert.Equal(1, LPayment.Instance.GetPaySuccessTimes(2));
+    }
+
+    [Fact]
+    public void J18_Shop_UnpaidPurchaseGivesNothingAndFreesThePayment()
+    {
+        Wait(1);
+        int diamonds = Count(1), coins = Count(2);
+        Do("ShopPanel.SetOpenSelf");
+        Do("ShopPanel.SetBuyThing 0");
+        Wait(0.2f);
+        Assert.Equal(diamonds, Count(1));
+        Assert.DoesNotContain("[GainThingPanel]", Screen());
+        Assert.Equal(0f, LPayment.Instance.TotalPay);
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Do("ShopPanel.SetBuyThing 4");
+        Wait(0.2f);
+        Assert.Equal(coins + 25000, Count(2));
+    }
+
+    [Fact]
+    public void J19_PackagePanel_PageRightAndBuyThePack()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        Do("PackagePanel.SetOpenSelf 0");
+        Assert.Contains("礼包1", Screen());
+        Do("PackagePanel.SetBtnRight");
+        Wait(1);
+        Assert.Contains("礼包2", Screen());
+        Do("PackageController.SetBuyPackage");
+        Wait(0.2f);
+        Assert.True(PackageDataMgr.instance.SetJudgePackageIsHave(1));
+        Assert.Equal(202, MountDataMgr.instance.GetMountData(MountDataMgr.instance.curMountId).itemId);
+        Assert.Contains("已购买", Screen());
+        Assert.Contains("超级摩托x1 | 宠物2x1 | 翅膀2x1", Screen());
+    }
+
+    [Fact]
+    public void J19_PackagePanel_VipMakesTheHeroesOwnedAndClosesThePanel()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        Do("PackagePanel.SetOpenSelf 4");
+        Do("PackageController.SetBuyPackage");
+        Wait(0.2f);
+        Assert.True(UImgr.instance.isVip && UImgr.instance.isBuyVip);
+        Assert.Equal(1, Count(1003));
+        Assert.DoesNotContain("[PackagePanel]", Screen());
+        Assert.Contains("英雄2x1 | 英雄3x1 | 英雄4x1", Screen());
+    }
+
+    [Fact]
+    public void J20_OneYuanGift_PaidGivesTheGoodsAndRunsTheCallbackOnce()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        int coins = Count(2), calls = 0;
+        OneYuanPanel.SetOpenSelf(() => calls++);
+        Do("OneYuanPanel.SetBuyGift");
+        Wait(0.2f);
+        Assert.Equal(1, calls);
+        Assert.Equal(coins + 8000, Count(2));
+        Assert.Equal(20, Count(705));
+        Assert.DoesNotContain("[OneYuanPanel]", Screen());
+        Assert.Contains("钻石x80 | 坐骑5碎片x20", Screen());
+    }
+
+    [Fact]
+    public void J20_PennyGift_UnpaidKeepsThePanelAndSkipsTheCallback()
+    {
+        Wait(1);
+        int calls = 0;
+        PennyPanel.SetOpenSelf(() => calls++);
+        Do("PennyPanel.SetBuyGift");
+        Wait(0.2f);
+        Assert.Equal(0, calls);
+        Assert.Equal(0, Count(508));
+        Assert.Contains("[PennyPanel]", Screen());
+    }
+
+    [Fact]
+    public void J21_HeroSelect_OffersVipThenPackThenOneYuanThenEnds()
+    {
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        Assert.True(SelectRolePanelMgr.instance.SetJudgeAutoEnterGiftPanel(GiftPath.Path_ToSelectRolePanel));
+        Assert.Contains("至尊VIP", Screen());
+        Do("PackagePanel.SetBackFunc");
+        Assert.Contains("礼包4", Screen());
+        Wait(0.5f);
+        Do("PackagePanel.SetBackFunc");
+        Assert.Contains("[OneYuanPanel]", Screen());
+        Do("OneYuanPanel.SetBackFunc");
+        Assert.False(UImgr.instance.autoEnterPackagePanel);
+        Assert.Empty(ShowGiftBox.instance.hadShowGiftIndexs);
+    }
+
+    [Fact]
+    public void J22_GainThing_StacksItemsAndClosesThenRunsTheNextPanel()
+    {
+        Wait(1);
+        int next = 0;
+        UImgr.instance.autoToNextPanel = () => next++;
+        GainThingPanel.SetOpenSelf(2, 500);
+        GainThingPanel.SetOpenSelf(601, 3);
+        Assert.Contains("恭喜获得 | 金币x500 | 宠物1碎片x3", Screen());
+        Do("GainThingPanel.SetBackFunc");
+        Wait(0.5f);
+        Assert.DoesNotContain("[GainThingPanel]", Screen());
+        Assert.Equal(1, next);
+    }
+
+    [Fact]
+    public void J22_GainThing_CallsBeyondTheSlotsAreDropped()
+    {
+        Wait(1);
+        for (int i = 1; i <= 6; i++)
+        {
+            GainThingPanel.SetOpenSelf(2, i);
+        }
+        Assert.Contains("金币x4", Screen());
+        Assert.DoesNotContain("金币x5", Screen());
+    }
+
+    [Fact]
+    public void J23_SpecialUser_ConfirmsBeforePaying()
+    {
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(1);
+        UImgr.instance.isSpecialUser = true;
+        int diamonds = Count(1);
+        Do("ShopPanel.SetOpenSelf");
+        Do("ShopPanel.SetBuyThing 0");
+        Assert.Contains("购买 | 5元 | 钻石x500", Screen());
+        Do("SpecialSecondConfirmPanel.SetBtnExit");
+        Wait(0.2f);
+        Assert.Equal(diamonds, Count(1));
+        Do("ShopPanel.SetBuyThing 0");
+        Do("SpecialSecondConfirmPanel.SetBtnDone");
+        Wait(0.2f);
+        Assert.Equal(diamonds + 500, Count(1));
+        Assert.DoesNotContain("[SpecialSecondConfirmPanel]", Screen());
+    }
+
+    [Fact]
+    public void J24_Video_GivesTenDiamondsUntilTheDailyLimit()
+    {
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        int diamonds = Count(1);
+        Do("SelectRolePanelMgr.GetVideoAward");
+        Assert.Equal(diamonds + 10, Count(1));
+        Assert.Contains("钻石x10", Screen());
+        for (int i = 1; i < GMGSDK.VideoLimitPerDay; i++)
+        {
+            Do("SelectRolePanelMgr.GetVideoAward");
+        }
+        Do("SelectRolePanelMgr.GetVideoAward");
+        Assert.Equal(diamonds + 10 * GMGSDK.VideoLimitPerDay, Count(1));
+        Assert.Equal("视频已达上限，明日再来！", Message());
+    }
+}
