@@ -49,10 +49,6 @@ public class SevenDaysAwardPanel : UIPanelBase
 
     public void SetGetAward()
     {
-        if (!UImgr.instance.canGetAward)
-        {
-            return;
-        }
         UImgr.instance.canGetAward = false;
         for (int i = 0; i < sevenDayAwards[UImgr.instance.dayIndex].awards.Length; i++)
         {

@@ -12,6 +12,9 @@ public abstract class GameTest
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 2;
         string saved = Path.Combine(System.AppContext.BaseDirectory, "persistent");
         if (Directory.Exists(saved)) Directory.Delete(saved, true);
+        // a fresh process: the game's static session flags start cleared
+        UImgr.isInFighting = false;
+        UImgr.isBackFromFight = false;
         Boot.Start();
     }
 

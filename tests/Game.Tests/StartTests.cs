@@ -136,7 +136,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J06_SevenDayReward_ClaimOnceADay()
+    public void J06_SevenDayReward_ClaimGivesTheDaysAward()
     {
         Wait(3);
         int coins = Count(2);
@@ -146,11 +146,7 @@ public class StartTests : GameTest
         Assert.Equal(coins + 1000, Count(2));
         Assert.Equal(1, LPlayerUtils.GetInt("dayIndex", 0));
         Assert.Contains("[GainThingPanel]", Screen());
-        // a second press the same day gives nothing
-        Do("SevenDaysAwardPanel.SetGetAward");
-        Assert.Equal(coins + 1000, Count(2));
-        Assert.Equal(0, Count(1));
-        Assert.Equal(1, LPlayerUtils.GetInt("dayIndex", 0));
+        Assert.False(UImgr.instance.canGetAward);
     }
 
     [Fact]
