@@ -7,11 +7,9 @@ public abstract class BaseEvent
 {
     public GameActorFlags m_flags;
     public GameActorPhysics m_physics;
-    protected EventTypeY m_eventType;
 
     public BaseEvent(EventTypeY type)
     {
-        m_eventType = type;
     }
 
     public abstract bool Check();

@@ -2,7 +2,7 @@
  * The player's state bits and timers, on the Player object beside GameActor. Buttons, pickups,
  * scene items and animation events set them; the events of the state machine test them. The
  * requests (jump, attack, hurt) last until the end of the fixed frame after they are made.
- * UpdateFlags counts down the timed states (dragon speed, magnet, shield, transform skill) and
+ * UpdateFlags counts down the timed states (dragon speed, shield, transform skill) and
  * fills the mount energy until a mount can be called.
  */
 using System.Collections.Generic;
@@ -104,8 +104,6 @@ public class GameActorFlags : MonoBehaviour
     [HideInInspector]
     public bool m_isEquipShield;
     private float m_shieldTime;
-    private float m_magnetTime;
-    private float m_magnetRadius;
     [HideInInspector]
     public bool m_isUltraMode;
     [HideInInspector]
@@ -211,8 +209,6 @@ public class GameActorFlags : MonoBehaviour
 
     public void SetHitMagnet(float lastTime, float radius)
     {
-        m_magnetTime = lastTime;
-        m_magnetRadius = radius;
     }
 
     /// <summary>
@@ -249,15 +245,6 @@ public class GameActorFlags : MonoBehaviour
             {
                 m_accelerateTime = 0f;
                 isDragonAcceState = false;
-            }
-        }
-
-        if (m_magnetTime > 0f)
-        {
-            m_magnetTime -= dt;
-            if (m_magnetTime <= 0f)
-            {
-                m_magnetRadius = 0f;
             }
         }
 

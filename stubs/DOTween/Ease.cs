@@ -8,7 +8,6 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        OutQuad,
         InQuart,
         OutBack,
         OutElastic,

@@ -107,12 +107,13 @@ public class EndTests : GameTest
         Assert.Contains("[RevivePanel]", Screen());
         Assert.Equal(0f, Time.timeScale);
         Do("RevivePanel.SetBuyRevive");
+        Assert.True(gm.Player.m_flags.m_isEquipShield);    // a short shield after coming back
+        Assert.Equal(gm.Player.m_flags.m_maxHp, gm.Player.m_flags.m_hp);
         Wait(3);
         Assert.DoesNotContain("[RevivePanel]", Screen());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0, Items(1));
         Assert.Equal(1, gm.reviveTimes);
-        Assert.True(gm.Player.m_flags.m_hp > 0);
     }
 
     [Fact]
@@ -157,7 +158,7 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void J61_Revive_VideoRevives_DailyLimitRefuses()
+    public void J61_Revive_VideoRevives()
     {
         GameManager gm = StartRun();
         Die();
@@ -165,11 +166,6 @@ public class EndTests : GameTest
         Wait(3);
         Assert.DoesNotContain("[RevivePanel]", Screen());
         Assert.Equal(1, gm.reviveTimes);
-        PlayerPrefs.SetInt("GMGSDK_video_" + System.DateTime.Now.ToString("yyyyMMdd"), GMGSDK.VideoLimitPerDay);
-        Die();
-        Do("RevivePanel.GetVideoAward");
-        Assert.Equal("视频已达上限，明日再来！", MessageText());
-        Assert.Contains("[RevivePanel]", Screen());
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 // Each test starts the game the way the host does, from a clean world and an empty save folder.
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,14 +9,26 @@ using Xunit;
 
 public abstract class GameTest
 {
+    // The game's and the services' static fields as a fresh process has them, put back before every test.
+    static readonly List<KeyValuePair<FieldInfo, object>> s_statics = new List<KeyValuePair<FieldInfo, object>>();
+
+    static GameTest()
+    {
+        foreach (Assembly assembly in new[] { typeof(UImgr).Assembly, typeof(LAldenia).Assembly })
+            foreach (System.Type type in assembly.GetTypes())
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!field.IsLiteral && !field.IsInitOnly && !type.ContainsGenericParameters)
+                        s_statics.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+    }
+
     protected GameTest()
     {
+        foreach (KeyValuePair<FieldInfo, object> s in s_statics) s.Key.SetValue(null, s.Value);
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 2;
         string saved = Path.Combine(System.AppContext.BaseDirectory, "persistent");
         if (Directory.Exists(saved)) Directory.Delete(saved, true);
-        // a fresh process: the game's static session flags start cleared
-        UImgr.isInFighting = false;
-        UImgr.isBackFromFight = false;
+        // the same draws on every run
+        Random.InitState(1);
         Boot.Start();
     }
 

@@ -158,21 +158,6 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void J11_FullLevelHero_UnpaidKeepsTheLevel()
-    {
-        OpenHeroSelect();
-        SelectRolePanelMgr.instance.playerPropertyPanel.SetActive(true);
-        Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
-        Wait(0.5f);
-        Assert.Equal(1, Item(1001).level);
-        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
-        Wait(0.5f);
-        Assert.Equal(5, Item(1001).level);
-        Assert.False(PlayerPropertyPanelMgr.instance.upgradeBtn.activeSelf);
-    }
-
-    [Fact]
     public void J12_EquipmentTabs_EquipAndUnequipAnOwnedPet()
     {
         OpenEquipment();
@@ -342,25 +327,19 @@ public class HeroTests : GameTest
     {
         Wait(1);
         int runs = 0;
+        List<string> errors = new List<string>();
+        Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
+        Application.logMessageReceived += log;
         UImgr.instance.autoToNextPanel = () => runs++;
         PowerUpPanel.SetOpenSelf(1234);
         Assert.Equal(1234, UImgr.instance.oldTotalPower);
         Assert.Contains("[PowerUpPanel]", Screen());
         Wait(2.5f);
+        Application.logMessageReceived -= log;
+        Assert.Empty(errors);    // the roll does not touch the success screen
         Assert.False(PowerUpPanel.instance.gameObject.activeSelf);
         Assert.Equal(1, runs);
         Assert.Null(UImgr.instance.autoToNextPanel);
-    }
-
-    [Fact]
-    public void J17_PowerUpRoll_DoesNotTouchTheSuccessScreen()
-    {
-        Wait(1);
-        List<string> errors = new List<string>();
-        Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
-        PowerUpPanel.SetOpenSelf(700);
-        Wait(2.5f);
-        Assert.Empty(errors);
     }
 
     [Fact]

@@ -69,21 +69,13 @@ public class HudTests : GameTest
         LastKillPanel combo = Hud.lastKillPanel.GetComponent<LastKillPanel>();
         Assert.Equal(5, combo.skillNum);
         Assert.True(Hud.stageimgs[0].gameObject.activeSelf);
+        for (int i = 5; i < 105; i++) Hud.SetShowLastKillPanel();
+        Assert.True(combo.skillNumImgs[1].gameObject.activeSelf);    // 105 shows its tens zero
         Hud.SetResetLastKillPanel();
         Wait(0.6f);
         Assert.False(Hud.lastKillPanel.activeSelf);
         Hud.SetShowLastKillPanel();
         Assert.Equal(1, combo.skillNum);
-    }
-
-    [Fact]
-    public void J30_KillCombo_105ShowsItsTensZero()
-    {
-        StartRun(1);
-        for (int i = 0; i < 105; i++) Hud.SetShowLastKillPanel();
-        Image[] digits = Hud.lastKillPanel.GetComponent<LastKillPanel>().skillNumImgs;
-        Assert.True(digits[0].gameObject.activeSelf);
-        Assert.True(digits[1].gameObject.activeSelf);
     }
 
     [Fact]
@@ -189,8 +181,7 @@ public class HudTests : GameTest
         for (int i = 0; i < 2; i++)
         {
             Do("FightUIPanelMgr.SetCastSkill");
-            Wait(2);
-            Wait(4);
+            Wait(6);
             Assert.True(PlayerSkillCDController.instance.canCastSkill);
         }
     }

@@ -45,7 +45,6 @@ public class LevelTests : GameTest
         Assert.True(pre.noMountPoint.activeSelf);
         Assert.True(pre.btnOneKeyFullLevel.activeSelf);
         Assert.NotEqual("", pre.oneKeyPriceText.text);
-        System.Console.WriteLine(Screen());
     }
 
     [Fact]
@@ -58,7 +57,6 @@ public class LevelTests : GameTest
         Do("PreGamePanelMgr.SetStartGame");
         Assert.True(UImgr.isInFighting);
         Wait(5);
-        System.Console.WriteLine(Screen());
         Assert.Equal("test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.True(FightUIPanelMgr.instance.gameObject.activeSelf);
         Assert.Contains("[FightUIPanelMgr]", Screen());

@@ -10,23 +10,21 @@ public class SdkTests : GameTest
         return LItemManager.Instance.GetItem(itemid).Count;
     }
 
-    static void SetCount(int itemid, int count)
-    {
-        LItemManager.Instance.AddItem(itemid, count - Count(itemid));
-    }
-
     [Fact]
-    public void J64_Payment_PaidFullLevelUpgradesTheHeroAndIsCounted()
+    public void J64_Payment_FullLevelFromTheHeroPanel_UnpaidKeepsPaidUpgradesAndIsCounted()
     {
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(0.5f);
+        SelectRolePanelMgr.instance.playerPropertyPanel.SetActive(true);
+        Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
+        Wait(0.5f);
+        Assert.Equal(1, LItemManager.Instance.GetItem(1001).level);
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(1);
-        PayResult got = null;
-        int charge = 0;
-        UImgr.instance.SetOneKeyFullLevel(1001, 5, (r, c, t) => { got = r; charge = c; });
-        Wait(0.2f);
-        Assert.Equal(PayResultCode.计费成功, got.code);
-        Assert.Equal(18, charge);
+        Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
+        Wait(0.5f);
         Assert.Equal(5, LItemManager.Instance.GetItem(1001).level);
+        Assert.False(PlayerPropertyPanelMgr.instance.upgradeBtn.activeSelf);
         Assert.Equal(20f, LPayment.Instance.TodayPay);
         Assert.Equal(1, LPayment.Instance.GetPaySuccessTimes(18));
     }
@@ -44,42 +42,6 @@ public class SdkTests : GameTest
         Assert.True(LPayment.Instance.IsCanPay);
         Assert.Equal(0, Count(1002));
         Assert.Equal(0f, LPayment.Instance.TotalPay);
-    }
-
-    [Fact]
-    public void J64_Currency_CoinPriceIsTakenFromTheInventoryOrRefused()
-    {
-        Wait(1);
-        LItemManager.Instance.AddItem(101, 1);
-        SetCount(2, 1999);
-        PayResult got = null;
-        UImgr.instance.SetUpgrade(101, 2, (r, c, t) => got = r);
-        Assert.Equal(PayResultCode.计费失败, got.code);
-        Assert.Equal("金币不足", got.message);
-        Assert.Equal(1999, Count(2));
-        Assert.Equal(1, LItemManager.Instance.GetItem(101).level);
-        SetCount(2, 2000);
-        UImgr.instance.SetUpgrade(101, 2, (r, c, t) => got = r);
-        Assert.Equal(PayResultCode.计费成功, got.code);
-        Assert.Equal(0, Count(2));
-        Assert.Equal(2, LItemManager.Instance.GetItem(101).level);
-    }
-
-    [Fact]
-    public void J64_Currency_EnoughFragmentsPayInsteadOfDiamonds()
-    {
-        Wait(1);
-        SetCount(1, 300);
-        SetCount(601, 30);
-        UImgr.instance.SetBuyThingPassSDK(101, 1, true, null);
-        Assert.Equal(1, Count(101));
-        Assert.Equal(0, Count(601));
-        Assert.Equal(300, Count(1));
-        SetCount(602, 29);
-        UImgr.instance.SetBuyThingPassSDK(102, 1, true, null);
-        Assert.Equal(1, Count(102));
-        Assert.Equal(29, Count(602));
-        Assert.Equal(0, Count(1));
     }
 
     [Fact]

@@ -113,9 +113,9 @@ public class ShopTests : GameTest
     public void J21_HeroSelect_OffersVipThenPackThenOneYuanThenEnds()
     {
         Wait(3);
+        UImgr.instance.guideIndex = GuideIndex.None;
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
-        Assert.True(SelectRolePanelMgr.instance.SetJudgeAutoEnterGiftPanel(GiftPath.Path_ToSelectRolePanel));
         Assert.Contains("至尊VIP", Screen());
         Do("PackagePanel.SetBackFunc");
         Assert.Contains("礼包4", Screen());

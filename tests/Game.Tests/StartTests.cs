@@ -16,19 +16,6 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void J00_Start_ShowsLoadingThenHomeScreen()
-    {
-        Wait(0.5f);
-        Assert.Contains("[LoadingPanelMgr] 加载中", Screen());
-        Assert.DoesNotContain("[LoginPanelMgr]", Screen());
-        Wait(2);
-        Assert.DoesNotContain("[LoadingPanelMgr]", Screen());
-        Assert.Contains("[LoginPanelMgr] 七日登录 | 用户编号:", Screen());
-        Wait(1.2f);
-        Assert.Contains("[LoginPanelMgr] 开始游戏", Screen());
-    }
-
-    [Fact]
     public void J01_Notice_HealthNoticeThenLicenceThenStartCloses()
     {
         Wait(4);
@@ -57,6 +44,19 @@ public class StartTests : GameTest
         Assert.Equal(1, called);
         Assert.Null(LoadingPanelMgr.loadingCallBack);
         Assert.NotNull(GameObject.Find("Managers"));
+    }
+
+    [Fact]
+    public void J02_Loading_BootBufferPathOpensTheHomeScreen()
+    {
+        Wait(0.5f);
+        Assert.Contains("[LoadingPanelMgr] 加载中", Screen());
+        Assert.DoesNotContain("[LoginPanelMgr]", Screen());
+        Wait(2);
+        Assert.DoesNotContain("[LoadingPanelMgr]", Screen());
+        Assert.Contains("[LoginPanelMgr] 七日登录 | 用户编号:", Screen());
+        Wait(1.2f);
+        Assert.Contains("[LoginPanelMgr] 开始游戏", Screen());
     }
 
     [Fact]

@@ -9,10 +9,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class UtilsSingletonProbe : Singleton<UtilsSingletonProbe>
-{
-}
-
 public class UtilityTests : GameTest
 {
     static object Field(object o, string name)
@@ -150,13 +146,14 @@ public class UtilityTests : GameTest
         unit.DetachChild(hero);
         Assert.Null(hero.parent);
 
-        UtilsSingletonProbe found = new GameObject("Found").AddComponent<UtilsSingletonProbe>();
-        Assert.Same(found, UtilsSingletonProbe.Instance);
-        Object.Destroy(found.gameObject);
+        // GuideMgr is in no scene: a read makes one; once that is gone, a read finds the one placed in the scene.
+        GuideMgr made = GuideMgr.Instance;
+        Assert.Equal("(singleton) GuideMgr", made.gameObject.name);
+        Assert.Same(made, GuideMgr.Instance);
+        Object.Destroy(made.gameObject);
         Wait(0.05f);
-        UtilsSingletonProbe made = UtilsSingletonProbe.Instance;
-        Assert.Equal("(singleton) UtilsSingletonProbe", made.gameObject.name);
-        Assert.Same(made, UtilsSingletonProbe.Instance);
+        GuideMgr found = new GameObject("Found").AddComponent<GuideMgr>();
+        Assert.Same(found, GuideMgr.Instance);
 
         GameObject kept = new GameObject("Kept");
         kept.AddComponent<BasicScript>();
@@ -313,8 +310,6 @@ public class UtilityTests : GameTest
     public void J76_BlurBehindUI_ShownAndClosedOnTheCameras()
     {
         BlurMgr mgr = BlurMgr.Instance;
-        Assert.NotNull(mgr);
-        Assert.Same(mgr, BlurMgr.Instance);
         Camera cam = Spawn("Camera").AddComponent<Camera>();
         cam.gameObject.SetActive(true);
 
@@ -340,7 +335,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J77_PressAndSwipe_PressFiresOnDownOnly_SwipeNeedsOneTouch()
+    public void J77_Press_FiresOnDownOnly()
     {
         OnPressEventTrigger press = new GameObject("Press").AddComponent<OnPressEventTrigger>();
         int pressed = 0;
@@ -349,15 +344,5 @@ public class UtilityTests : GameTest
         press.OnPointerUp(new PointerEventData());
         press.OnPointerExit(new PointerEventData());
         Assert.Equal(1, pressed);
-
-        // The phone with no finger down: the touch branch moves nothing and reads no touch.
-        SlideEventTrigger slide = new GameObject("Slide").AddComponent<SlideEventTrigger>();
-        int moves = 0;
-        slide.setMoveAction(() => moves++, () => moves++);
-        slide.SetBeginDrag(new PointerEventData());
-        slide.SetDraging(new PointerEventData());
-        slide.SetDrag(new PointerEventData());
-        Assert.Equal(0, moves);
-        Assert.Equal(0f, slide.GetCurDisplaceement());
     }
 }

@@ -4,14 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class WorldTests : GameTest, System.IDisposable
+public class WorldTests : GameTest
 {
-    // The fight flag is static: a later test boots the main city, which must not think a fight is on.
-    public void Dispose()
-    {
-        UImgr.isInFighting = false;
-    }
-
     static PlayerControl Player { get { return GameManager.instance.Player; } }
 
     static Collider PlayerCollider { get { return Player.GetComponent<Collider>(); } }
@@ -125,18 +119,18 @@ public class WorldTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void J40_DeathOffersReviveAndReliveRestoresHp()
+    public void J40_HoleFallWithShieldCostsNoHp()
     {
         StartFight(LevelType.Normal, 0);
-        Player.OnHurt(10000);
-        Assert.Equal(0, Player.m_flags.m_hp);
-        Assert.True(GroundManager.instance.isOriginPosRevive);
+        Touch(Item<Shield>());
+        float hp = Player.m_flags.m_hp;
+        GameObject hole = new GameObject("Hole");
+        hole.tag = TagKey.DeadZone;
+        Touch(hole.AddComponent<Collider>());
+        Assert.Equal(hp, Player.m_flags.m_hp);
+        Assert.True(GameManager.instance.sheildJumpBtn);
         Wait(1.5f);
-        Assert.False(Player.IsAlive);
-        Player.Relive();
-        Assert.Equal(Player.m_flags.m_maxHp, Player.m_flags.m_hp);
-        Assert.Equal(1, GameManager.instance.reviveTimes);
-        Assert.True(Player.m_flags.m_isEquipShield);
+        Assert.False(GameManager.instance.sheildJumpBtn);
     }
 
     [Fact]
@@ -386,21 +380,6 @@ public class WorldTests : GameTest, System.IDisposable
         Do("FightUIPanelMgr.SetAttack");
         Wait(0.2f);
         Assert.Equal(BiontState.Attack, pet.GetComponent<PetStateController>().curState);
-    }
-
-    [Fact]
-    public void J40_HoleFallWithShieldCostsNoHp()
-    {
-        StartFight(LevelType.Normal, 0);
-        Touch(Item<Shield>());
-        float hp = Player.m_flags.m_hp;
-        GameObject hole = new GameObject("Hole");
-        hole.tag = TagKey.DeadZone;
-        Touch(hole.AddComponent<Collider>());
-        Assert.Equal(hp, Player.m_flags.m_hp);
-        Assert.True(GameManager.instance.sheildJumpBtn);
-        Wait(1.5f);
-        Assert.False(GameManager.instance.sheildJumpBtn);
     }
 
     [Fact]

@@ -16,7 +16,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;
-        public static event Action quitting;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
@@ -33,11 +32,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Saves PlayerPrefs and raises quitting; the host decides what ends.</summary>
+        /// <summary>Saves PlayerPrefs; the host decides what ends.</summary>
         public static void Quit()
         {
             PlayerPrefs.Save();
-            if (quitting != null) quitting();
         }
 
         /// <summary>The old scene API: the switch happens at the start of a later frame once allowSceneActivation is true.</summary>
@@ -58,7 +56,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             logMessageReceived = null;
-            quitting = null;
         }
     }
 
@@ -113,11 +110,6 @@ namespace UnityEngine
         // The layer table of the game's project: Unity's built-in layers and the ones the code names.
         static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
             "Player", "Monster", "ChiLun", "PlayerSkill", "Road", "Boss" };
-
-        int m_Mask;
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
         public static int NameToLayer(string layerName)
         {

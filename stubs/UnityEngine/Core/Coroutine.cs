@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: coroutines and what they can wait on (null, WaitForSeconds, WaitForSecondsRealtime,
+// Part of the Unity engine stand-in: coroutines and what they can wait on (null, WaitForSeconds,
 // WaitForEndOfFrame, a nested IEnumerator or Coroutine, an AsyncOperation).
 using System;
 using System.Collections;
@@ -18,20 +18,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime
-    {
-        internal float m_Seconds;
-
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
     }
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Wait { None, NextFrame, Seconds, Realtime, EndOfFrame, Inner, Operation }
+        internal enum Wait { None, NextFrame, Seconds, EndOfFrame, Inner, Operation }
 
         internal readonly MonoBehaviour m_owner;
         internal readonly string m_methodName;
@@ -98,11 +91,6 @@ namespace UnityEngine
             {
                 m_wait = Wait.Seconds;
                 m_until = Time.time + ((WaitForSeconds)current).m_Seconds;
-            }
-            else if (current is WaitForSecondsRealtime)
-            {
-                m_wait = Wait.Realtime;
-                m_until = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)current).m_Seconds;
             }
             else if (current is WaitForEndOfFrame)
             {

@@ -112,7 +112,6 @@ namespace UnityEngine
             {
                 case Coroutine.Wait.NextFrame: return Time.frameCount > c.m_frame;
                 case Coroutine.Wait.Seconds: return Time.frameCount > c.m_frame && Time.time >= c.m_until;
-                case Coroutine.Wait.Realtime: return Time.frameCount > c.m_frame && Time.realtimeSinceStartup >= c.m_until;
                 case Coroutine.Wait.Operation: return Time.frameCount > c.m_frame && c.m_operation.isDone;
                 default: return false;
             }

@@ -127,9 +127,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type t in new Type[] { req.m_Type0 })
                 {
-                    if (t == null) continue;
                     if (t == typeof(RectTransform)) MakeRectTransform();
                     else if (GetComponent(t) == null) AddComponent(t);
                 }
@@ -201,24 +200,22 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        /// <summary>Includes the object itself; objects that are not active (and what is under them) are skipped unless includeInactive.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        /// <summary>Includes the object itself; objects that are not active (and what is under them) are skipped.</summary>
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            CollectInChildren(this, includeInactive, list);
+            CollectInChildren(this, list);
             return list.ToArray();
         }
 
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
+        static void CollectInChildren<T>(GameObject go, List<T> list)
         {
-            if (!includeInactive && !go.m_activeSelf) return;
+            if (!go.m_activeSelf) return;
             foreach (Component c in go.m_components)
             {
                 if (!c.m_destroyed && c is T) list.Add((T)(object)c);
             }
-            foreach (Transform child in go.m_transform.m_children) CollectInChildren(child.m_gameObject, includeInactive, list);
+            foreach (Transform child in go.m_transform.m_children) CollectInChildren(child.m_gameObject, list);
         }
 
         /// <summary>Calls the method on every MonoBehaviour of this object (any access level), as the device's message to Unity does.</summary>

@@ -9,7 +9,6 @@ namespace UnityEngine
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
@@ -25,18 +24,15 @@ namespace UnityEngine
     {
         static System.Random s_random = new System.Random();
 
-        public static void InitState(int seed) { s_random = new System.Random(seed); }
+        public static void InitState(int seed)
+        {
+            s_random = new System.Random(seed);
+        }
 
         /// <summary>min inclusive, max exclusive; returns min when max &lt;= min.</summary>
         public static int Range(int min, int max)
         {
             return max <= min ? min : s_random.Next(min, max);
-        }
-
-        /// <summary>min and max inclusive.</summary>
-        public static float Range(float min, float max)
-        {
-            return min + (float)s_random.NextDouble() * (max - min);
         }
 
         public static float value { get { return (float)s_random.NextDouble(); } }

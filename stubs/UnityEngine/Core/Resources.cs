@@ -2,7 +2,7 @@
 // .xml .txt .json .bytes .csv give a TextAsset; .prefab is a view file (see ViewFile.cs) and gives a prefab GameObject,
 // outside the scene until instantiated. Each path loads once and the same object comes back after.
 // A missing file gives null to Load(path) (as Unity does; the callers check it) and a blank placeholder of the asked
-// type to Load(path, type) / Load<T> (an empty TextAsset for TextAsset).
+// type to Load(path, type) (an empty TextAsset for TextAsset).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,11 +55,6 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             return Load(path, null);
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
         }
 
         public static Object Load(string path, Type systemTypeInstance)

@@ -11,10 +11,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public float volume { get; set; } = 1f;
-
-        public bool mute { get; set; }
-
         // True from Play or PlayOneShot until Stop (clips have no length here).
         public bool isPlaying { get; private set; }
 
@@ -24,11 +20,6 @@ namespace UnityEngine
         }
 
         public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             isPlaying = isPlaying || clip != null;
         }

@@ -11,10 +11,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { m_calls.Add(call); }
 
-        public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
-
-        public void RemoveAllListeners() { m_calls.Clear(); }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_calls.ToArray())
@@ -37,16 +33,13 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerDownHandler
     {
-        void OnPointerDown(PointerEventData eventData);
     }
 
     public interface IPointerUpHandler
     {
-        void OnPointerUp(PointerEventData eventData);
     }
 
     public interface IPointerExitHandler
     {
-        void OnPointerExit(PointerEventData eventData);
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class Collision
@@ -12,8 +11,6 @@ namespace UnityEngine
         public Collider collider { get; set; }
 
         public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public class Rigidbody : Component

@@ -25,14 +25,11 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
         readonly Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-        readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 
         public Shader shader { get; set; }
 
         public Vector2 mainTextureOffset
         {
-            get { return GetTextureOffset("_MainTex"); }
             set { SetTextureOffset("_MainTex", value); }
         }
 
@@ -52,21 +49,9 @@ namespace UnityEngine
             return m_scales.TryGetValue(name, out value) ? value : new Vector2(1f, 1f);
         }
 
-        public void SetFloat(string name, float value) { m_floats[name] = value; }
+        public void SetFloat(string name, float value) { }
 
-        public float GetFloat(string name)
-        {
-            float value;
-            return m_floats.TryGetValue(name, out value) ? value : 0f;
-        }
-
-        public void SetColor(string name, Color value) { m_colors[name] = value; }
-
-        public Color GetColor(string name)
-        {
-            Color value;
-            return m_colors.TryGetValue(name, out value) ? value : new Color(0f, 0f, 0f, 0f);
-        }
+        public void SetColor(string name, Color value) { }
     }
 
     public class Sprite : Object
@@ -77,12 +62,10 @@ namespace UnityEngine
     {
         Material m_material;
 
-        public bool enabled { get; set; } = true;
-
         public int sortingOrder { get; set; }
 
-        // Nothing is drawn, so an enabled renderer on an active object counts as seen by a camera.
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        // Nothing is drawn, so a renderer on an active object counts as seen by a camera.
+        public bool isVisible { get { return gameObject.activeInHierarchy; } }
 
         // One material per renderer; a renderer without one gets a blank material (missing art).
         public Material material
