@@ -4,16 +4,10 @@
 public class PetAttackState : BiontBaseAction
 {
 	public PetAttackState(EnemyActor eactor):base(eactor,BiontState.Attack){}
-	public override void SetStateBegin(){
-		base.SetStateBegin();
-	}
 	public override void SetStateLast(){
 		base.SetStateLast();
 		if(esController.curStateInfo.normalizedTime>=1.0){
 			esController.SetChangeState(BiontState.Idle);
 		}
-	}
-	public override void SetStateEnd(){
-		base.SetStateEnd();
 	}
 }

@@ -4,16 +4,10 @@
 public class PetShowState : BiontBaseAction
 {
 	public PetShowState(EnemyActor eactor):base(eactor,BiontState.Show){}
-	public override void SetStateBegin(){
-		base.SetStateBegin();
-	}
 	public override void SetStateLast(){
 		base.SetStateLast();
 		if(esController.curStateInfo.normalizedTime>=1.0){
 			esController.SetChangeState(BiontState.Idle);
 		}
-	}
-	public override void SetStateEnd(){
-		base.SetStateEnd();
 	}
 }
