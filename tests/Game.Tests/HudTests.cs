@@ -238,4 +238,19 @@ public class HudTests : GameTest
         Assert.NotEqual(first, AchievementDataMgr.curAchievementId);
         Assert.NotEqual(text, Hud.achievementDiscription.text);
     }
+
+    [Fact]
+    public void J37_ChallengeBar_GrowsOneStepAFrame()
+    {
+        StartRun(1, LevelType.Endless);
+        AchievementType first = AchievementDataMgr.curAchievementId;
+        Achievement achi = AchievementDataMgr.instance.allAchievements.First(a => (AchievementType)a.achievementId == first);
+        GameManager.instance.AddAchievemetnNum(first, achi.count - 1);
+        Wait(EngineLoop.FrameTime);
+        float before = Hud.achievementSchdule.rect.width;
+        Wait(EngineLoop.FrameTime);
+        float full = Hud.originAchiSchduleWidth;
+        float step = achi.count >= 100 ? full / 100 * 10 * EngineLoop.FrameTime : full / achi.count * 5 * EngineLoop.FrameTime;
+        Assert.Equal(step, Hud.achievementSchdule.rect.width - before, 3);
+    }
 }
