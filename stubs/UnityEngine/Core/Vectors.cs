@@ -84,6 +84,5 @@ namespace UnityEngine
 
     public struct Vector4
     {
-        public Vector4(float x, float y, float z, float w) { }
     }
 }
