@@ -144,16 +144,16 @@ public class WorldTests : GameTest
     [Fact]
     public void J41_LevelRoadsQueuedAndEnteringShowsTheNext()
     {
-        StartFight(LevelType.Normal, 0);
+        Play.StoryLevel(1);
         Ground[] roads = Roads();
         Assert.Equal(new[] { "Road_Future_1", "Road_Future_2", "Road_Future_3", "Road_Future_4", "Road_Future_5" },
-            roads.Select(r => r.name.Replace("(Clone)", "")).ToArray());
+            roads.Take(5).Select(r => r.name.Replace("(Clone)", "")).ToArray());
         Assert.Equal(roads[0].EndPoint.position, roads[1].transform.position);
-        Assert.False(roads[2].gameObject.activeSelf);
-        Enter(roads[1]);
-        Assert.Equal(1, GroundManager.instance.CurrentRoadIndex);
+        // standing on the first road shows the one after the next
         Assert.True(roads[2].gameObject.activeSelf);
-        Enter(roads[3]);
+        Assert.False(roads[3].gameObject.activeSelf);
+        Play.Until(() => GroundManager.instance.CurrentRoadIndex == 2, 10);
+        Assert.True(roads[3].gameObject.activeSelf);
         Wait(0.1f);
         Assert.True(roads[0] == null || !roads[0]);
     }

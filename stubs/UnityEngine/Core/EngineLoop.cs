@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in: the frame driver (the only entry that is not Unity API) and the world it runs.
 // A frame, in Unity's order: pending scene switch, Start, FixedUpdate (0.02 s steps of scaled time), Update,
-// coroutines, LateUpdate, OnGUI, WaitForEndOfFrame coroutines; Destroy requests are carried out after each phase.
+// coroutines, contacts (Contacts.cs), LateUpdate, OnGUI, WaitForEndOfFrame coroutines; Destroy requests are carried out after each phase.
 // An exception thrown by a game message is logged with Debug.LogException and the loop goes on, as in Unity.
 using System;
 using System.Collections;
@@ -56,6 +56,8 @@ namespace UnityEngine
                 if (Ready(c)) c.Resume();
             }
             FlushDestroy();
+            Contacts.Run();
+            FlushDestroy();
             foreach (MonoBehaviour mb in s_behaviours.ToArray()) if (Runs(mb)) Send(mb, "LateUpdate");
             FlushDestroy();
             foreach (MonoBehaviour mb in s_behaviours.ToArray()) if (Runs(mb)) Send(mb, "OnGUI");
@@ -89,6 +91,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_sceneLoads.Clear();
             s_inEndOfFrame = false;
+            Contacts.Reset();
             Time.Reset();
             Resources.Reset();
             SceneManager.Reset();

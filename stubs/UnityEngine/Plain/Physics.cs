@@ -1,11 +1,7 @@
-// Part of the Unity engine stand-in: physics, plain. No body moves and no collision is computed;
-// trigger and collision messages reach a component only when a caller delivers them.
+// Part of the Unity engine stand-in: physics, plain. No body moves and no ray hits; the contacts of colliders
+// (Collider, and the trigger and collision messages) are done in Core/Contacts.cs.
 namespace UnityEngine
 {
-    public class Collider : Component
-    {
-    }
-
     public class Collision
     {
         public Collider collider { get; set; }

@@ -1,0 +1,63 @@
+// Into a run the way a player gets there: from the home screen through hero select and the equipment screen to the
+// level select (story) or the pre-game screen (endless), then the start button; and waiting for what the run brings.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public static class Play
+{
+    /// <summary>A player who finished the guide and opened that many levels.</summary>
+    public static void OpenLevels(int count)
+    {
+        UImgr.instance.guideIndex = GuideIndex.None;
+        LItemManager.Instance.AddItem(4, count - LItemManager.Instance.GetItem(4).Count);
+    }
+
+    /// <summary>Story level N (1-based) from the home screen, until the HUD shows.</summary>
+    public static void StoryLevel(int level)
+    {
+        EngineLoop.Step(7);
+        OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
+        Program.Run("BanHaoPanel.SetStartFunc");
+        Program.Run("LoginPanelMgr.SetToSelectRolePanel");
+        EngineLoop.Step(1);
+        Program.Run("SelectRolePanelMgr.SetToStateMode");
+        EngineLoop.Step(1);
+        Program.Run("OtherUpgradePanel.SetNextState");
+        EngineLoop.Step(1);
+        SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
+        Start();
+    }
+
+    /// <summary>An endless run from the home screen, until the HUD shows.</summary>
+    public static void Endless()
+    {
+        EngineLoop.Step(7);
+        OpenLevels(LItemManager.Instance.GetItem(4).Count);
+        Program.Run("BanHaoPanel.SetStartFunc");
+        Program.Run("LoginPanelMgr.SetToSelectRolePanel");
+        EngineLoop.Step(1);
+        Program.Run("SelectRolePanelMgr.SetToEndlessState");
+        EngineLoop.Step(1);
+        Program.Run("OtherUpgradePanel.SetNextState");
+        Start();
+    }
+
+    static void Start()
+    {
+        Program.Run("PreGamePanelMgr.SetStartGame");
+        Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
+            && !GameManager.instance.stateBeforeBeginGame, 10);
+    }
+
+    /// <summary>Runs frames until the condition holds (fails the test after that many seconds).</summary>
+    public static void Until(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += EngineLoop.FrameTime)
+        {
+            EngineLoop.Frame();
+        }
+        Assert.True(done(), "not reached in " + seconds + " s\n" + Program.Screen());
+    }
+}
