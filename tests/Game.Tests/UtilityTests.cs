@@ -46,7 +46,7 @@ public class UtilityTests : GameTest
         GroundManager ground = Spawn("GroundManager").AddComponent<GroundManager>();
         ground.LoadLevelInfo();
         LevelRoadInfo[] levels = (LevelRoadInfo[])Field(ground, "m_levelRoadInfo");
-        Assert.Equal(new[] { 2, 3, 4, 5 }, levels[0].roadIndexArr);
+        Assert.Equal(new[] { 2, 3, 4, 5, 9 }, levels[0].roadIndexArr);
         RoadInfo[] themes = (RoadInfo[])Field(ground, "m_roadInfoArr");
         Assert.Equal(new[] { 1201, 1202, 1301, 1302 }, themes[0].roadInfoDic[2]);
 

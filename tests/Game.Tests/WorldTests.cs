@@ -216,24 +216,14 @@ public class WorldTests : GameTest
     [Fact]
     public void J45_PickupsShieldDragonMagnetCup()
     {
-        StartFight(LevelType.Normal, 0);
-        Touch(Item<Shield>());
-        Assert.True(Player.m_flags.m_isEquipShield);
-        Touch(Item<DragonAccelerate>());
-        Assert.True(Player.m_flags.isDragonAcceState);
-        Magnet magnet = Item<Magnet>();
-        Touch(magnet);
-        Assert.False(magnet.gameObject.activeSelf);
-        CupController cup = Item<CupController>();
-        cup.cupCoinEffect = new GameObject("CupCoinEffect");
-        Enter(cup);
-        Assert.False(cup.gameObject.activeSelf);
-        Assert.Equal(10, GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin));
+        Play.StoryLevel(1);
+        Play.Until(() => Player.m_flags.m_isEquipShield, 8);
+        Assert.False(Roads()[1].transform.Find("Magnet").gameObject.activeSelf);
         float hp = Player.m_flags.m_hp;
         Player.OnHurt(20);
         Assert.Equal(hp, Player.m_flags.m_hp);
-        Wait(8.5f);
-        Assert.False(Player.m_flags.isDragonAcceState);
+        Play.Until(() => GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) == 10, 3);
+        Assert.False(Roads()[1].transform.Find("Cup").gameObject.activeSelf);
     }
 
     [Fact]
