@@ -73,6 +73,7 @@ public class ActDJump : BaseAction
         m_flags.m_jumpTimes++;
         m_physics.Jump();
         m_animation.DoubleJump();
+        GameManager.instance.AddAchievemetnNum(AchievementType.DoubleJumpNum, 1);
         SetPlayMusic(MusicClipFight.SoundDJump);
         SetShowEffect(m_effectFile, 0.5f);
     }
@@ -134,6 +135,7 @@ public class ActAccelerate : BaseAction
     {
         m_flags.m_isAccelerateHit = false;
         m_physics.m_moveSpeed = m_flags.m_accelerateSpeed;
+        GameManager.instance.AddAchievemetnNum(AchievementType.Acceleration, 1);
         GameHelper.SetActiveSafely(m_actor.accelerateDragon, m_flags.isDragonAcceState);
         SetPlayMusic(MusicClipFight.SoundAccelerate);
         if (FightUIPanelMgr.instance != null)

@@ -2,7 +2,7 @@
  * The player's state bits and timers, on the Player object beside GameActor. Buttons, pickups,
  * scene items and animation events set them; the events of the state machine test them. The
  * requests (jump, attack, hurt) last until the end of the fixed frame after they are made.
- * UpdateFlags counts down the timed states (dragon speed, shield, transform skill) and
+ * UpdateFlags counts down the timed states (dragon speed, shield, ultra mode, transform skill) and
  * fills the mount energy until a mount can be called.
  */
 using System.Collections.Generic;
@@ -104,8 +104,13 @@ public class GameActorFlags : MonoBehaviour
     [HideInInspector]
     public bool m_isEquipShield;
     private float m_shieldTime;
+    /// <summary>
+    /// 进出传送门后的无敌，持续m_ultraModeTime秒
+    /// </summary>
     [HideInInspector]
     public bool m_isUltraMode;
+    public float m_ultraModeTime = 5f;
+    private float m_ultraTimer;
     [HideInInspector]
     public bool m_isOnSpring;
     [HideInInspector]
@@ -255,6 +260,16 @@ public class GameActorFlags : MonoBehaviour
             {
                 m_isEquipShield = false;
                 GameHelper.SetActiveSafely(m_actor.shieldEffect, false);
+            }
+        }
+
+        if (m_isUltraMode)
+        {
+            m_ultraTimer += dt;
+            if (m_ultraTimer >= m_ultraModeTime)
+            {
+                m_ultraTimer = 0f;
+                m_isUltraMode = false;
             }
         }
 

@@ -1,8 +1,9 @@
 /*
  * Moves the player: forward along z at m_moveSpeed once the game has begun, up by a jump and down
- * by gravity. The ground is the height the player last stood on; a fall that comes down to it
- * lands, and so does a collision the engine reports. Pass-through platforms and walls hold the
- * player at the height they put it, and springs, ropes and balloons carry it (no own motion).
+ * by gravity. The ground is the height of the road under the player (the last road piece it
+ * entered); a player above it falls, a fall that comes down to it lands, and so does a collision
+ * the engine reports. Pass-through platforms and walls hold the player at the height they put it,
+ * and springs, ropes and balloons carry it (no own motion). Without gravity it stays where it is.
  */
 using UnityEngine;
 
@@ -53,6 +54,15 @@ public class GameActorPhysics : MonoBehaviour
         SetOnFloor();
     }
 
+    void OnTriggerEnter(Collider other)
+    {
+        Ground road = other.GetComponent<Ground>();
+        if (road != null)
+        {
+            m_groundY = road.transform.position.y;
+        }
+    }
+
     public bool GetIsOnFloor()
     {
         return m_isOnFloor;
@@ -73,13 +83,12 @@ public class GameActorPhysics : MonoBehaviour
     }
 
     /// <summary>
-    /// 落地：之后以此高度为地面
+    /// 落地
     /// </summary>
     public void SetOnFloor()
     {
         m_isOnFloor = true;
         m_velocityY = 0f;
-        m_groundY = transform.position.y;
         if (m_flags != null)
         {
             m_flags.m_jumpTimes = 0;
@@ -119,9 +128,17 @@ public class GameActorPhysics : MonoBehaviour
             pos.z += m_moveSpeed * dt;
         }
 
-        if (!m_rigid.useGravity && !m_isOnFloor)
+        if (!m_rigid.useGravity)
         {
-            SetOnFloor();
+            if (!m_isOnFloor)
+            {
+                SetOnFloor();
+            }
+        }
+        else if (m_isOnFloor && pos.y > m_groundY)
+        {
+            //路面在脚下更低处（如复活点抬高了1米）：落下去
+            m_isOnFloor = false;
         }
 
         //过平台或墙托住角色
@@ -136,11 +153,7 @@ public class GameActorPhysics : MonoBehaviour
             m_isOnFloor = false;
         }
 
-        if (m_isOnFloor)
-        {
-            m_groundY = pos.y;
-        }
-        else
+        if (!m_isOnFloor)
         {
             m_velocityY -= m_gravity * dt;
             pos.y += m_velocityY * dt;

@@ -133,7 +133,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator SetInitFight()
     {
-        m_playerID = PlayerDataMgr.instance.curPlayerId;
+        // 教学关（25、26）用0号英雄，与PlayerControl显示的模型一致
+        int levelId = UImgr.instance.GetCurLevelId();
+        m_playerID = levelId == 25 || levelId == 26 ? 0 : PlayerDataMgr.instance.curPlayerId;
         for (int i = 0; i < bossAppearIndex.Length; i++)
         {
             tempBossAppearIndex.Add(bossAppearIndex[i]);

@@ -431,6 +431,7 @@ public class PlayerControl : GameActor
 
     public void DoSomeThingWhenRelive()
     {
+        m_rigid.useGravity = true;
         GameManager.instance.sheildJumpBtn = false;
         m_physics.m_moveSpeed = m_physics.m_originalMoveSpeed;
         transform.position = GroundManager.instance.GetRelivePoint();

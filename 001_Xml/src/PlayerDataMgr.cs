@@ -89,9 +89,11 @@ public class PlayerDataMgr : MonoBehaviour
 		return allPlayerProperties[playerid].damage[Mathf.Min(GetPlayerCurGrade(playerid), maxGrade) - 1];
 	}
 
+	//战斗中的英雄（GameManager.m_playerID）的血量
 	public float GetCurPlayerMaxHp()
 	{
-		return allPlayerProperties[curPlayerId].maxHp[Mathf.Min(GetPlayerCurGrade(curPlayerId), maxGrade) - 1];
+		int playerid = GameManager.instance.m_playerID;
+		return allPlayerProperties[playerid].maxHp[Mathf.Min(GetPlayerCurGrade(playerid), maxGrade) - 1];
 	}
 
 	public float GetSkillLastTime(int playerid)

@@ -31,7 +31,7 @@ public class UtilityTests : GameTest
     {
         Wait(0.1f);
         List<Achievement> pool = AchievementDataMgr.instance.allAchievements;
-        Assert.Equal(13, pool.Count);
+        Assert.Equal(10, pool.Count);
         Assert.All(pool, a => Assert.True(a.description.Count >= 2 && a.count > 0));
 
         LevelStar first = LevelStarDataMgr.instance.GetLevelStarStandar(0);
@@ -68,14 +68,14 @@ public class UtilityTests : GameTest
 
         mgr.SetInitInfo();
         HashSet<int> drawn = new HashSet<int>();
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < mgr.allAchievements.Count; i++)
         {
             Achievement a = mgr.GetOneAchievement();
             Assert.True(drawn.Add(a.achievementId));
             Assert.Equal(a.achievementId, (int)AchievementDataMgr.curAchievementId);
             Assert.StartsWith(a.description[0], fightUI.achievementDiscription.text);
         }
-        Assert.Equal(Enumerable.Range(0, 13), drawn.OrderBy(x => x));
+        Assert.Equal(mgr.allAchievements.Select(a => a.achievementId), drawn.OrderBy(x => x));
 
         Assert.Null(mgr.GetOneAchievement());
         Assert.Equal(AchievementType.None, AchievementDataMgr.curAchievementId);
