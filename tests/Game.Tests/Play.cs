@@ -14,14 +14,24 @@ public static class Play
         LItemManager.Instance.AddItem(4, count - LItemManager.Instance.GetItem(4).Count);
     }
 
-    /// <summary>Story level N (1-based) from the home screen, until the HUD shows.</summary>
-    public static void StoryLevel(int level)
+    /// <summary>Story level N (1-based) from the home screen, until the HUD shows; with a hero given, the player owns
+    /// it and picks it in hero select.</summary>
+    public static void StoryLevel(int level, int hero = -1)
     {
         EngineLoop.Step(7);
         OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
         Program.Run("BanHaoPanel.SetStartFunc");
         Program.Run("LoginPanelMgr.SetToSelectRolePanel");
         EngineLoop.Step(1);
+        if (hero >= 0)
+        {
+            LItemManager.Instance.AddItem(1001 + hero, 1);
+            while (PlayerDataMgr.instance.curPlayerId != hero)
+            {
+                Program.Run("SelectRolePanelMgr.SetRightBtn");
+            }
+            EngineLoop.Step(1);
+        }
         Program.Run("SelectRolePanelMgr.SetToStateMode");
         EngineLoop.Step(1);
         Program.Run("OtherUpgradePanel.SetNextState");

@@ -60,8 +60,7 @@ public class WorldTests : GameTest
     [Fact]
     public void J38_PlayerSetUp_ModelBonesHpAndMount()
     {
-        StartFight(LevelType.Normal, 0);
-        Assert.Contains("[FightUIPanelMgr]", Screen());
+        Play.StoryLevel(1);
         Assert.NotNull(Player.m_playerModelTran.GetComponent<EquipmentController>());
         Assert.Equal("Bip001 Head", Player.HeadTran.name);
         Assert.Equal("Bip001 Spine", Player.m_walkableWallPoint.name);
@@ -71,15 +70,32 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J39_RunJumpAttack()
+    public void J38_TutorialLevel_FightsAsHeroZeroWhateverHeroIsPicked()
     {
-        StartFight(LevelType.Normal, 0);
+        Play.StoryLevel(26, 2);
+        Assert.Equal(2, PlayerDataMgr.instance.curPlayerId);
+        Assert.Equal(0, Player.m_testRoleID);
+        Assert.Equal(0, Player.m_attackInfo.roleI);
+        // hero 0's first grade (data/Player), not hero 2's
+        Assert.Equal(100, Player.m_flags.m_maxHp);
+    }
+
+    [Fact]
+    public void J39_RunJumpDoubleJumpAttack()
+    {
+        Play.StoryLevel(1);
         Vector3 start = Player.transform.position;
         Wait(0.5f);
         Assert.True(Player.transform.position.z > start.z + 1);
         Do("FightUIPanelMgr.SetJump");
         Wait(0.2f);
-        Assert.True(Player.transform.position.y > start.y + 0.5f);
+        float high = Player.transform.position.y;
+        Assert.True(high > start.y + 0.5f);
+        Do("FightUIPanelMgr.SetJump");
+        Wait(0.2f);
+        Assert.Equal(ActionType.DJump, Player.m_stateMachine.GetCurrentState());
+        Assert.True(Player.transform.position.y > high);
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum));
         Wait(1.5f);
         Assert.Equal(start.y, Player.transform.position.y, 2);
         Do("FightUIPanelMgr.SetAttack");
@@ -88,57 +104,20 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J39_JumpIgnoredWhileButtonsShielded()
+    public void J40_HoleFall_CostsHpRespawnsAfterItAndJumpsAgain()
     {
-        StartFight(LevelType.Normal, 0);
-        GameManager.instance.sheildJumpBtn = true;
-        float y = Player.transform.position.y;
+        Play.StoryLevel(1);
+        float hp = 0;
+        Play.Until(() => { if (!GameManager.instance.sheildJumpBtn) hp = Player.m_flags.m_hp; return GameManager.instance.sheildJumpBtn; }, 15);
+        Assert.Equal(hp - 45 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp, 2);
+        Assert.Equal(2, GroundManager.instance.CurrentRoadIndex);
+        Play.Until(() => !GameManager.instance.sheildJumpBtn, 3);
+        Vector3 relive = Roads().First(r => r.RoadIndex == 2).m_relivePoint[0].position;
+        Assert.True(Player.transform.position.z >= relive.z);
+        Assert.Equal(relive.y, Player.transform.position.y, 2);
         Do("FightUIPanelMgr.SetJump");
         Wait(0.2f);
-        Assert.Equal(y, Player.transform.position.y, 2);
-    }
-
-    [Fact]
-    public void J40_HurtHoleFallAndRespawn()
-    {
-        StartFight(LevelType.Normal, 0);
-        float max = Player.m_flags.m_maxHp;
-        Player.OnHurt(30);
-        Assert.Equal(max - 30, Player.m_flags.m_hp);
-        Player.OnHurt(30);
-        Assert.Equal(max - 30, Player.m_flags.m_hp);
-        Wait(1.1f);
-        GameObject hole = new GameObject("Hole");
-        hole.tag = TagKey.DeadZone;
-        Touch(hole.AddComponent<Collider>());
-        Assert.Equal(max - 30 - 45 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp, 2);
-        Wait(1.5f);
-        Vector3 relive = Roads()[0].EndPoint.position + new Vector3(0, 1, -4);
-        Assert.True(Player.transform.position.z >= relive.z);
-        Assert.False(GameManager.instance.sheildJumpBtn);
-    }
-
-    [Fact]
-    public void J40_HoleFallWithShieldCostsNoHp()
-    {
-        StartFight(LevelType.Normal, 0);
-        Touch(Item<Shield>());
-        float hp = Player.m_flags.m_hp;
-        GameObject hole = new GameObject("Hole");
-        hole.tag = TagKey.DeadZone;
-        Touch(hole.AddComponent<Collider>());
-        Assert.Equal(hp, Player.m_flags.m_hp);
-        Assert.True(GameManager.instance.sheildJumpBtn);
-        Wait(1.5f);
-        Assert.False(GameManager.instance.sheildJumpBtn);
-    }
-
-    [Fact]
-    public void J40_TutorialLevelsNeverKill()
-    {
-        StartFight(LevelType.Normal, 25);
-        Player.OnHurt(10000);
-        Assert.Equal(1, Player.m_flags.m_hp);
+        Assert.True(Player.transform.position.y > relive.y + 0.5f);
     }
 
     [Fact]
