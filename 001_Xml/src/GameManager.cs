@@ -454,6 +454,8 @@ public class GameManager : MonoBehaviour
         {
             FightUIPanelMgr.instance.SetShowBossIntroduction();
         }
+        yield return null;   //Boss的Start已运行（Idle），开始出场
+        currentBoss.GetComponent<BaseBossController>().esController.SetChangeState(BiontState.Show);
     }
 
     /// <summary>

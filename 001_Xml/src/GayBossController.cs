@@ -42,7 +42,7 @@ public class GayBossController : BaseBossController
         bossState = StoneBossState.None;
         if (esController != null)
         {
-            esController.SetChangeState(BiontState.Show);
+            esController.SetChangeState(BiontState.Idle);
         }
     }
 

@@ -4,6 +4,7 @@
  * only once.
  */
 using UnityEngine;
+using LitJson;
 
 public class NormalEnemyTrigger : MonoBehaviour
 {

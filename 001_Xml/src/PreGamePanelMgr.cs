@@ -1,4 +1,5 @@
 using DG.Tweening;
+using LitJson;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
