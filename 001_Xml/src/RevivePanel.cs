@@ -176,7 +176,7 @@ public class RevivePanel : UIPanelBase
 
     private void OnBuyActionResult(PayResult result, int param1, int payType)
     {
-        // Only PAY_OK retries the revive purchase; any other result leaves the panel open.
+        // Only 计费成功 retries the revive purchase; any other result leaves the panel open.
         if (result.code == PayResultCode.计费成功)
         {
             UImgr.instance.SetBuyThingPassSDK(5 , 1 , true , OnBuyResult);
@@ -206,7 +206,7 @@ public class RevivePanel : UIPanelBase
     }
     void OnBuyResult(PayResult result, int param1, int payType)
     {
-        // Any result other than PAY_OK keeps the game paused with the offer still shown.
+        // Any result other than 计费成功 keeps the game paused with the offer still shown.
         if (result.code == PayResultCode.计费成功)
         {
             SetExitSelf();
