@@ -2,8 +2,8 @@
  * Stand-in for the ad SDK (GMGSDK). An interstitial (position > 0) is shown and reported as
  * PlayInterstitialVideo / AD_PLAY_FINISHED. A rewarded video (position < 0) is played to the end and
  * reported as ESHowVideo / AD_PLAY_COMPLETED, up to VideoLimitPerDay videos a day (counted in
- * PlayerPrefs); past that it reports AD_PLAY_RESULT_CODE_FULL_OF_TODAY. Every video placement has an
- * ad (hasAdType).
+ * PlayerPrefs); past that it reports AD_PLAY_RESULT_CODE_FULL_OF_TODAY. A video placement has an ad
+ * (hasAdType) while the day's count is under that limit.
  */
 using System;
 using UnityEngine;
@@ -42,7 +42,7 @@ public static class GMGSDK
             callback(true, PushType.PlayInterstitialVideo, AdPlayResultCode.AD_PLAY_FINISHED, pos);
             return;
         }
-        string key = "GMGSDK_video_" + DateTime.Now.ToString("yyyyMMdd");
+        string key = TodayKey();
         int played = PlayerPrefs.GetInt(key, 0);
         if (played >= VideoLimitPerDay)
         {
@@ -55,6 +55,11 @@ public static class GMGSDK
 
     public static bool hasAdType(PushType type)
     {
-        return true;
+        return PlayerPrefs.GetInt(TodayKey(), 0) < VideoLimitPerDay;
+    }
+
+    static string TodayKey()
+    {
+        return "GMGSDK_video_" + DateTime.Now.ToString("yyyyMMdd");
     }
 }

@@ -175,7 +175,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J24_Video_GivesTenDiamondsUntilTheDailyLimit()
+    public void J24_Video_GivesTenDiamondsUntilTheDailyLimitThenTheButtonIsGone()
     {
         Wait(3);
         Do("LoginPanelMgr.SetToSelectRolePanel");
@@ -191,5 +191,10 @@ public class ShopTests : GameTest
         Do("SelectRolePanelMgr.GetVideoAward");
         Assert.Equal(diamonds + 10 * GMGSDK.VideoLimitPerDay, Count(1));
         Assert.Equal("视频已达上限，明日再来！", Message());
+        Boot.Start();
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        Assert.False(SelectRolePanelMgr.instance.btnVideo.activeSelf);
     }
 }
