@@ -2,7 +2,7 @@
  * Stand-in for the SDK's online service (LAldenia). It is ready at once: a handler added to OnInit is
  * called when it is added. Redeem codes (CDK) are looked up in a small table of its own and answered
  * as {"status":1,"data":["type_itemId_count",...]}; an unknown code gets {"status":0,"data":[]}.
- * Play logs, item reports and error logs are kept in lists instead of being sent.
+ * Error logs are kept in a list instead of being sent; play logs and item reports go nowhere.
  */
 using System;
 using System.Collections.Generic;
@@ -80,15 +80,12 @@ public class LAldenia
 }
 
 /// <summary>
-/// Keeps the play logs the game sends at the end of a run.
+/// Takes the play logs the game sends at the end of a run.
 /// </summary>
 public class LAldeniaLogSender
 {
-    public List<string> playLogs = new List<string>();
-
     public void sendPlayLog(bool win, int reviveTimes, float distance, int score, int seconds, int coins)
     {
-        playLogs.Add(win + "_" + reviveTimes + "_" + distance + "_" + score + "_" + seconds + "_" + coins);
     }
 }
 
@@ -97,8 +94,6 @@ public class LAldeniaLogSender
 /// </summary>
 public class LAldeniaInf
 {
-    public List<string> itemReports = new List<string>();
-
     public void OnConfirmBuyCurrenty(int itemId, int count, int chargeId, float priceRMB, Action<bool> callback)
     {
         callback(true);
@@ -106,11 +101,9 @@ public class LAldeniaInf
 
     public void UpgradeItem(int itemId, int level, bool byPay)
     {
-        itemReports.Add("upgrade_" + itemId + "_" + level);
     }
 
     public void ChangeItemCount(int itemId, int count, bool byPay)
     {
-        itemReports.Add("count_" + itemId + "_" + count);
     }
 }

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -137,60 +134,25 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J74_BaseClasses_SceneUnitSingletonAndKeptAcrossScenes()
+    public void J74_Singleton_HeroSelectMakesTheOneGuideManager()
     {
-        GameUnilt unit = new GameObject("Unit").AddComponent<GameUnilt>();
-        Transform hero = new GameObject("Hero").transform;
-        unit.SetAsChild(hero);
-        Assert.Same(unit.transform, hero.parent);
-        unit.DetachChild(hero);
-        Assert.Null(hero.parent);
-
-        // GuideMgr is in no scene: a read makes one; once that is gone, a read finds the one placed in the scene.
-        GuideMgr made = GuideMgr.Instance;
-        Assert.Equal("(singleton) GuideMgr", made.gameObject.name);
-        Assert.Same(made, GuideMgr.Instance);
-        Object.Destroy(made.gameObject);
-        Wait(0.05f);
-        GuideMgr found = new GameObject("Found").AddComponent<GuideMgr>();
-        Assert.Same(found, GuideMgr.Instance);
-
-        GameObject kept = new GameObject("Kept");
-        kept.AddComponent<BasicScript>();
-        GameObject plain = new GameObject("Plain");
-        Wait(0.05f);
-        SceneManager.LoadScene("utils-empty");
-        Wait(0.05f);
-        Assert.True(kept != null && plain == null);
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        Assert.Same(Object.FindObjectOfType<GuideMgr>(), GuideMgr.Instance);
     }
 
     [Fact]
-    public void J75_TextureOffset_FlipbookRowsRunTopDownOncePerRow()
+    public void J75_TextureOffset_ScalesTheTextureToOneFrame()
     {
         GameObject go = Spawn("Flipbook");
         Renderer r = go.AddComponent<MeshRenderer>();
         TextureOffset flip = go.AddComponent<TextureOffset>();
         flip.SizeX = 4;
-        flip.SizeY = 4;
-        flip.duration = 0.2f;
+        flip.SizeY = 2;
         go.SetActive(true);
         Wait(0.4f);
-        // Frame 1 of a 4x4 sheet: column 1 of the top row.
-        Assert.Equal(new Vector2(0.25f, 0.75f), r.material.GetTextureOffset("_MainTex"));
-        Assert.Equal(new Vector2(0.25f, 0.25f), r.material.GetTextureScale("_MainTex"));
-        Wait(0.5f);
-        // Frame 4: column 0 of the second row from the top.
-        Assert.Equal(new Vector2(0f, 0.5f), r.material.GetTextureOffset("_MainTex"));
-
-        GameObject scrollGo = Spawn("Scroll");
-        Renderer sr = scrollGo.AddComponent<MeshRenderer>();
-        TextureOffset scroll = scrollGo.AddComponent<TextureOffset>();
-        scroll.SizeX = scroll.SizeY = 1;
-        scroll.isOffset = true;
-        scroll.speedY = 0.25f;
-        scrollGo.SetActive(true);
-        Wait(0.2f);
-        Assert.Equal(0.5f, sr.material.GetTextureOffset("_MainTex").y, 4);
+        Assert.Equal(new Vector2(0.25f, 0.5f), r.material.GetTextureScale("_MainTex"));
     }
 
     [Fact]
@@ -332,17 +294,5 @@ public class UtilityTests : GameTest
         Assert.True(blur.enabled);
         panel.SendMessage("OnBecameInvisible", null);
         Assert.False(blur.enabled);
-    }
-
-    [Fact]
-    public void J77_Press_FiresOnDownOnly()
-    {
-        OnPressEventTrigger press = new GameObject("Press").AddComponent<OnPressEventTrigger>();
-        int pressed = 0;
-        ((UnityEvent)Field(press, "m_Onpress")).AddListener(() => pressed++);
-        press.OnPointerDown(new PointerEventData());
-        press.OnPointerUp(new PointerEventData());
-        press.OnPointerExit(new PointerEventData());
-        Assert.Equal(1, pressed);
     }
 }

@@ -42,12 +42,6 @@ namespace UnityEngine.SceneManagement
             return s;
         }
 
-        /// <summary>The switch happens at the start of the next frame.</summary>
-        public static void LoadScene(string sceneName)
-        {
-            LoadSceneAsync(sceneName);
-        }
-
         /// <summary>progress is 0.9 until the switch, which happens at the start of a frame once allowSceneActivation is true.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

@@ -1,23 +1,11 @@
 // Part of the Unity engine stand-in: UnityEngine.Events and UnityEngine.EventSystems, plain.
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
+    // No listeners: the game adds none in code, and no view sets any.
     public class UnityEvent
     {
-        readonly List<UnityAction> m_calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { m_calls.Add(call); }
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in m_calls.ToArray())
-            {
-                call();
-            }
-        }
+        public void Invoke() { }
     }
 }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
         readonly Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
 
         public Shader shader { get; set; }
@@ -33,13 +32,7 @@ namespace UnityEngine
             set { SetTextureOffset("_MainTex", value); }
         }
 
-        public void SetTextureOffset(string name, Vector2 value) { m_offsets[name] = value; }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 value;
-            return m_offsets.TryGetValue(name, out value) ? value : Vector2.zero;
-        }
+        public void SetTextureOffset(string name, Vector2 value) { }
 
         public void SetTextureScale(string name, Vector2 value) { m_scales[name] = value; }
 
