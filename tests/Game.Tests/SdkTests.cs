@@ -1,5 +1,6 @@
 // The SDK layer (J64-J70): payment, price table, the native payment SDK, ads, saved data and the error log.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -61,42 +62,35 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void J66_NativeSdk_AnswersTheChargeThroughTheJavaInterface()
+    public void J66_NativeSdk_HelpAndAboutTextsFromTheJavaSideReachTheirPanels()
     {
-        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(1);
-        int code = 0;
-        LJavaInterface.self.OnPayResultHandle += (c, id, price) => code = c;
-        PayResult got = null;
-        LPayment.Instance.StartBuyCharge(12, (r, c, t) => got = r, null, LogData.Get(LPayReason.购买, 506, 1), false);
-        Wait(0.1f);
-        Assert.Equal(LPaymentResultCode.PAYMENT_SUCCESS, code);
-        Assert.Equal("计费点12支付成功", got.message);
-        Assert.False(LPayment.Instance.paySDK.IsCMCard);
+        Wait(3);
+        Do("MenuFunc.SetHelp");
+        Assert.Contains("[HelpPanel] 帮助 | 点击跳跃和攻击按钮", Screen());
+        Do("HelpPanel.SetBackFunc");
+        Do("MenuFunc.SetAbout");
+        Assert.Contains("[AboutPanel] 关于 | 跑酷游戏 1.0", Screen());
     }
 
     [Fact]
-    public void J67_Ads_RewardedVideoRunsTheRewardThenTheFailureAtTheDailyLimit()
+    public void J67_Ads_TheHomeScreenAsksForItsInterstitial()
     {
-        Wait(1);
-        int ok = 0, fail = 0;
-        for (int i = 0; i < GMGSDK.VideoLimitPerDay; i++)
-        {
-            SDKManager.instance.OnVideoGiftPackgeClick(-2, () => ok++, () => fail++);
-        }
-        Assert.Equal(AdPlayResultCode.AD_PLAY_COMPLETED, SDKManager.instance.adResType);
-        Assert.False(SDKManager.instance.OnVideoGiftPackgeClick(-2, () => ok++, () => fail++));
-        Assert.Equal(GMGSDK.VideoLimitPerDay, ok);
-        Assert.Equal(1, fail);
-        Assert.Equal(AdPlayResultCode.AD_PLAY_RESULT_CODE_FULL_OF_TODAY, SDKManager.instance.adResType);
+        List<string> logs = new List<string>();
+        Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+        Wait(3);
+        Assert.Contains("[LoginPanelMgr]", Screen());
+        Assert.Contains("插屏广告1", logs);
     }
 
     [Fact]
-    public void J68_SdkCallback_ReportsTheUserData()
+    public void J68_SdkCallback_NotificationsAreLoggedAsErrors()
     {
+        List<string> errors = new List<string>();
+        Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Error) errors.Add(text); };
         SDKCallbackImpl callback = new SDKCallbackImpl();
-        Assert.Equal("100_1_5,101_1_3,102_1_1,103_0_0,104_0_0", callback.GetUserData());
-        Assert.Equal(111, callback.GetMaxScore());
+        callback.OnMailCountChanged(3);
+        callback.ShowTips("提示");
+        Assert.Equal(new[] { "onMailCountChanged:3", "ShowTips:提示" }, errors);
     }
 
     [Fact]

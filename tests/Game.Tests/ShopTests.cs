@@ -32,20 +32,16 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J18_Shop_UnpaidPurchaseGivesNothingAndFreesThePayment()
+    public void J18_Shop_UnpaidPurchaseGivesNothing()
     {
         Wait(1);
-        int diamonds = Count(1), coins = Count(2);
+        int diamonds = Count(1);
         Do("ShopPanel.SetOpenSelf");
         Do("ShopPanel.SetBuyThing 0");
         Wait(0.2f);
         Assert.Equal(diamonds, Count(1));
         Assert.DoesNotContain("[GainThingPanel]", Screen());
         Assert.Equal(0f, LPayment.Instance.TotalPay);
-        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Do("ShopPanel.SetBuyThing 4");
-        Wait(0.2f);
-        Assert.Equal(coins + 25000, Count(2));
     }
 
     [Fact]

@@ -152,8 +152,9 @@ public class StartTests : GameTest
     [Fact]
     public void J06_SevenDayReward_LastDayHidesTheButton()
     {
+        LPlayerUtils.Save("dayIndex", 6);
+        Boot.Start();
         Wait(3);
-        UImgr.instance.dayIndex = 6;
         Do("LoginPanelMgr.SetToSevenDayAwardPanel");
         Do("SevenDaysAwardPanel.SetGetAward");
         Assert.Equal(100, Count(1));
