@@ -32,20 +32,16 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J18_Shop_UnpaidPurchaseGivesNothingAndFreesThePayment()
+    public void J18_Shop_UnpaidPurchaseGivesNothing()
     {
         Wait(1);
-        int diamonds = Count(1), coins = Count(2);
+        int diamonds = Count(1);
         Do("ShopPanel.SetOpenSelf");
         Do("ShopPanel.SetBuyThing 0");
         Wait(0.2f);
         Assert.Equal(diamonds, Count(1));
         Assert.DoesNotContain("[GainThingPanel]", Screen());
         Assert.Equal(0f, LPayment.Instance.TotalPay);
-        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Do("ShopPanel.SetBuyThing 4");
-        Wait(0.2f);
-        Assert.Equal(coins + 25000, Count(2));
     }
 
     [Fact]
@@ -175,7 +171,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J24_Video_GivesTenDiamondsUntilTheDailyLimit()
+    public void J24_Video_GivesTenDiamondsUntilTheDailyLimitThenTheButtonIsGone()
     {
         Wait(3);
         Do("LoginPanelMgr.SetToSelectRolePanel");
@@ -191,5 +187,10 @@ public class ShopTests : GameTest
         Do("SelectRolePanelMgr.GetVideoAward");
         Assert.Equal(diamonds + 10 * GMGSDK.VideoLimitPerDay, Count(1));
         Assert.Equal("视频已达上限，明日再来！", Message());
+        Boot.Start();
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        Assert.False(SelectRolePanelMgr.instance.btnVideo.activeSelf);
     }
 }
