@@ -1,5 +1,6 @@
-// Into a run the way a player gets there: from the home screen through hero select and the equipment screen to the
-// level select (story) or the pre-game screen (endless), then the start button; and waiting for what the run brings.
+// Into a run the way a player gets there: from the home screen through hero select (and, for story and endless, the
+// equipment screen) to the level select, the training levels or the pre-game screen, then the start; and waiting for
+// what the run brings.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -14,9 +15,40 @@ public static class Play
         LItemManager.Instance.AddItem(4, count - LItemManager.Instance.GetItem(4).Count);
     }
 
-    /// <summary>Story level N (1-based) from the home screen, until the HUD shows; with a hero given, the player owns
+    /// <summary>Story level N (1-based) from the home screen, until the run begins; with a hero given, the player owns
     /// it and picks it in hero select.</summary>
     public static void StoryLevel(int level, int hero = -1)
+    {
+        HeroSelect(level, hero);
+        Program.Run("SelectRolePanelMgr.SetToStateMode");
+        EngineLoop.Step(1);
+        Program.Run("OtherUpgradePanel.SetNextState");
+        EngineLoop.Step(1);
+        SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
+        Start();
+    }
+
+    /// <summary>A training (tutorial) level, 26 or 27, from the home screen, until the run begins.</summary>
+    public static void Training(int level, int hero = -1)
+    {
+        HeroSelect(level, hero);
+        Program.Run("SelectRolePanelMgr.SetToTrainMode");
+        EngineLoop.Step(1);
+        TrainSelectLevelPanel.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetEnterLevel();
+        Begun();
+    }
+
+    /// <summary>An endless run from the home screen, until it begins.</summary>
+    public static void Endless(int hero = -1)
+    {
+        HeroSelect(0, hero);
+        Program.Run("SelectRolePanelMgr.SetToEndlessState");
+        EngineLoop.Step(1);
+        Program.Run("OtherUpgradePanel.SetNextState");
+        Start();
+    }
+
+    static void HeroSelect(int level, int hero)
     {
         EngineLoop.Step(7);
         OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
@@ -32,31 +64,16 @@ public static class Play
             }
             EngineLoop.Step(1);
         }
-        Program.Run("SelectRolePanelMgr.SetToStateMode");
-        EngineLoop.Step(1);
-        Program.Run("OtherUpgradePanel.SetNextState");
-        EngineLoop.Step(1);
-        SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
-        Start();
-    }
-
-    /// <summary>An endless run from the home screen, until the HUD shows.</summary>
-    public static void Endless()
-    {
-        EngineLoop.Step(7);
-        OpenLevels(LItemManager.Instance.GetItem(4).Count);
-        Program.Run("BanHaoPanel.SetStartFunc");
-        Program.Run("LoginPanelMgr.SetToSelectRolePanel");
-        EngineLoop.Step(1);
-        Program.Run("SelectRolePanelMgr.SetToEndlessState");
-        EngineLoop.Step(1);
-        Program.Run("OtherUpgradePanel.SetNextState");
-        Start();
     }
 
     static void Start()
     {
         Program.Run("PreGamePanelMgr.SetStartGame");
+        Begun();
+    }
+
+    static void Begun()
+    {
         Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
             && !GameManager.instance.stateBeforeBeginGame, 10);
     }

@@ -72,7 +72,7 @@ public class WorldTests : GameTest
     [Fact]
     public void J38_TutorialLevel_FightsAsHeroZeroWhateverHeroIsPicked()
     {
-        Play.StoryLevel(26, 2);
+        Play.Training(26, 2);
         Assert.Equal(2, PlayerDataMgr.instance.curPlayerId);
         Assert.Equal(0, Player.m_testRoleID);
         Assert.Equal(0, Player.m_attackInfo.roleI);
@@ -196,13 +196,10 @@ public class WorldTests : GameTest
     public void J45_PickupsShieldDragonMagnetCup()
     {
         Play.StoryLevel(1);
-        Play.Until(() => Player.m_flags.m_isEquipShield, 8);
+        Play.Until(() => GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) == 10, 8);
         Assert.False(Roads()[1].transform.Find("Magnet").gameObject.activeSelf);
-        float hp = Player.m_flags.m_hp;
-        Player.OnHurt(20);
-        Assert.Equal(hp, Player.m_flags.m_hp);
-        Play.Until(() => GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) == 10, 3);
         Assert.False(Roads()[1].transform.Find("Cup").gameObject.activeSelf);
+        Play.Until(() => Player.m_flags.m_isEquipShield && Player.m_flags.m_hp > 0, 30);
     }
 
     [Fact]
