@@ -53,8 +53,11 @@ public static class Play
         EngineLoop.Step(7);
         OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
         Program.Run("BanHaoPanel.SetStartFunc");
+        EngineLoop.Step(1.5f);
+        ClosePopups();
         Program.Run("LoginPanelMgr.SetToSelectRolePanel");
         EngineLoop.Step(1);
+        ClosePopups();
         if (hero >= 0)
         {
             LItemManager.Instance.AddItem(1001 + hero, 1);
@@ -63,6 +66,19 @@ public static class Play
                 Program.Run("SelectRolePanelMgr.SetRightBtn");
             }
             EngineLoop.Step(1);
+        }
+    }
+
+    /// <summary>Backs out of the offers and rewards that open by themselves (the seven-day reward, the gift packs).</summary>
+    static void ClosePopups()
+    {
+        string[] popups = { "SevenDaysAwardPanel", "PackagePanel", "GiftPanel", "OneYuanPanel", "PennyPanel" };
+        for (int i = 0; i < 10; i++)
+        {
+            string open = popups.FirstOrDefault(p => Program.Screen().Contains("[" + p + "]"));
+            if (open == null) return;
+            Program.Run(open + ".SetBackFunc");
+            EngineLoop.Step(0.5f);
         }
     }
 
@@ -76,6 +92,44 @@ public static class Play
     {
         Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
             && !GameManager.instance.stateBeforeBeginGame, 10);
+    }
+
+    /// <summary>Plays as a player does until the condition holds: taps attack now and then, jumps a hole that comes
+    /// near and closes the trial-hero offer (fails the test after that many seconds).</summary>
+    public static void Fight(Func<bool> done, float seconds)
+    {
+        float nextAttack = 0;
+        Until(() =>
+        {
+            if (done()) return true;
+            if (TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeInHierarchy)
+            {
+                Program.Run("TrailRolePanel.SetExitSelf");
+            }
+            PlayerControl player = GameManager.instance.Player;
+            if (Time.time >= nextAttack)
+            {
+                nextAttack = Time.time + 0.3f;
+                Program.Run("FightUIPanelMgr.SetAttack");
+            }
+            foreach (Collider c in Roads().SelectMany(r => r.GetComponentsInChildren<Collider>()))
+            {
+                float ahead = c.transform.position.z - player.transform.position.z;
+                if (c.CompareTag(TagKey.DeadZone) && ahead > 1.5f && ahead < 2.5f && player.m_physics.GetIsOnFloor())
+                {
+                    Program.Run("FightUIPanelMgr.SetJump");
+                }
+            }
+            return done();
+        }, seconds);
+    }
+
+    /// <summary>The road pieces GroundManager holds now, in order.</summary>
+    public static Ground[] Roads()
+    {
+        var list = (System.Collections.Generic.List<Ground>)typeof(GroundManager).GetField("m_roadList",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GroundManager.instance);
+        return list.Where(r => r != null).ToArray();
     }
 
     /// <summary>Runs frames until the condition holds (fails the test after that many seconds).</summary>

@@ -140,7 +140,7 @@ public class WorldTests : GameTest
     [Fact]
     public void J42_ThemeSkyBoxAndFog()
     {
-        StartFight(LevelType.Normal, 5);
+        Play.StoryLevel(6);
         BackGroundCameraController sky = BackGroundCameraController.instance;
         Assert.Equal(ThemeType.FlowerHouse, GroundManager.instance.m_themeType);
         Assert.Same(sky.otherSkyBox[1], sky.m_skyBox.material);
@@ -150,46 +150,39 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J43_EndlessBossPortalInAndOut()
+    public void J43_EndlessBossPortal_EveryTenthRoadLeadsToTheBossStage_UltraModeWearsOff()
     {
-        StartFight(LevelType.Endless, -1);
-        GameManager.instance.roadNumNeedToEnterBossMode = 1;
-        Wait(0.2f);
-        Enter(Roads()[1]);
-        TransportController door = Object.FindObjectOfType<TransportController>();
-        Enter(door);
-        Assert.Equal(EndlessModeDifficulty.Boss, GameManager.instance.endlessModeDifficulty);
+        Play.Endless();
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 80);
+        Assert.Equal(EndlessModeDifficulty.Easy, GameManager.instance.endlessModeDifficulty);
+        Assert.NotEmpty(GameManager.instance.exitTransportDoors);
+        Play.Fight(() => GameManager.instance.endlessModeDifficulty == EndlessModeDifficulty.Boss, 5);
+        Assert.True(Player.m_flags.m_isUltraMode);
         Assert.Equal(1, GameManager.instance.enterBossModeNum);
-        Wait(3.2f);
-        Assert.StartsWith("Road_Future_6", GroundManager.instance.currentRoad.name);
-        Assert.True(GameManager.instance.isInBossState);
+        Play.Until(() => GameManager.instance.isInBossState && GroundManager.instance.currentRoad.name.StartsWith("Road_Future_6"), 5);
         Assert.Same(BackGroundCameraController.instance.bossSkyBox[0], BackGroundCameraController.instance.m_skyBox.material);
-
-        GroundManager.instance.SetBornTransportDoor_AutoBorn(Player.transform.position);
-        Enter(Object.FindObjectOfType<TransportController>());
-        Wait(1.5f);
-        Assert.Equal(EndlessModeDifficulty.Difficulty, GameManager.instance.endlessModeDifficulty);
-        Assert.False(GameManager.instance.isInBossState);
-        Assert.StartsWith("Road_", GroundManager.instance.currentRoad.name);
+        // the portal's protection lasts a few seconds, then the boss stage can hurt
+        Play.Until(() => !Player.m_flags.m_isUltraMode, 8);
+        Play.Until(() => GameManager.instance.currentBoss != null, 10);
     }
 
     [Fact]
-    public void J44_AwardLevelInAndBackToTheSameTheme()
+    public void J44_AwardLevel_HeroThreesSkillLeadsIn_ThirdRoadsDoorLeadsBack()
     {
-        StartFight(LevelType.Normal, 5);
-        GameObject door = (GameObject)Object.Instantiate(GroundManager.instance.transportDoor_Award);
-        Enter(door.GetComponent<TransportDoor_AwardController>());
-        Wait(3.2f);
+        Play.StoryLevel(1, 3);
+        Do("FightUIPanelMgr.SetCastSkill");
+        Play.Until(() => Player.transform.position.y > 150, 5);
         Assert.Equal(EndlessModeDifficulty.AwardLevel, GameManager.instance.endlessModeDifficulty);
-        Assert.True(Player.transform.position.y > 150);
         Assert.StartsWith("Road_Future_11", GroundManager.instance.currentRoad.name);
-
-        GameObject exit = (GameObject)Object.Instantiate(GroundManager.instance.transportDoor_Award);
-        Enter(exit.GetComponent<TransportDoor_AwardController>());
-        Wait(1.5f);
+        int coins = GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin);
+        Play.Until(() => GroundManager.instance.CurrentRoadIndex == 2, 15);
+        Assert.True(GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) > coins);
+        Play.Until(() => Player.transform.position.y < 50, 8);
         Assert.Equal(EndlessModeDifficulty.Easy, GameManager.instance.endlessModeDifficulty);
-        Assert.True(Player.transform.position.y < 50);
-        Assert.Equal(ThemeType.FlowerHouse, GroundManager.instance.m_themeType);
+        Assert.False(GameManager.instance.isInAwardLevel);
+        Assert.Equal(ThemeType.Future, GroundManager.instance.m_themeType);
+        // back 1 m above the road before the award level's door, the player comes down onto it
+        Play.Until(() => Player.transform.position.y == 0 && Player.m_physics.GetIsOnFloor(), 2);
     }
 
     [Fact]
