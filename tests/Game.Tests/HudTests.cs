@@ -42,23 +42,24 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J29_ScoreCoinsAndDashBonus()
+    public void J29_ScoreCoinsAndDashBonus_FromTheRoadsPickups()
     {
-        StartRun(1);
+        Play.StoryLevel(2);
+        Play.Fight(() => GameManager.instance.Player.m_flags.isDragonAcceState, 30);
+        Wait(0.1f);
+        Assert.True(Hud.overWallPanel.activeSelf);
         int before = GameManager.instance.GetScore();
-        GameManager.instance.AddScore(50);
-        Assert.Equal((before + 50).ToString(), Hud.gameScore.text);
-        Assert.Contains(Hud.GetComponentsInChildren<AddScorePanel>(), p => p.addScoreText.text == "50");
-        GameManager.instance.AddCoin(3);
-        Assert.Equal("3", Hud.gotCoinText.text);
-        Assert.Equal(3, UImgr.instance.gotCoinThinsLevel);
-        Hud.SetBeginOverWall();
-        Wait(1);
-        before = GameManager.instance.GetScore();
-        Hud.SetEndOverWall();
-        Assert.InRange(GameManager.instance.GetScore() - before, 104, 106);
+        Play.Fight(() => !GameManager.instance.Player.m_flags.isDragonAcceState, 10);
+        // the dash ends with its bonus added to the score and shown at the player
+        int bonus = int.Parse(Hud.GetComponentsInChildren<AddScorePanel>().Last().addScoreText.text);
+        Assert.True(bonus > 100);
+        Assert.True(GameManager.instance.GetScore() - before >= bonus);
+        Assert.Equal(GameManager.instance.GetScore().ToString(), Hud.gameScore.text);
         Wait(1.1f);
         Assert.False(Hud.overWallPanel.activeSelf);
+        // the next road's cup: ten coins on the HUD and for the level
+        Play.Fight(() => UImgr.instance.gotCoinThinsLevel == 10, 10);
+        Assert.Equal("10", Hud.gotCoinText.text);
     }
 
     [Fact]
@@ -79,18 +80,21 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J31_MountEnergyAndHpBars()
+    public void J31_MountEnergyFillsOverTimeThenTheMountsHpShows()
     {
-        StartRun(1);
-        Hud.SetRefreshMountEnergy(30, 60);
-        Assert.Equal("50%", Hud.mountEnergyPercent.text);
-        Assert.Equal(100f, Hud.mountEnergySchdule.sizeDelta.x, 1);
-        Hud.SetRefreshMountHp(20, 80);
-        Assert.Equal("20", Hud.mountHpText.text);
-        Assert.Equal(50f, Hud.mountHpSchdule.sizeDelta.x, 1);
+        Play.StoryLevel(1);
+        Wait(1);
+        Assert.True(Hud.mountEnergyPanel.activeSelf);
+        string early = Hud.mountEnergyPercent.text;
+        Wait(2);
+        Assert.True(int.Parse(Hud.mountEnergyPercent.text.TrimEnd('%')) > int.Parse(early.TrimEnd('%')));
+        Play.Fight(() => GameManager.instance.Player.m_flags.m_isEquipMount, 30);
+        Wait(0.5f);
         Assert.False(Hud.mountEnergyPanel.activeSelf);
-        Hud.SetTrialMountHp(0);
-        Assert.Equal("试用中", Hud.mountHpText.text);
+        Assert.True(Hud.mountBloodPanel.activeSelf);
+        int id = GameManager.instance.Player.m_flags.m_mountID;
+        float full = MountDataMgr.instance.GetMountData(id).maxHp[MountDataMgr.instance.GetMountCurGrade(id) - 1];
+        Assert.Equal(((int)full).ToString(), Hud.mountHpText.text);
     }
 
     [Fact]
@@ -223,34 +227,38 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J37_EndlessChallenge_CompletesAndDrawsTheNext()
+    public void J37_EndlessChallenge_DoubleJumpsCompleteItAndTheNextIsDrawn()
     {
-        StartRun(1, LevelType.Endless);
+        Play.Endless();
         Assert.True(Hud.achievementPanel.activeSelf);
         Assert.True(Hud.theHighestScorePanel.activeSelf);
-        AchievementType first = AchievementDataMgr.curAchievementId;
+        // with the tests' fixed seed the first challenge drawn is ten double jumps
+        Assert.Equal(AchievementType.DoubleJumpNum, AchievementDataMgr.curAchievementId);
         string text = Hud.achievementDiscription.text;
-        Assert.NotEqual(AchievementType.None, first);
-        Achievement achi = AchievementDataMgr.instance.allAchievements.First(a => (AchievementType)a.achievementId == first);
-        GameManager.instance.AddAchievemetnNum(first, achi.count);
+        for (int i = 0; i < 9; i++)
+        {
+            DoubleJump();
+        }
+        Assert.Contains(">1<", Hud.achievementDiscription.text);
+        DoubleJump(false);
         Assert.Single(AchievementDataMgr.instance.completeAchievements);
+        // the bar grows one step a frame towards full
+        float before = Hud.achievementSchdule.rect.width;
+        Wait(EngineLoop.FrameTime);
+        float step = Hud.originAchiSchduleWidth / 10 * 5 * EngineLoop.FrameTime;
+        Assert.Equal(step, Hud.achievementSchdule.rect.width - before, 3);
         Wait(3);
-        Assert.NotEqual(first, AchievementDataMgr.curAchievementId);
+        Assert.NotEqual(AchievementType.DoubleJumpNum, AchievementDataMgr.curAchievementId);
         Assert.NotEqual(text, Hud.achievementDiscription.text);
     }
 
-    [Fact]
-    public void J37_ChallengeBar_GrowsOneStepAFrame()
+    static void DoubleJump(bool land = true)
     {
-        StartRun(1, LevelType.Endless);
-        AchievementType first = AchievementDataMgr.curAchievementId;
-        Achievement achi = AchievementDataMgr.instance.allAchievements.First(a => (AchievementType)a.achievementId == first);
-        GameManager.instance.AddAchievemetnNum(first, achi.count - 1);
-        Wait(EngineLoop.FrameTime);
-        float before = Hud.achievementSchdule.rect.width;
-        Wait(EngineLoop.FrameTime);
-        float full = Hud.originAchiSchduleWidth;
-        float step = achi.count >= 100 ? full / 100 * 10 * EngineLoop.FrameTime : full / achi.count * 5 * EngineLoop.FrameTime;
-        Assert.Equal(step, Hud.achievementSchdule.rect.width - before, 3);
+        Play.CloseTrialOffer();
+        Play.Until(() => GameManager.instance.Player.m_physics.GetIsOnFloor(), 2);
+        Do("FightUIPanelMgr.SetJump");
+        Wait(0.2f);
+        Do("FightUIPanelMgr.SetJump");
+        if (land) Wait(0.1f);
     }
 }

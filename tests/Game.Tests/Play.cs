@@ -102,10 +102,7 @@ public static class Play
         Until(() =>
         {
             if (done()) return true;
-            if (TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeInHierarchy)
-            {
-                Program.Run("TrailRolePanel.SetExitSelf");
-            }
+            CloseTrialOffer();
             PlayerControl player = GameManager.instance.Player;
             if (Time.time >= nextAttack)
             {
@@ -122,6 +119,15 @@ public static class Play
             }
             return done();
         }, seconds);
+    }
+
+    /// <summary>Closes the trial-hero offer that pauses the run, if it shows.</summary>
+    public static void CloseTrialOffer()
+    {
+        if (TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeInHierarchy)
+        {
+            Program.Run("TrailRolePanel.SetExitSelf");
+        }
     }
 
     /// <summary>The road pieces GroundManager holds now, in order.</summary>
