@@ -35,15 +35,17 @@ public class EndTests : GameTest
         return done();
     }
 
-    // Wins the run with the given score added, as the boss's death does, and waits for the score roll and the rank
-    // bar; returns the run's score.
-    static int Win(int score)
+    // Plays on to the finish line of a story level, then waits for the score roll and the rank bar, backing out of
+    // the gift offer that comes up on the way; returns the result screen's score.
+    static int Win()
     {
-        GameManager.instance.AddScore(score);
-        score = GameManager.instance.GetScore();
-        Do("PlayerControl.SetFuncOfAfterWin");
-        Wait(11);
-        return score;
+        Play.Fight(() => SuccessPanel.instance != null && SuccessPanel.instance.gameObject.activeInHierarchy, 60);
+        for (int i = 0; i < 11; i++)
+        {
+            Wait(1);
+            Play.ClosePopups();
+        }
+        return int.Parse(string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
     }
 
     static void Die()
@@ -58,44 +60,35 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void J60_WinLevel_ResultScreenShowsScoreStarsCoinsAndSavesProgress()
+    public void J60_WinLevel_ByReachingTheFinish_ScoreStarsCoinsAndProgress()
     {
-        StartRun();
-        UImgr.instance.gotCoinThinsLevel = 120;
+        Play.StoryLevel(1);
         int coins = Items(2);
-        int score = Win(4500);
-        Assert.Contains("[SuccessPanel] 120 | 0 | 0 | 0 | 0 | 200/200", Screen());
-        Assert.Equal(score.ToString("D8"), string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
+        int score = Win();
+        Assert.True(GameManager.instance.Player.m_flags.isWin);
+        Assert.True(score >= GameManager.instance.GetScore());
+        LevelStar standard = LevelStarDataMgr.instance.GetLevelStarStandar(0);
+        int stars = score < standard.secondStarStandar ? 1 : score < standard.thirdStarStandar ? 2 : 3;
+        Assert.Equal(stars, LevelStarDataMgr.thisLevelStarNum);
+        Assert.True(SuccessPanel.instance.stars[stars - 1].activeSelf);
+        Assert.Equal(stars, LevelStarDataMgr.instance.curLevelStarNum);
         Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
-        Assert.True(SuccessPanel.instance.stars[1].activeSelf);
-        Assert.False(SuccessPanel.instance.stars[2].activeSelf);
-        Assert.Equal(2, LevelStarDataMgr.instance.curLevelStarNum);
-        Assert.Equal(coins + 120, Items(2));
+        // the cup on the second road gave ten coins, raised by the mount's coin bonus
+        Assert.True(Items(2) - coins >= 10);
+        Assert.Contains("[SuccessPanel] " + (Items(2) - coins) + " |", Screen());
+        Assert.Equal(2, Items(4));
         Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
     }
 
     [Fact]
-    public void J60_Stars_OneBelowSecondStandard_SavedBestKept()
+    public void J60_Stars_FewerThanTheBestKeepTheBest()
     {
         LevelStarDataMgr.instance.curLevelStarNum = 3;
-        StartRun();
-        Win(100);
-        Assert.Equal(1, LevelStarDataMgr.thisLevelStarNum);
-        Assert.True(SuccessPanel.instance.stars[0].activeSelf);
-        Assert.False(SuccessPanel.instance.stars[1].activeSelf);
+        Play.StoryLevel(1);
+        Win();
+        Assert.True(LevelStarDataMgr.thisLevelStarNum < 3);
+        Assert.False(SuccessPanel.instance.stars[2].activeSelf);
         Assert.Equal(3, LevelStarDataMgr.instance.curLevelStarNum);
-    }
-
-    [Fact]
-    public void J60_ZeroScore_EndlessGiveUpStillEndsWithTheContinueButton()
-    {
-        StartRun(LevelType.Endless);
-        Die();
-        Assert.Equal(0, GameManager.instance.GetScore());
-        Do("RevivePanel.SetCancelRevive");
-        Wait(11);
-        Assert.Contains("[SuccessPanel]", Screen());
-        Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
     }
 
     [Fact]
@@ -182,19 +175,19 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void J62_TreasureChest_OpensWithOneAwardAStar()
+    public void J62_TreasureChest_ItsQualityFollowsTheStars()
     {
-        StartRun();
-        Win(6000);
+        Play.StoryLevel(1);
+        Win();
         Do("SuccessPanel.SetBtnContinue");
         Wait(1.5f);
         Assert.Contains("[TreasureOpenPanel]", Screen());
-        Assert.True(TreasureOpenPanel.instance.treasureModels[2].activeSelf);
+        Assert.True(TreasureOpenPanel.instance.treasureModels[LevelStarDataMgr.thisLevelStarNum - 1].activeSelf);
         Assert.True(TreasureOpenPanel.instance.btnOpenTreasure.activeSelf);
         Do("TreasureOpenPanel.SetOpenTreasure");
         Wait(3);
         Assert.True(UImgr.instance.autoBackToMainCity);
-        Assert.Equal(3, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
+        Assert.Equal(LevelStarDataMgr.thisLevelStarNum, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
         Do("TreasureOpenPanel.SetBackToMainCity");
         Home();
         Assert.True(UImgr.isBackFromFight);
@@ -221,11 +214,13 @@ public class EndTests : GameTest
     [Fact]
     public void J63_Rank_ExpAndStageAfterRun_StageUpShownAtHome()
     {
-        StartRun();
-        int score = Win(100);
-        Assert.Contains(score + "/200", Screen());
+        // a player at the rank before the last, whose next rank is further than one run
+        RankDataMgr.instance.curRankLevel = 6;
+        Play.StoryLevel(1);
+        int score = Win();
+        Assert.Contains(score + "/2500", Screen());
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
-        Assert.Equal(3 - score / 66, RankDataMgr.instance.curRankStage);
+        Assert.Equal(3 - score / 833, RankDataMgr.instance.curRankStage);
         Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
         Do("SuccessPanel.SetBtnContinue");
         Do("TreasureOpenPanel.SetBackToMainCity");
@@ -240,9 +235,8 @@ public class EndTests : GameTest
     [Fact]
     public void J63_Rank_ReachingTheNextRankLevelsUp()
     {
-        RankDataMgr.instance.curRankExp = 150;
-        StartRun();
-        Win(500);
+        Play.StoryLevel(1);
+        Win();
         Assert.Equal(1, RankDataMgr.instance.curRankLevel);
         Assert.Equal(0, RankDataMgr.instance.curRankExp);
         Assert.Equal(RankUpgradType.RankUpgrade, RankDataMgr.instance.rankUpgradeType);

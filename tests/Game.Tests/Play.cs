@@ -70,7 +70,7 @@ public static class Play
     }
 
     /// <summary>Backs out of the offers and rewards that open by themselves (the seven-day reward, the gift packs).</summary>
-    static void ClosePopups()
+    public static void ClosePopups()
     {
         string[] popups = { "SevenDaysAwardPanel", "PackagePanel", "GiftPanel", "OneYuanPanel", "PennyPanel" };
         for (int i = 0; i < 10; i++)
@@ -104,6 +104,7 @@ public static class Play
             if (done()) return true;
             CloseTrialOffer();
             PlayerControl player = GameManager.instance.Player;
+            if (FightUIPanelMgr.instance == null || !FightUIPanelMgr.instance.gameObject.activeInHierarchy) return false;
             if (Time.time >= nextAttack)
             {
                 nextAttack = Time.time + 0.3f;
