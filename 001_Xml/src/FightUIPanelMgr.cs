@@ -715,7 +715,7 @@ public class FightUIPanelMgr : UIPanelBase
         GameHelper.SetActiveSafely(mountBloodPanel, true);
         float tempmounthp = originMountHpWidth * (currentmounthp / maxmounthp);
         mountHpSchdule.sizeDelta = new Vector2(tempmounthp, mountHpSchdule.rect.height);
-        mountHpText.text = ((int)currentmounthp).ToString();
+        mountHpText.text = GameManager.instance.Player.m_flags.m_isTrialMount ? "试用中" : ((int)currentmounthp).ToString();
     }
 
     /// <summary>

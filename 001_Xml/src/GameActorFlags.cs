@@ -207,8 +207,15 @@ public class GameActorFlags : MonoBehaviour
         m_accelerateSpeed = speed;
     }
 
+    /// <summary>
+    /// 吃到磁铁：收金币的物体以radius为半径打开lastTime秒
+    /// </summary>
     public void SetHitMagnet(float lastTime, float radius)
     {
+        m_actor.m_coinCollect.transform.localScale = Vector3.one * radius;
+        m_actor.m_coinCollect.GetComponent<AutoHide>().delayHideTime = lastTime;
+        GameHelper.SetActiveSafely(m_actor.m_coinCollect, false);
+        GameHelper.SetActiveSafely(m_actor.m_coinCollect, true);
     }
 
     /// <summary>
@@ -232,7 +239,7 @@ public class GameActorFlags : MonoBehaviour
         m_isEquipMount = false;
         m_isMountDestroy = false;
         m_isMountShowOver = false;
-        m_isTrialMount = false;
+        m_isTrialMount = m_isTrialMount && m_isMountHit && m_mountID != m_actor.originMountId;
         m_isAttackOver = true;
     }
 
