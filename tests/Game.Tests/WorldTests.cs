@@ -27,14 +27,10 @@ public class WorldTests : GameTest
     }
 
     // A scene item of the given kind with a trigger collider, in front of the player.
-    static T Item<T>(bool animated = false) where T : Component
+    static T Item<T>() where T : Component
     {
         GameObject go = new GameObject(typeof(T).Name);
         go.AddComponent<Collider>();
-        if (animated)
-        {
-            go.AddComponent<Animator>();
-        }
         go.transform.position = Player.transform.position + new Vector3(0, 0, 1);
         return go.AddComponent<T>();
     }
@@ -213,148 +209,195 @@ public class WorldTests : GameTest
         Assert.Equal(ThemeType.FlowerHouse, GroundManager.instance.m_themeType);
     }
 
-    [Fact]
-    public void J45_PickupsShieldDragonMagnetCup()
+    // Story level N replayed by a player who has opened seven levels, so that no level's guide stops the run.
+    static void Replay(int level)
     {
-        Play.StoryLevel(1);
-        Play.Until(() => Player.m_flags.m_isEquipShield, 8);
-        Assert.False(Roads()[1].transform.Find("Magnet").gameObject.activeSelf);
-        float hp = Player.m_flags.m_hp;
-        Player.OnHurt(20);
-        Assert.Equal(hp, Player.m_flags.m_hp);
-        Play.Until(() => GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) == 10, 3);
-        Assert.False(Roads()[1].transform.Find("Cup").gameObject.activeSelf);
+        Wait(7);
+        Play.OpenLevels(7);
+        Play.StoryLevel(level);
     }
 
-    [Fact]
-    public void J46_EnergyBoxesCallTheMountAndItTakesTheHits()
+    // Runs until done, closing the trial hero's panel (which pauses the run) as a player does.
+    static void RunUntil(System.Func<bool> done, float seconds)
     {
-        StartFight(LevelType.Normal, 0);
-        for (int i = 0; i < 3; i++)
+        Play.Until(() =>
         {
-            Touch(Item<MountEnergyBox>());
-        }
-        Wait(2);
-        Assert.NotNull(Player.m_mount);
+            if (TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeSelf) Do("TrailRolePanel.SetExitSelf");
+            return done();
+        }, seconds);
+    }
+
+    [Fact]
+    public void J45_PickupsMagnetShieldAndCup()
+    {
+        Replay(1);
+        Ground[] roads = Roads();
+        Transform cup = roads[1].transform.Find("Cup");
+        Play.Until(() => Player.m_coinCollect.activeSelf, 6);
+        float magnetTime = Time.time;
+        Assert.False(roads[1].transform.Find("Magnet").gameObject.activeSelf);
+        // the coin collector takes the cup before the player reaches it
+        Play.Until(() => !cup.gameObject.activeSelf, 3);
+        Assert.True(cup.position.z - Player.transform.position.z > 3);
+        Assert.Equal(10, GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin));
+        Assert.True(Player.m_flags.m_isEquipShield);
+        Assert.True(Player.shieldEffect.activeSelf);
+        // shielded, the enemy and the hole of the next road cost nothing
+        Play.Until(() => Player.transform.position.z > roads[2].EndPoint.position.z - 8, 8);
+        Assert.Equal(Player.m_flags.m_maxHp, Player.m_flags.m_hp);
+        RunUntil(() => !Player.m_coinCollect.activeSelf, 6);
+        Assert.Equal(magnetTime + 10, Time.time, 1);
+    }
+
+    [Fact]
+    public void J45_DragonAccelerates()
+    {
+        Replay(4);
+        Play.Until(() => Player.m_flags.isDragonAcceState, 14);
+        float z = Player.transform.position.z;
+        Wait(0.4f);
+        Assert.Equal(z + 0.4f * 25, Player.transform.position.z, 0);
+    }
+
+    [Fact]
+    public void J46_EnergyBoxCallsTheMount()
+    {
+        Replay(1);
+        Transform box = Roads()[2].transform.Find("MountEnergyBox");
+        RunUntil(() => Player.m_flags.m_isEquipMount, 16);
+        // the box's energy calls it at once, long before the run alone fills the bar
+        Assert.True(Player.transform.position.z < box.position.z + 2);
         Assert.StartsWith("Mount" + MountDataMgr.defaultMountId, Player.m_mount.name);
-        Assert.True(Player.m_flags.m_isEquipMount);
-        float hp = Player.m_flags.m_hp;
-        Wait(2);
-        Player.OnHurt(20);
-        Assert.Equal(hp, Player.m_flags.m_hp);
+        Assert.Equal(MountDataMgr.instance.GetMountData(MountDataMgr.defaultMountId).maxHp[0].ToString(), FightUIPanelMgr.instance.mountHpText.text);
     }
 
     [Fact]
-    public void J46_TrialMount()
+    public void J46_TrialMountOverTheMountStaysOnTrialAndAttacks()
     {
-        StartFight(LevelType.Normal, 0);
-        TrialMountTrigger trial = Item<TrialMountTrigger>();
-        trial.m_mountID = 2;
-        Touch(trial);
-        Assert.False(trial.gameObject.activeSelf);
-        Wait(2);
+        Replay(2);
+        RunUntil(() => Player.m_flags.m_isEquipMount, 14);
+        RunUntil(() => Player.m_mount != null && Player.m_mount.name.StartsWith("Mount3"), 12);
         Assert.True(Player.m_flags.m_isTrialMount);
-        Assert.IsType<TigerMount>(Player.m_mount);
+        Assert.Equal("试用中", FightUIPanelMgr.instance.mountHpText.text);
+        Do("FightUIPanelMgr.SetAttack");
+        Wait(0.1f);
+        Assert.Equal(ActionType.MountAttack, Player.m_stateMachine.GetCurrentState());
     }
 
     [Fact]
-    public void J47_TrialHeroSwapsTheModel()
+    public void J47_TrialHeroPanelThenTheHeroSwaps()
     {
-        StartFight(LevelType.Normal, 0);
-        TrialRole role = Item<TrialRole>(true);
-        role.m_roleID = 2;
-        Touch(role);
-        Wait(0.1f);
-        Assert.Equal(2, GameManager.instance.m_playerID);
-        Assert.StartsWith("Player2", Player.m_playerModelTran.name);
-        Assert.Equal(1, Player.GetComponentsInChildren<EquipmentController>().Length);
+        Replay(3);
+        Play.Until(() => Time.timeScale == 0, 6);
+        Assert.Contains("[TrailRolePanel]", Screen());
+        Do("TrailRolePanel.SetExitSelf");
+        Play.Until(() => GameManager.instance.m_playerID == 1, 2);
+        Assert.StartsWith("Player1", Player.m_playerModelTran.name);
+        Assert.Single(Player.GetComponentsInChildren<EquipmentController>());
         Assert.Contains(Player.HeadTran, Player.m_playerModelTran.GetComponentsInChildren<Transform>());
     }
 
     [Fact]
     public void J48_SpringAndBalloonCarryThePlayer()
     {
-        StartFight(LevelType.Normal, 0);
-        Vector3 p = Player.transform.position;
-        Transform path = new GameObject("Path").transform;
-        Spline spline = path.gameObject.AddComponent<Spline>();
-        spline.m_pathPoint = new Transform[3];
-        for (int i = 0; i < 3; i++)
-        {
-            spline.m_pathPoint[i] = new GameObject("P" + i).transform;
-            spline.m_pathPoint[i].SetParent(path);
-            spline.m_pathPoint[i].position = p + new Vector3(0, i * 3, 2 + i * 5);
-        }
-        GameObject springGo = new GameObject("Spring");
-        springGo.AddComponent<Collider>();
-        springGo.transform.SetParent(spline.m_pathPoint[0]);
-        Enter(springGo.AddComponent<Spring>());
-        Assert.True(Player.m_flags.m_isOnSpring);
+        Replay(4);
+        Transform road = Roads()[2].transform;
+        Play.Until(() => Player.m_flags.m_isOnSpring, 10);
         Assert.True(CameraFollow.instace.m_isCloseFollow);
-        Wait(0.4f);
-        Assert.True(Player.transform.position.y > p.y + 1);
-        Wait(1);
-        Assert.False(Player.m_flags.m_isOnSpring);
-
-        Balloon balloon = Item<Balloon>();
-        balloon.m_handle = new GameObject("Handle").transform;
-        balloon.m_handle.SetParent(balloon.transform);
-        balloon.m_pathPoint = new[] { new GameObject("B1").transform };
-        balloon.m_pathPoint[0].position = balloon.transform.position + new Vector3(0, 5, 10);
-        Enter(balloon);
-        Assert.True(Player.m_flags.m_isOnBallon);
-        Assert.Same(balloon.m_handle, Player.transform.parent);
-        Wait(3);
-        Assert.False(Player.m_flags.m_isOnBallon);
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.StepOnSpring));
+        Play.Until(() => Player.transform.position.y > 3, 1);
+        Play.Until(() => Player.m_flags.m_isOnBallon, 2);
+        Transform handle = road.Find("Balloon/Handle");
+        Assert.Same(handle, Player.transform.parent);
+        Assert.Equal(handle.position.y, Player.HeadTran.position.y, 2);
+        Play.Until(() => !Player.m_flags.m_isOnBallon, 2);
         Assert.Null(Player.transform.parent);
+        Play.Until(() => Player.m_physics.GetIsOnFloor(), 1);
+        Assert.Equal(0, Player.transform.position.y, 2);
+        // the rope hangs there, but the plain engine's Linecast never finds the player on it
+        Assert.NotEmpty(road.Find("Rope").GetComponent<Rope>().m_pathPoint);
+        Assert.False(Player.m_flags.m_isOnRope);
     }
 
     [Fact]
-    public void J49_CrossPlaneAndWalkableWall()
+    public void J49_JumpOntoTheCrossPlaneAndTheWall()
     {
-        StartFight(LevelType.Normal, 0);
-        float y = Player.transform.position.y;
-        CrossPlane plane = Item<CrossPlane>();
-        plane.m_top = plane.transform;
-        plane.transform.position = new Vector3(0, y + 0.1f, Player.transform.position.z);
-        Touch(plane);
-        Wait(0.1f);
-        Assert.False(Player.m_flags.m_isOnCrossPlane);
-        plane.transform.position = new Vector3(0, y - 0.1f, Player.transform.position.z);
-        Wait(0.1f);
-        Assert.True(Player.m_flags.m_isOnCrossPlane);
-        plane.gameObject.SendMessage("OnTriggerExit", PlayerCollider);
-        Assert.False(Player.m_flags.m_isOnCrossPlane);
-
-        WalkableWall wall = Item<WalkableWall>();
-        wall.m_bottom = wall.transform;
-        wall.transform.position = new Vector3(0, Player.transform.position.y + 0.5f, Player.transform.position.z);
-        Touch(wall);
-        Assert.True(Player.m_flags.m_isOnWalkableWall);
-        Assert.Equal(wall.transform.position.y, Player.transform.position.y, 2);
-        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.RunOnTheWall));
-        wall.gameObject.SendMessage("OnTriggerExit", PlayerCollider);
-        Assert.False(Player.m_flags.m_isOnWalkableWall);
-    }
-
-    [Fact]
-    public void J50_TriggerWakesLightningBallThatHurts()
-    {
-        StartFight(LevelType.Normal, 0);
-        LightningBallController ball = Item<LightningBallController>();
-        ball.isOffsetY = true;
-        ball.offsetY = 2;
-        ball.gameObject.SetActive(false);
-        TriggerParentController trigger = Item<TriggerParentController>();
-        trigger.targetItem = ball;
-        Enter(trigger);
-        Assert.True(ball.gameObject.activeSelf);
-        Assert.False(trigger.gameObject.activeSelf);
-        float hp = Player.m_flags.m_hp;
+        Replay(4);
+        Transform road = Roads()[1].transform;
+        Transform plane = road.Find("CrossPlane"), wall = road.Find("WalkableWall");
+        Play.Until(() => Player.transform.position.z > plane.position.z, 6);
+        Do("FightUIPanelMgr.SetJump");
+        Play.Until(() => Player.m_flags.m_isOnCrossPlane, 1);
         Wait(0.5f);
-        Assert.Equal(Player.transform.position.y + 2, ball.transform.position.y, 1);
-        Enter(ball);
+        Assert.True(Player.transform.position.y >= plane.Find("Top").position.y);
+        Play.Until(() => Player.transform.position.z > wall.position.z, 3);
+        Assert.False(Player.m_flags.m_isOnCrossPlane);
+        Do("FightUIPanelMgr.SetJump");
+        Play.Until(() => Player.m_flags.m_isOnWalkableWall, 1);
+        Assert.Equal(wall.Find("Bottom").position.y, Player.transform.position.y, 2);
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.RunOnTheWall));
+        Play.Until(() => !Player.m_flags.m_isOnWalkableWall, 2);
+        Play.Until(() => Player.m_physics.GetIsOnFloor(), 1);
+        Assert.Equal(0, Player.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void J49_WithoutAJumpThePlayerRunsUnderBoth()
+    {
+        Replay(4);
+        Transform road = Roads()[1].transform;
+        bool held = false;
+        Play.Until(() =>
+        {
+            held |= Player.m_flags.m_isOnCrossPlane || Player.m_flags.m_isOnWalkableWall;
+            return Player.transform.position.z > road.Find("WalkableWall").position.z + 7;
+        }, 10);
+        Assert.False(held);
+    }
+
+    [Fact]
+    public void J50_LightningBallDropsAndHurtsThenACupIsShown()
+    {
+        Replay(4);
+        Transform road = Roads()[2].transform;
+        Transform ball = road.Find("LightningBall/Ball");
+        Play.Until(() => ball.gameObject.activeSelf, 12);
+        Assert.False(road.Find("LightningBall/Trigger").gameObject.activeSelf);
+        float hp = Player.m_flags.m_hp, y = ball.position.y;
+        Play.Until(() => Player.m_flags.m_hp < hp, 1);
+        Assert.True(ball.position.y < y - 4);
         Assert.Equal(hp - (int)(20 * UImgr.instance.obtacleDifficulty), Player.m_flags.m_hp);
+        // ShowSomeThing puts a cup 13 m ahead, and the player runs into it
+        float trigger = road.Find("ShowSomeThingTrigger").position.z;
+        Play.Until(() => Player.transform.position.z > trigger, 1);
+        GameObject shown = GameObject.Find("Cup(Clone)");
+        Assert.Equal(trigger - 1 + 13, shown.transform.position.z, 0);
+        Play.Until(() => !shown.activeSelf, 2);
+        Assert.Equal(10, GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin));
+    }
+
+    [Fact]
+    public void J50_TutorialRoadShowsTheGuideThenTheSkillButton()
+    {
+        Wait(7);
+        Play.OpenLevels(26);
+        Do("BanHaoPanel.SetStartFunc");
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Wait(1);
+        Do("SelectRolePanelMgr.SetToTrainMode");
+        Wait(1);
+        TrainSelectLevelPanel.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == 26).SetEnterLevel();
+        Play.Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
+            && !GameManager.instance.stateBeforeBeginGame, 10);
+        // the guide's lines are another job's data: the test gives its own
+        GuideMgr.Instance.guideTalks = new[] { "训练开始|跳过深坑" };
+        FightUIPanelMgr hud = FightUIPanelMgr.instance;
+        Assert.Equal(hud.btnSkillTargetTrans[1].localPosition.x, hud.btnSkill.localPosition.x);
+        Play.Until(() => Time.timeScale == 0, 6);
+        Assert.Equal("训练开始", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
+        Do("GuideMgr.SetNextTalk");
+        Do("GuideMgr.SetNextTalk");
+        Play.Until(() => hud.btnSkill.localPosition.x == hud.btnSkillTargetTrans[0].localPosition.x, 3);
     }
 
     [Fact]
