@@ -254,8 +254,7 @@ public class HudTests : GameTest
 
     static void DoubleJump(bool land = true)
     {
-        Play.CloseTrialOffer();
-        Play.Until(() => GameManager.instance.Player.m_physics.GetIsOnFloor(), 2);
+        Play.Until(() => { Play.CloseTrialOffer(); return GameManager.instance.Player.m_physics.GetIsOnFloor(); }, 2);
         Do("FightUIPanelMgr.SetJump");
         Wait(0.2f);
         Do("FightUIPanelMgr.SetJump");

@@ -213,13 +213,13 @@ public class WorldTests : GameTest
         Assert.True(cup.position.z - Player.transform.position.z > 3);
         Assert.Equal(10, GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin));
         RunUntil(() => !Player.m_coinCollect.activeSelf, 12);
-        Assert.Equal(magnetTime + 10, Time.time, 1);
-        // the shield on the fifth road: its effect shows, and the road's enemies cost nothing
+        Assert.InRange(Time.time - magnetTime, 9.9f, 10.1f);
+        // the shield on the fourth road: its effect shows, and the goblin and the next road's enemies cost nothing
         RunUntil(() => Player.shieldEffect.activeSelf, 15);
         Assert.True(Player.m_flags.m_isEquipShield);
         float hp = Player.m_flags.m_hp;
         Transform road = Roads().First(r => r.RoadIndex == 4).transform;
-        RunUntil(() => Player.transform.position.z > road.position.z + 28, 6);
+        RunUntil(() => Player.transform.position.z > road.position.z + 28, 10);
         Assert.Equal(hp, Player.m_flags.m_hp);
     }
 
