@@ -2,7 +2,7 @@
  * The hero-select camera in the menu scene. SetTarget shows the hero model and moves the camera in
  * front of it along the current track: trackId is the number of places between the two heroes
  * (GetTrack), and the origin track places the camera at once. On arrival the hero-select panel
- * shows the hero's price.
+ * shows the hero's price and its property panel (shown again, so that it refreshes for this hero).
  */
 using System.Collections;
 using DG.Tweening;
@@ -43,7 +43,7 @@ public class CameraMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// 到达角色后显示角色价格
+    /// 到达角色后显示角色价格和该角色的属性面板
     /// </summary>
     IEnumerator SetArriveTarget()
     {
@@ -52,6 +52,8 @@ public class CameraMgr : MonoBehaviour
         if (SelectRolePanelMgr.instance != null)
         {
             SelectRolePanelMgr.instance.SetShowPlayerPrice();
+            GameHelper.SetActiveSafely(SelectRolePanelMgr.instance.playerPropertyPanel, false);
+            GameHelper.SetActiveSafely(SelectRolePanelMgr.instance.playerPropertyPanel, true);
         }
     }
 

@@ -122,7 +122,8 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        if (UImgr.isInFighting)
+        //战斗只在战斗场景中创建，主城的Managers不创建
+        if (UImgr.isInFighting && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != UImgr.mainCitySceneName)
         {
             StartCoroutine(SetInitFight());
         }

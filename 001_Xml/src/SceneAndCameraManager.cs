@@ -89,6 +89,8 @@ public class SceneAndCameraManager : MonoBehaviour
     {
         curRoleId = roleid;
         GameObject[] players = AllRoleMgr.instance.players;
+        //角色选择界面关闭时隐藏了AllRoleMgr
+        GameHelper.SetActiveSafely(AllRoleMgr.instance.gameObject, true);
         SetShowOne(players, roleid);
         SetChangeWeapon();
     }

@@ -1,7 +1,8 @@
 /*
  * The UI root and the session. SetOpenSelf instantiates a panel prefab of uipanels under this object
  * (the panel's Awake runs inside the call); the panels register themselves on the current-panel list
- * and the Esc action stack, and the back buttons pop and run the last action. It keeps the state the
+ * and the Esc action stack (a panel already on top is not added twice), and the back buttons pop and run
+ * the last action, then show what is beneath (the HUD and its HP panel in a fight). It keeps the state the
  * panels share (level, mode, guide, gift and VIP flow, purchases in progress); the progress flags are
  * saved with LPlayerUtils. Purchases: a price in fragments (when there are enough of them; else the coin
  * and diamond price) is settled here through LItemManager, only an RMB price (chargeId > 0) goes through
@@ -160,9 +161,13 @@ public class UImgr : MonoBehaviour
 		}
 	}
 
+	//已在最上层的界面再次打开时（如奖励界面再加一件物品）不重复记录
 	public void SetAddCurPanel(GameObject panel)
 	{
-		curOpenedPanels.Add(panel);
+		if (curOpenedPanels.Count == 0 || curOpenedPanels[curOpenedPanels.Count - 1] != panel)
+		{
+			curOpenedPanels.Add(panel);
+		}
 	}
 
 	public void SetRemoveLastPanel()
@@ -185,7 +190,10 @@ public class UImgr : MonoBehaviour
 
 	public void SetAddEscAction(Callback_Void_Void action)
 	{
-		escActions.Add(action);
+		if (escActions.Count == 0 || !escActions[escActions.Count - 1].Equals(action))
+		{
+			escActions.Add(action);
+		}
 	}
 
 	public void SetRemoveEscAction()
@@ -206,7 +214,7 @@ public class UImgr : MonoBehaviour
 		}
 	}
 
-	//执行最后一个返回操作并移除对应的界面
+	//执行最后一个返回操作并移除对应的界面，再回到下面的界面：战斗外是最上层的界面，战斗中是战斗界面及其角色信息
 	public void SetExecuteEscAction()
 	{
 		if (escActions.Count == 0)
@@ -217,6 +225,14 @@ public class UImgr : MonoBehaviour
 		SetRemoveEscAction();
 		SetRemoveLastPanel();
 		action();
+		if (!isInFighting && curOpenedPanels.Count > 0)
+		{
+			SetShowPanel(curOpenedPanels[curOpenedPanels.Count - 1]);
+		}
+		else if (isInFighting && FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeSelf)
+		{
+			SetOpenOtherThings(FightUIPanelMgr.instance);
+		}
 	}
 
 	//按钮防连点，返回false时不响应
@@ -432,9 +448,10 @@ public class UImgr : MonoBehaviour
 	public int GetCurTotalPower(CurTypeOfPower type = CurTypeOfPower.None)
 	{
 		int playerid = type == CurTypeOfPower.Player ? PlayerDataMgr.instance.curTempPlayerId : PlayerDataMgr.instance.curPlayerId;
-		int petid = type == CurTypeOfPower.Pet ? PetDataMgr.instance.curTempPetId : PetDataMgr.instance.curPetId;
-		int wingid = type == CurTypeOfPower.Wing ? WingDataMgr.instance.curTempWingId : WingDataMgr.instance.curWingId;
-		int mountid = type == CurTypeOfPower.Mount ? MountDataMgr.instance.curTempMountId : MountDataMgr.instance.curMountId;
+		bool package = type == CurTypeOfPower.Package;	//礼包展示其中的宠物、翅膀和坐骑
+		int petid = type == CurTypeOfPower.Pet || package ? PetDataMgr.instance.curTempPetId : PetDataMgr.instance.curPetId;
+		int wingid = type == CurTypeOfPower.Wing || package ? WingDataMgr.instance.curTempWingId : WingDataMgr.instance.curWingId;
+		int mountid = type == CurTypeOfPower.Mount || package ? MountDataMgr.instance.curTempMountId : MountDataMgr.instance.curMountId;
 		int power = 300 * PlayerDataMgr.instance.GetPlayerCurGrade(playerid);
 		if (WeaponDataMgr.instance.GetIsHaveWeapon(playerid))
 		{

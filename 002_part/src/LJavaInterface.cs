@@ -2,7 +2,8 @@
  * Receives the Java payment side's messages. It sits on the GameObject named "LJavaInterface", which
  * the Java side messages (UnitySendMessage) with handleResult(code); self is set in Awake, before
  * LPayment.Start subscribes. The result code (LPaymentResultCode) is raised with the charge id and
- * price when they are known, else -1.
+ * price when they are known, else -1. The messages are not public: only the Java side (and the SDK's own
+ * editor path) delivers them.
  */
 using System;
 using UnityEngine;
@@ -21,12 +22,12 @@ public class LJavaInterface : MonoBehaviour
     /// <summary>
     /// 支付结果回调
     /// </summary>
-    public void handleResult(string code)
+    internal void handleResult(string code)
     {
         SetRaiseResult(int.Parse(code), -1, -1);
     }
 
-    public void testSuccess(int chargeId)
+    internal void testSuccess(int chargeId)
     {
         SetRaiseResult(LPaymentResultCode.PAYMENT_SUCCESS, chargeId, -1);
     }
