@@ -24,4 +24,16 @@ namespace UnityEngine.UI
     {
         public string text { get; set; } = "";
     }
+
+    // A text field: what is typed goes into its text component.
+    public class InputField : MonoBehaviour
+    {
+        public Text textComponent;
+
+        public string text
+        {
+            get { return textComponent.text; }
+            set { textComponent.text = value; }
+        }
+    }
 }
