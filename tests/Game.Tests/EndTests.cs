@@ -4,22 +4,34 @@ using Xunit;
 
 public class EndTests : GameTest
 {
-    // From the home screen into the first level (or Endless) the way the level select and the pre-game screen do.
+    // From the hero screen into the newest level (or Endless) through the equipment, level select and pre-game screens.
     static GameManager StartRun(LevelType type = LevelType.Normal)
     {
         Home();
-        Do("SelectLevelPanelMgr.SetOpenSelf");
-        SelectLevelPanelMgr.instance.SetTempValue(0, type, BossType.None, 0, 1f);
-        Do("SelectLevelPanelMgr.SetNextState");
+        if (type == LevelType.Endless)
+        {
+            Do("SelectRolePanelMgr.SetToEndlessState");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
+        }
+        else
+        {
+            Do("SelectRolePanelMgr.SetToStateMode");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
+            SelectLevelPanelMgr.instance.SetTempValue(0, type, BossType.None, 0, 1f);
+            Do("SelectLevelPanelMgr.SetNextState");
+        }
         Do("PreGamePanelMgr.SetStartGame");
         Assert.True(WaitFor(() => GameManager.instance != null && !GameManager.instance.stateBeforeBeginGame));
         return GameManager.instance;
     }
 
-    // The hero screen: from the start screen at boot, or after a fight's loading screen.
+    // The hero screen: from the start screen at boot, or after a fight's loading screen (with no fault on the way).
     static void Home()
     {
         Assert.True(WaitFor(() => Screen().Contains("[LoginPanelMgr] 开始游戏") || (SelectRolePanelMgr.instance != null && SelectRolePanelMgr.instance.gameObject.activeInHierarchy && LoadingPanelMgr.instance == null)));
+        Assert.Empty(Exceptions);
         if (Screen().Contains("[LoginPanelMgr]"))
         {
             Do("LoginPanelMgr.SetToSelectRolePanel");
@@ -41,7 +53,7 @@ public class EndTests : GameTest
     {
         GameManager.instance.AddScore(score);
         score = GameManager.instance.GetScore();
-        Do("PlayerControl.SetFuncOfAfterWin");
+        GameManager.instance.Player.SetFuncOfAfterWin();    // as the boss's death does
         Wait(11);
         return score;
     }
@@ -61,7 +73,7 @@ public class EndTests : GameTest
     public void J60_WinLevel_ResultScreenShowsScoreStarsCoinsAndSavesProgress()
     {
         StartRun();
-        UImgr.instance.gotCoinThinsLevel = 120;
+        GameManager.instance.AddCoin(120);
         int coins = Items(2);
         int score = Win(4500);
         Assert.Contains("[SuccessPanel] 120 | 0 | 0 | 0 | 0 | 200/200", Screen());
@@ -72,6 +84,17 @@ public class EndTests : GameTest
         Assert.Equal(2, LevelStarDataMgr.instance.curLevelStarNum);
         Assert.Equal(coins + 120, Items(2));
         Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
+
+        // the next run's result screen settles that run too
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        StartRun();
+        GameManager.instance.AddCoin(30);
+        coins = Items(2);
+        Win(4500);
+        Assert.Equal(coins + 30, Items(2));
+        Assert.Contains("[SuccessPanel] 30 | ", Screen());
+        Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
     }
 
     [Fact]
@@ -197,7 +220,13 @@ public class EndTests : GameTest
         Assert.Equal(3, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
         Do("TreasureOpenPanel.SetBackToMainCity");
         Home();
-        Assert.True(UImgr.isBackFromFight);
+
+        // the next run's chest drops anew: one star, copper
+        StartRun();
+        Win(100);
+        Do("SuccessPanel.SetBtnContinue");
+        Assert.True(WaitFor(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf));
+        Assert.True(TreasureOpenPanel.instance.treasureModels[0].activeSelf);
     }
 
     [Fact]
@@ -235,6 +264,18 @@ public class EndTests : GameTest
         Wait(2);
         Assert.DoesNotContain("[RankUpgradePanel]", Screen());
         Assert.Equal(RankUpgradType.None, RankDataMgr.instance.rankUpgradeType);
+
+        // a second run (Endless, so the guide stays) reaches the next rank: the panel plays again
+        StartRun(LevelType.Endless);
+        GameManager.instance.AddScore(500);
+        Die();
+        Do("RevivePanel.SetCancelRevive");
+        Wait(11);
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Wait(1.5f);
+        Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
     }
 
     [Fact]

@@ -5,13 +5,6 @@ using Xunit;
 
 public class HeroTests : GameTest
 {
-    public HeroTests()
-    {
-        // the equipment screen's cells are static and outlive the world of the test before
-        OtherUpgradePanel.tempItems.Clear();
-        OtherUpgradePanel.allPrefabs.Clear();
-    }
-
     static LItem Item(int itemid)
     {
         return LItemManager.Instance.GetItem(itemid);
@@ -54,12 +47,13 @@ public class HeroTests : GameTest
     {
         Wait(3);
         UImgr.instance.guideIndex = GuideIndex.None;
-        Do("SelectRolePanelMgr.SetOpenSelf");
+        Do("LoginPanelMgr.SetToSelectRolePanel");
         Assert.Contains("关卡模式", Screen());
         Assert.DoesNotContain("无尽模式", Screen());
-        Do("SelectRolePanelMgr.SetExitSelf");
+        Do("SelectRolePanelMgr.SetBackFunc");
+        Assert.Contains("[LoginPanelMgr]", Screen());
         LItemManager.Instance.AddItem(4, 3);
-        Do("SelectRolePanelMgr.SetOpenSelf");
+        Do("LoginPanelMgr.SetToSelectRolePanel");
         Assert.Contains("无尽模式", Screen());
         Assert.DoesNotContain("训练模式", Screen());
     }
@@ -67,11 +61,13 @@ public class HeroTests : GameTest
     [Fact]
     public void J08_BackFromFight_ReopensHeroSelectAndLeavesTheFightState()
     {
-        Wait(3);
-        UImgr.isInFighting = true;
-        UImgr.instance.SetBackToMainCity(null);
-        Assert.True(UImgr.isBackFromFight);
-        Wait(3);
+        OpenHeroSelect();
+        Do("SelectRolePanelMgr.SetToTrainMode");
+        Do("LevelData@Level26.SetEnterLevel");
+        Wait(4);
+        Assert.True(UImgr.isInFighting);
+        QuitFight();
+        Assert.Empty(Exceptions);    // the main city's managers build no fight
         Assert.False(UImgr.isInFighting);
         Assert.False(UImgr.isBackFromFight);
         Assert.Contains("[SelectRolePanelMgr]", Screen());
@@ -130,7 +126,8 @@ public class HeroTests : GameTest
         Assert.Contains("[TrainSelectLevelPanel]", Screen());
         Assert.DoesNotContain("[SelectRolePanelMgr]", Screen());
 
-        Do("SelectRolePanelMgr.SetOpenSelf");
+        Do("TrainSelectLevelPanel.SetBackFunc");
+        Assert.Contains("[SelectRolePanelMgr]", Screen());
         Do("SelectRolePanelMgr.SetRightBtn");
         Do("SelectRolePanelMgr.SetToEndlessState");
         Assert.Equal(LevelType.Endless, UImgr.instance.currentLevelType);
@@ -141,8 +138,7 @@ public class HeroTests : GameTest
     [Fact]
     public void J11_UpgradeHero_WithCoinsOnlyAndShowsThePowerUp()
     {
-        OpenHeroSelect();
-        SelectRolePanelMgr.instance.playerPropertyPanel.SetActive(true);
+        OpenHeroSelect();    // the camera arrives at the owned hero and its panel shows
         Assert.Equal("4000", PlayerPropertyPanelMgr.instance.needMoney.text);
         Do("PlayerPropertyPanelMgr.SetUpgradeProperty");
         Assert.Equal(1, Item(1001).level);
@@ -161,16 +157,16 @@ public class HeroTests : GameTest
     public void J12_EquipmentTabs_EquipAndUnequipAnOwnedPet()
     {
         OpenEquipment();
+        Assert.True(AllRoleMgr.instance.players[0].activeInHierarchy);    // the hero is in the preview
         Do("OtherUpgradePanel.SetSelectType 0");
         Assert.Equal(5, Screen().Split("未拥有").Length - 1);
         LItemManager.Instance.AddItem(101, 1);
-        ItemElement cell = OtherUpgradePanel.tempItems[0].GetComponent<ItemElement>();
-        cell.SetSelectItem();
+        Do("ItemElement@0.SetSelectItem");
         Assert.Equal(0, PetDataMgr.instance.curPetId);
-        cell.SetSelectItem();
+        Do("ItemElement@0.SetSelectItem");
         Assert.Equal(-1, PetDataMgr.instance.curPetId);
 
-        OtherUpgradePanel.tempItems[1].GetComponent<ItemElement>().SetSelectItem();
+        Do("ItemElement@1.SetSelectItem");
         Assert.Equal(1, OtherUpgradePanel.instance.itemId);
         Assert.Equal(-1, PetDataMgr.instance.curPetId);
         Assert.True(OtherUpgradePanel.instance.unlockBtn.activeSelf);
@@ -178,6 +174,8 @@ public class HeroTests : GameTest
         Do("OtherUpgradePanel.SetSelectType 3");
         Assert.Contains("武器觉醒", Screen());
         Assert.False(OtherUpgradePanel.instance.itemPanel.gameObject.activeSelf);
+        Do("OtherUpgradePanel.SetBackFunc");
+        Assert.Contains("[SelectRolePanelMgr]", Screen());
     }
 
     [Fact]
@@ -241,8 +239,9 @@ public class HeroTests : GameTest
         Assert.Contains("[SelectLevelPanelMgr]", Screen());
         Assert.DoesNotContain("[OtherUpgradePanel]", Screen());
 
-        UImgr.instance.currentLevelType = LevelType.Endless;
-        Do("OtherUpgradePanel.SetOpenSelf");
+        Do("SelectLevelPanelMgr.SetBackFunc");
+        Do("OtherUpgradePanel.SetBackFunc");
+        Do("SelectRolePanelMgr.SetToEndlessState");
         Do("OtherUpgradePanel.SetNextState");
         Assert.Contains("[PreGamePanelMgr]", Screen());
     }
@@ -256,7 +255,7 @@ public class HeroTests : GameTest
         Assert.Contains("宠物1？", Screen());
         Assert.Contains("[OtherUpgradePanel]", Screen());
 
-        Do("OtherUpgradePanel.SetOpenSelf");
+        Do("WhetherContinuePanel.SetBackFunc");
         LItemManager.Instance.AddItem(101, 1);
         Do("OtherUpgradePanel.SetNextState");
         Assert.Equal(0, PetDataMgr.instance.curPetId);
@@ -293,8 +292,10 @@ public class HeroTests : GameTest
     [Fact]
     public void J16_WeaponAwaken_UnpaidKeepsTheLevelPaidMakesItFull()
     {
-        Wait(1);
-        Do("WeaponPanel.SetOpenSelf");
+        OpenHeroSelect();
+        Do("SelectRolePanelMgr.SetToEndlessState");
+        Do("OtherUpgradePanel.SetNextState");
+        Do("PreGamePanelMgr.SetEnterWeaponPanel");
         Assert.Contains("武器1", Screen());
         Assert.DoesNotContain("武器2", Screen());
         Assert.True(WeaponPanel.instance.btnOneKeyFullLevel.activeSelf);
@@ -307,6 +308,8 @@ public class HeroTests : GameTest
         Assert.Equal(5, Item(401).level);
         Assert.False(WeaponPanel.instance.btnOneKeyFullLevel.activeSelf);
         Assert.True(PowerUpPanel.instance.gameObject.activeSelf);
+        Do("WeaponPanel.SetBackFunc");
+        Assert.Contains("[PreGamePanelMgr]", Screen());
     }
 
     [Fact]
@@ -346,10 +349,11 @@ public class HeroTests : GameTest
     public void J17_EquipmentPower_ArrowOnlyWhenTheShownThingRaisesIt()
     {
         OpenEquipment();
+        Assert.True(OtherUpgradePanel.instance.powerUpArrow.activeSelf);    // a pack's pet, wing and mount shown
         Do("OtherUpgradePanel.SetSelectType 0");
         Assert.True(OtherUpgradePanel.instance.powerUpArrow.activeSelf);    // pet 1 shown, none equipped
         LItemManager.Instance.AddItem(101, 1);
-        OtherUpgradePanel.tempItems[0].GetComponent<ItemElement>().SetSelectItem();
+        Do("ItemElement@0.SetSelectItem");
         Assert.False(OtherUpgradePanel.instance.powerUpArrow.activeSelf);
         Assert.Equal(3, ActiveDigits(OtherUpgradePanel.instance.totalPowerImgs));
     }

@@ -8,21 +8,31 @@ public class HudTests : GameTest
 {
     static FightUIPanelMgr Hud { get { return FightUIPanelMgr.instance; } }
 
-    // From the level select (or the pre-game screen for Endless) into a run, as a player gets there.
+    // From the home screen into a run, as a player gets there.
     static void StartRun(int level, LevelType type = LevelType.Normal)
     {
         Wait(3);
         UImgr.instance.guideIndex = GuideIndex.None;
         LItemManager.Instance.AddItem(4, level - LItemManager.Instance.GetItem(4).Count);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Run(level, type);
+    }
+
+    // From hero select through the equipment screen (and the level select for a level) and the pre-game screen.
+    static void Run(int level, LevelType type = LevelType.Normal)
+    {
         if (type == LevelType.Endless)
         {
-            UImgr.instance.currentLevelType = LevelType.Endless;
-            Do("PreGamePanelMgr.SetOpenSelf");
+            Do("SelectRolePanelMgr.SetToEndlessState");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
         }
         else
         {
-            Do("SelectLevelPanelMgr.SetOpenSelf");
-            SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
+            Do("SelectRolePanelMgr.SetToStateMode");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
+            Do("LevelData@Level" + level + ".SetSlecetLevel");
         }
         Do("PreGamePanelMgr.SetStartGame");
         Wait(3);
@@ -32,7 +42,10 @@ public class HudTests : GameTest
     [Fact]
     public void J28_HudSetUp_StarScoresAndFullHp()
     {
-        StartRun(2);
+        StartRun(3);
+        QuitFight();
+        Run(2);    // the second run sets up a HUD of its own
+        Assert.Empty(Exceptions);
         var star = LevelStarDataMgr.instance.GetLevelStarStandar(1);
         Assert.Equal(star.firstStarStandar.ToString(), Hud.scoreOfEachStar[0].text);
         Assert.Equal(star.thirdStarStandar.ToString(), Hud.scoreOfEachStar[2].text);
@@ -108,11 +121,14 @@ public class HudTests : GameTest
         Wait(0.3f);
         Do("TipPanel.SetBtnYes");
         Wait(0.3f);
-        Do("SecondTipPanel.SetConfirmFunc");
-        Wait(4);
+        Do("SecondTipPanel.SetBackFunc");    // cancelled: the pause menu over the HUD and its HP
+        Assert.Contains("[RoleInfoPanelMgr]", Screen());
+        Assert.Contains("[TipPanel]", Screen());
+        QuitFight();
         Assert.Equal("main", SceneManager.GetActiveScene().name);
         Assert.Contains("[SelectRolePanelMgr]", Screen());
         Assert.DoesNotContain("[FightUIPanelMgr]", Screen());
+        Assert.Empty(Exceptions);
     }
 
     [Fact]

@@ -9,6 +9,15 @@ public class LevelTests : GameTest
         return UImgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == levelId);
     }
 
+    // Hero select, the equipment screen, then "next" to the level select, as a player taps through.
+    static void ToLevelSelect()
+    {
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Do("SelectRolePanelMgr.SetToStateMode");
+        Wait(0.5f);
+        Do("OtherUpgradePanel.SetNextState");
+    }
+
     // A player who finished the guide and opened n levels.
     static void OpenLevels(int n)
     {
@@ -21,9 +30,9 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(7);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
+        ToLevelSelect();
         Assert.Equal(-1280f, SelectLevelPanelMgr.instance.chapterView.localPosition.x);
-        Node(7).SetSlecetLevel();
+        Do("LevelData@Level7.SetSlecetLevel");
         Wait(0.1f);
         Assert.Equal(6, UImgr.instance.curLevelId);
         Assert.Contains("[PreGamePanelMgr]", Screen());
@@ -34,8 +43,8 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(1);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
-        Node(1).SetSlecetLevel();
+        ToLevelSelect();
+        Do("LevelData@Level1.SetSlecetLevel");
         Wait(0.6f);
         PreGamePanelMgr pre = PreGamePanelMgr.instance;
         int hero = PlayerDataMgr.instance.curPlayerId;
@@ -52,8 +61,8 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(3);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
-        Node(3).SetSlecetLevel();
+        ToLevelSelect();
+        Do("LevelData@Level3.SetSlecetLevel");
         Do("PreGamePanelMgr.SetStartGame");
         Assert.True(UImgr.isInFighting);
         Wait(5);
@@ -68,7 +77,7 @@ public class LevelTests : GameTest
         Wait(3);
         OpenLevels(2);
         LPlayerUtils.Save("levelStar_0", 2);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
+        ToLevelSelect();
         Wait(0.1f);
         LevelData passed = Node(1), current = Node(2), locked = Node(3), boss = Node(5);
         Assert.Equal(2, passed.stars.Count(s => s.activeSelf));
@@ -77,9 +86,11 @@ public class LevelTests : GameTest
         Assert.True(locked.levelShow[2].activeSelf);
         Assert.True(boss.levelShow[4].activeSelf);
         Assert.False(SelectLevelPanelMgr.instance.btnLeft.activeSelf);
-        locked.SetSlecetLevel();
+        Do("LevelData@Level3.SetSlecetLevel");
         Assert.Equal("请先通过前面的关卡！", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
         Assert.DoesNotContain("[PreGamePanelMgr]", Screen());
+        Do("SelectLevelPanelMgr.SetBackFunc");
+        Assert.Contains("[OtherUpgradePanel]", Screen());
     }
 
     [Fact]
@@ -87,7 +98,7 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(1);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
+        ToLevelSelect();
         Do("SelectLevelPanelMgr.SetBtnRight");
         Do("SelectLevelPanelMgr.SetBtnRight");
         Wait(0.6f);
@@ -103,7 +114,7 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(30);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
+        ToLevelSelect();
         Do("SelectLevelPanelMgr.SetNextState");
         Assert.Equal(24, UImgr.instance.curLevelId);
         Assert.Equal(LevelType.Boss, UImgr.instance.currentLevelType);
@@ -115,11 +126,15 @@ public class LevelTests : GameTest
     public void J25_Training_LockedDuringTheGuideThenStartsTheRun()
     {
         Wait(3);
-        Do("TrainSelectLevelPanel.SetOpenSelf");
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Do("SelectRolePanelMgr.SetToTrainMode");
+        Do("TrainSelectLevelPanel.SetBackFunc");
+        Assert.Contains("[SelectRolePanelMgr]", Screen());
+        Do("SelectRolePanelMgr.SetToTrainMode");
         Wait(0.1f);
-        Node(27).SetEnterLevel();
+        Do("LevelData@Level27.SetEnterLevel");
         Assert.Equal("请先通过前面的关卡！", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
-        Node(26).SetEnterLevel();
+        Do("LevelData@Level26.SetEnterLevel");
         Assert.Equal(25, UImgr.instance.curLevelId);
         Assert.Equal(BossType.None, BossDataMgr.instance.currentBossType);
         Wait(4);
@@ -132,18 +147,25 @@ public class LevelTests : GameTest
     {
         Wait(3);
         OpenLevels(9);
-        Do("SelectLevelPanelMgr.SetOpenSelf");
-        Node(9).SetSlecetLevel();
+        ToLevelSelect();
+        Do("LevelData@Level9.SetSlecetLevel");
         Do("PreGamePanelMgr.SetStartGame");
         Assert.Equal(1.5f, UImgr.instance.obtacleDifficulty);
         Wait(4);
-        UImgr.instance.SetBackToMainCity(null);
-        Wait(4);
-        UImgr.instance.currentLevelType = LevelType.Endless;
-        Do("PreGamePanelMgr.SetOpenSelf");
+        QuitFight();
+        Do("SelectRolePanelMgr.SetToEndlessState");
+        Wait(0.5f);
+        Do("OtherUpgradePanel.SetNextState");
         Do("PreGamePanelMgr.SetStartGame");
         Assert.Equal(-1, UImgr.instance.curLevelId);
         Assert.Equal(1f, UImgr.instance.obtacleDifficulty);
         Assert.True(UImgr.instance.isFirstEnterEndlessMode);
+        // the second run has a HUD of its own, whose start begins the run: the score moves
+        Wait(4);
+        int score = GameManager.instance.GetScore();
+        Wait(1);
+        Assert.True(GameManager.instance.GetScore() > score);
+        Assert.Equal(GameManager.instance.GetScore().ToString(), FightUIPanelMgr.instance.gameScore.text);
+        Assert.Empty(Exceptions);
     }
 }

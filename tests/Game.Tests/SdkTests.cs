@@ -16,7 +16,6 @@ public class SdkTests : GameTest
         Wait(3);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(0.5f);
-        SelectRolePanelMgr.instance.playerPropertyPanel.SetActive(true);
         Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
         Wait(0.5f);
         Assert.Equal(1, LItemManager.Instance.GetItem(1001).level);

@@ -16,13 +16,20 @@ public class ShopTests : GameTest
         return toast == null ? "" : toast.GetComponent<Text>().text;
     }
 
+    // Hero select, then the shop from its coins and diamonds bar.
+    static void OpenShop()
+    {
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Do("AssetsPanelMgr.SetToShopPanel");
+    }
+
     [Fact]
     public void J18_Shop_PaidDiamondsAreGivenAndCounted()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(1);
+        OpenShop();
         int diamonds = Count(1);
-        Do("ShopPanel.SetOpenSelf");
         Do("ShopPanel.SetBuyThing 1");
         Wait(0.2f);
         Assert.Equal(diamonds + 1100, Count(1));
@@ -34,14 +41,19 @@ public class ShopTests : GameTest
     [Fact]
     public void J18_Shop_UnpaidPurchaseGivesNothingAndFreesThePayment()
     {
-        Wait(1);
+        OpenShop();
         int diamonds = Count(1), coins = Count(2);
-        Do("ShopPanel.SetOpenSelf");
         Do("ShopPanel.SetBuyThing 0");
         Wait(0.2f);
         Assert.Equal(diamonds, Count(1));
         Assert.DoesNotContain("[GainThingPanel]", Screen());
         Assert.Equal(0f, LPayment.Instance.TotalPay);
+        // a typed line is a tap: it can't deliver the Java side's payment message or write the saved settings
+        Assert.Throws<System.ArgumentException>(() => Do("LJavaInterface.handleResult 1"));
+        Assert.Throws<System.ArgumentException>(() => Do("LPlayerUtils.Save isVip 1"));
+        Assert.Equal(diamonds, Count(1));
+        Assert.Equal(0f, LPayment.Instance.TotalPay);
+        Assert.False(UImgr.instance.isVip);
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
         Do("ShopPanel.SetBuyThing 4");
         Wait(0.2f);
@@ -52,8 +64,12 @@ public class ShopTests : GameTest
     public void J19_PackagePanel_PageRightAndBuyThePack()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Do("SelectRolePanelMgr.SetEnterPackagePanle");
+        Assert.Contains("礼包4", Screen());
+        Do("PackagePanel.SetBtnRight");
         Wait(1);
-        Do("PackagePanel.SetOpenSelf 0");
         Assert.Contains("礼包1", Screen());
         Do("PackagePanel.SetBtnRight");
         Wait(1);
@@ -70,8 +86,9 @@ public class ShopTests : GameTest
     public void J19_PackagePanel_VipMakesTheHeroesOwnedAndClosesThePanel()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(1);
-        Do("PackagePanel.SetOpenSelf 4");
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
+        Do("SelectRolePanelMgr.SetEnterVipPanel");
         Do("PackageController.SetBuyPackage");
         Wait(0.2f);
         Assert.True(UImgr.instance.isVip && UImgr.instance.isBuyVip);
@@ -128,18 +145,22 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J22_GainThing_StacksItemsAndClosesThenRunsTheNextPanel()
+    public void J22_GainThing_StacksItemsAndOneBackClosesThenRunsTheNextPanel()
     {
+        Wait(3);
+        Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         int next = 0;
         UImgr.instance.autoToNextPanel = () => next++;
-        GainThingPanel.SetOpenSelf(2, 500);
-        GainThingPanel.SetOpenSelf(601, 3);
-        Assert.Contains("恭喜获得 | 金币x500 | 宠物1碎片x3", Screen());
+        Do("SelectRolePanelMgr.GetVideoAward");
+        Do("SelectRolePanelMgr.GetVideoAward");
+        Assert.Contains("恭喜获得 | 钻石x10 | 钻石x10", Screen());
         Do("GainThingPanel.SetBackFunc");
         Wait(0.5f);
         Assert.DoesNotContain("[GainThingPanel]", Screen());
         Assert.Equal(1, next);
+        Do("SelectRolePanelMgr.SetBackFunc");    // the next back is hero select's own
+        Assert.Contains("[LoginPanelMgr]", Screen());
     }
 
     [Fact]
@@ -158,10 +179,9 @@ public class ShopTests : GameTest
     public void J23_SpecialUser_ConfirmsBeforePaying()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(1);
+        OpenShop();
         UImgr.instance.isSpecialUser = true;
         int diamonds = Count(1);
-        Do("ShopPanel.SetOpenSelf");
         Do("ShopPanel.SetBuyThing 0");
         Assert.Contains("购买 | 5元 | 钻石x500", Screen());
         Do("SpecialSecondConfirmPanel.SetBtnExit");

@@ -99,10 +99,11 @@ public class StartTests : GameTest
     [Fact]
     public void J05_CDK_KnownCodeGivesDiamondsAndCloses()
     {
-        Wait(3);
+        Wait(4);
+        Do("BanHaoPanel.SetStartFunc");
         int diamonds = Count(1);
         Do("MenuFunc.SetCDK");
-        CDKPanel.instance.cdkInputField.text = "DIAMOND500";
+        Do("type DIAMOND500");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal(diamonds + 500, Count(1));
         Assert.StartsWith("恭喜获得 ", Toast());
@@ -117,7 +118,7 @@ public class StartTests : GameTest
         Do("MenuFunc.SetCDK");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal("请输入兑换码！", Toast());
-        CDKPanel.instance.cdkInputField.text = "NOSUCHCODE";
+        Do("type NOSUCHCODE");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal("兑换失败！", Toast());
         Assert.Equal(diamonds, Count(1));
@@ -129,7 +130,7 @@ public class StartTests : GameTest
     {
         Wait(3);
         Do("MenuFunc.SetCDK");
-        CDKPanel.instance.cdkInputField.text = "LEVEL10";
+        Do("type LEVEL10");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal(10, Count(4));
         Assert.Equal(GuideIndex.None, UImgr.instance.guideIndex);
