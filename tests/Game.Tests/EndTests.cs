@@ -220,6 +220,7 @@ public class EndTests : GameTest
         Assert.Equal(3, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
         Do("TreasureOpenPanel.SetBackToMainCity");
         Home();
+        Assert.True(UImgr.isBackFromFight);
 
         // the next run's chest drops anew: one star, copper
         StartRun();
