@@ -4,22 +4,34 @@ using Xunit;
 
 public class EndTests : GameTest
 {
-    // From the home screen into the first level (or Endless) the way the level select and the pre-game screen do.
+    // From the hero screen into the newest level (or Endless) through the equipment, level select and pre-game screens.
     static GameManager StartRun(LevelType type = LevelType.Normal)
     {
         Home();
-        Do("SelectLevelPanelMgr.SetOpenSelf");
-        SelectLevelPanelMgr.instance.SetTempValue(0, type, BossType.None, 0, 1f);
-        Do("SelectLevelPanelMgr.SetNextState");
+        Play.ClosePopups();
+        if (type == LevelType.Endless)
+        {
+            Do("SelectRolePanelMgr.SetToEndlessState");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
+        }
+        else
+        {
+            Do("SelectRolePanelMgr.SetToStateMode");
+            Wait(0.5f);
+            Do("OtherUpgradePanel.SetNextState");
+            Do("SelectLevelPanelMgr.SetNextState");
+        }
         Do("PreGamePanelMgr.SetStartGame");
         Assert.True(WaitFor(() => GameManager.instance != null && !GameManager.instance.stateBeforeBeginGame));
         return GameManager.instance;
     }
 
-    // The hero screen: from the start screen at boot, or after a fight's loading screen.
+    // The hero screen: from the start screen at boot, or after a fight's loading screen (with no fault on the way).
     static void Home()
     {
         Assert.True(WaitFor(() => Screen().Contains("[LoginPanelMgr] 开始游戏") || (SelectRolePanelMgr.instance != null && SelectRolePanelMgr.instance.gameObject.activeInHierarchy && LoadingPanelMgr.instance == null)));
+        Assert.Empty(Exceptions);
         if (Screen().Contains("[LoginPanelMgr]"))
         {
             Do("LoginPanelMgr.SetToSelectRolePanel");
@@ -35,7 +47,7 @@ public class EndTests : GameTest
         return done();
     }
 
-    // Plays on to the finish line of a story level, then waits for the score roll and the rank bar, backing out of
+    // Plays on to the finish line of the story level, then waits for the score roll and the rank bar, backing out of
     // the gift offer that comes up on the way; returns the result screen's score.
     static int Win()
     {
@@ -46,6 +58,14 @@ public class EndTests : GameTest
             Play.ClosePopups();
         }
         return int.Parse(string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
+    }
+
+    // After the result screen: on to the chest, and back to hero select.
+    static void BackHome()
+    {
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Home();
     }
 
     static void Die()
@@ -62,8 +82,9 @@ public class EndTests : GameTest
     [Fact]
     public void J60_WinLevel_ByReachingTheFinish_ScoreStarsCoinsAndProgress()
     {
-        Play.StoryLevel(1);
+        Play.OpenLevels(1);
         int coins = Items(2);
+        StartRun();
         int score = Win();
         Assert.True(GameManager.instance.Player.m_flags.isWin);
         Assert.True(score >= GameManager.instance.GetScore());
@@ -74,17 +95,27 @@ public class EndTests : GameTest
         Assert.Equal(stars, LevelStarDataMgr.instance.curLevelStarNum);
         Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
         // the cup on the second road gave ten coins, raised by the mount's coin bonus
-        Assert.True(Items(2) - coins >= 10);
-        Assert.Contains("[SuccessPanel] " + (Items(2) - coins) + " |", Screen());
+        int got = Items(2) - coins;
+        Assert.True(got >= 10);
+        Assert.Contains("[SuccessPanel] " + got + " |", Screen());
         Assert.Equal(2, Items(4));
         Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
+
+        // the next run's result screen settles that run too
+        BackHome();
+        coins = Items(2);
+        StartRun();
+        Win();
+        Assert.Equal(coins + got, Items(2));
+        Assert.Contains("[SuccessPanel] " + got + " |", Screen());
+        Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
     }
 
     [Fact]
     public void J60_Stars_FewerThanTheBestKeepTheBest()
     {
         LevelStarDataMgr.instance.curLevelStarNum = 3;
-        Play.StoryLevel(1);
+        StartRun();
         Win();
         Assert.True(LevelStarDataMgr.thisLevelStarNum < 3);
         Assert.False(SuccessPanel.instance.stars[2].activeSelf);
@@ -177,7 +208,7 @@ public class EndTests : GameTest
     [Fact]
     public void J62_TreasureChest_ItsQualityFollowsTheStars()
     {
-        Play.StoryLevel(1);
+        StartRun();
         Win();
         Do("SuccessPanel.SetBtnContinue");
         Wait(1.5f);
@@ -191,6 +222,13 @@ public class EndTests : GameTest
         Do("TreasureOpenPanel.SetBackToMainCity");
         Home();
         Assert.True(UImgr.isBackFromFight);
+
+        // the next run's chest drops anew
+        StartRun();
+        Win();
+        Do("SuccessPanel.SetBtnContinue");
+        Assert.True(WaitFor(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf));
+        Assert.True(TreasureOpenPanel.instance.treasureModels[LevelStarDataMgr.thisLevelStarNum - 1].activeSelf);
     }
 
     [Fact]
@@ -212,11 +250,11 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void J63_Rank_ExpAndStageAfterRun_StageUpShownAtHome()
+    public void J63_Rank_ExpAndStageAfterRun_StageUpShownAtHome_ThenTheNextRunRanksUp()
     {
         // a player at the rank before the last, whose next rank is further than one run
         RankDataMgr.instance.curRankLevel = 6;
-        Play.StoryLevel(1);
+        StartRun();
         int score = Win();
         Assert.Contains(score + "/2500", Screen());
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
@@ -230,12 +268,22 @@ public class EndTests : GameTest
         Wait(2);
         Assert.DoesNotContain("[RankUpgradePanel]", Screen());
         Assert.Equal(RankUpgradType.None, RankDataMgr.instance.rankUpgradeType);
+
+        // a second run reaches the next rank: the panel plays again
+        StartRun();
+        Win();
+        Assert.Equal(7, RankDataMgr.instance.curRankLevel);
+        Do("SuccessPanel.SetBtnContinue");
+        Do("TreasureOpenPanel.SetBackToMainCity");
+        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Wait(1.5f);
+        Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
     }
 
     [Fact]
     public void J63_Rank_ReachingTheNextRankLevelsUp()
     {
-        Play.StoryLevel(1);
+        StartRun();
         Win();
         Assert.Equal(1, RankDataMgr.instance.curRankLevel);
         Assert.Equal(0, RankDataMgr.instance.curRankExp);

@@ -24,7 +24,7 @@ public static class Play
         EngineLoop.Step(1);
         Program.Run("OtherUpgradePanel.SetNextState");
         EngineLoop.Step(1);
-        SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetSlecetLevel();
+        Program.Run("LevelData@Level" + level + ".SetSlecetLevel");
         Start();
     }
 
@@ -34,7 +34,7 @@ public static class Play
         HeroSelect(level, hero);
         Program.Run("SelectRolePanelMgr.SetToTrainMode");
         EngineLoop.Step(1);
-        TrainSelectLevelPanel.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == level).SetEnterLevel();
+        Program.Run("LevelData@Level" + level + ".SetEnterLevel");
         Begun();
     }
 
