@@ -48,7 +48,8 @@ public static class Play
         Start();
     }
 
-    static void HeroSelect(int level, int hero)
+    /// <summary>From the start-up to hero select, for a player who opened that many levels (and owns the hero given).</summary>
+    public static void HeroSelect(int level, int hero = -1)
     {
         EngineLoop.Step(7);
         OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
@@ -69,15 +70,15 @@ public static class Play
         }
     }
 
-    /// <summary>Backs out of the offers and rewards that open by themselves (the seven-day reward, the gift packs).</summary>
+    /// <summary>Backs out of what opens by itself: the start-up notice, the seven-day reward, the gift packs.</summary>
     public static void ClosePopups()
     {
-        string[] popups = { "SevenDaysAwardPanel", "PackagePanel", "GiftPanel", "OneYuanPanel", "PennyPanel" };
+        string[] popups = { "BanHaoPanel", "SevenDaysAwardPanel", "PackagePanel", "GiftPanel", "OneYuanPanel", "PennyPanel" };
         for (int i = 0; i < 10; i++)
         {
             string open = popups.FirstOrDefault(p => Program.Screen().Contains("[" + p + "]"));
             if (open == null) return;
-            Program.Run(open + ".SetBackFunc");
+            Program.Run(open + (open == "BanHaoPanel" ? ".SetStartFunc" : ".SetBackFunc"));
             EngineLoop.Step(0.5f);
         }
     }

@@ -124,7 +124,9 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { "Road_Future_1", "Road_Future_2", "Road_Future_3", "Road_Future_4", "Road_Future_5" },
             roads.Take(5).Select(r => r.name.Replace("(Clone)", "")).ToArray());
         Assert.Equal(roads[0].EndPoint.position, roads[1].transform.position);
-        // standing on the first road shows the one after the next
+        Assert.False(roads[3].gameObject.activeSelf);
+        // entering a road shows the one after the next
+        Play.Until(() => GroundManager.instance.CurrentRoadIndex == 1, 6);
         Assert.True(roads[2].gameObject.activeSelf);
         Assert.False(roads[3].gameObject.activeSelf);
         Play.Until(() => GroundManager.instance.CurrentRoadIndex == 2, 10);
