@@ -257,17 +257,17 @@ public class EndTests : GameTest
     [Fact]
     public void J63_Rank_ExpAndStageAfterRun_StageUpShownAtHome_ThenTheNextRunRanksUp()
     {
-        // a player at the rank before the last, whose next rank is further than one run
-        RankDataMgr.instance.curRankLevel = 6;
+        // a player two ranks before the last, whose next rank is further than one run
+        RankDataMgr.instance.curRankLevel = 5;
         StartRun();
         int score = Win();
-        Assert.Contains(score + "/2500", Screen());
+        Assert.Contains(score + "/1800", Screen());
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
-        Assert.Equal(3 - score / 833, RankDataMgr.instance.curRankStage);
+        Assert.Equal(3 - score / 600, RankDataMgr.instance.curRankStage);
         Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
         Do("SuccessPanel.SetBtnContinue");
         Do("TreasureOpenPanel.SetBackToMainCity");
-        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankStageUpgradeObj.activeSelf);
         Wait(2);
@@ -277,10 +277,10 @@ public class EndTests : GameTest
         // a second run reaches the next rank: the panel plays again
         StartRun();
         Win();
-        Assert.Equal(7, RankDataMgr.instance.curRankLevel);
+        Assert.Equal(6, RankDataMgr.instance.curRankLevel);
         Do("SuccessPanel.SetBtnContinue");
         Do("TreasureOpenPanel.SetBackToMainCity");
-        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
     }
@@ -295,7 +295,7 @@ public class EndTests : GameTest
         Assert.Equal(RankUpgradType.RankUpgrade, RankDataMgr.instance.rankUpgradeType);
         Do("SuccessPanel.SetBtnContinue");
         Do("TreasureOpenPanel.SetBackToMainCity");
-        Assert.True(WaitFor(() => Screen().Contains("[RankUpgradePanel]")));
+        Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
         Wait(2);
