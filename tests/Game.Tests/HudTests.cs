@@ -57,12 +57,13 @@ public class HudTests : GameTest
     [Fact]
     public void J29_ScoreCoinsAndDashBonus_FromTheRoadsPickups()
     {
-        Play.StoryLevel(2);
+        Play.StoryLevel(4);
         Play.Fight(() => GameManager.instance.Player.m_flags.isDragonAcceState, 30);
         Wait(0.1f);
         Assert.True(Hud.overWallPanel.activeSelf);
         int before = GameManager.instance.GetScore();
-        Play.Fight(() => !GameManager.instance.Player.m_flags.isDragonAcceState, 10);
+        Play.Fight(() => !GameManager.instance.Player.m_flags.isDragonAcceState, 4);
+        Wait(0.1f);
         // the dash ends with its bonus added to the score and shown at the player
         int bonus = int.Parse(Hud.GetComponentsInChildren<AddScorePanel>().Last().addScoreText.text);
         Assert.True(bonus > 100);
@@ -70,9 +71,9 @@ public class HudTests : GameTest
         Assert.Equal(GameManager.instance.GetScore().ToString(), Hud.gameScore.text);
         Wait(1.1f);
         Assert.False(Hud.overWallPanel.activeSelf);
-        // the next road's cup: ten coins on the HUD and for the level
-        Play.Fight(() => UImgr.instance.gotCoinThinsLevel == 10, 10);
-        Assert.Equal("10", Hud.gotCoinText.text);
+        // the road's cups: ten coins each, on the HUD and for the level
+        Assert.Equal(20, UImgr.instance.gotCoinThinsLevel);
+        Assert.Equal("20", Hud.gotCoinText.text);
     }
 
     [Fact]
@@ -268,12 +269,21 @@ public class HudTests : GameTest
         Assert.NotEqual(text, Hud.achievementDiscription.text);
     }
 
+    // Jump, then jump again in the air (again if a hole or the trial offer got in the way).
     static void DoubleJump(bool land = true)
     {
-        Play.Until(() => { Play.CloseTrialOffer(); return GameManager.instance.Player.m_physics.GetIsOnFloor(); }, 2);
-        Do("FightUIPanelMgr.SetJump");
-        Wait(0.2f);
-        Do("FightUIPanelMgr.SetJump");
+        int before = GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum);
+        for (int i = 0; i < 5 && GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum) == before; i++)
+        {
+            Play.Until(() =>
+            {
+                Play.CloseTrialOffer();
+                return GameManager.instance.Player.m_physics.GetIsOnFloor() && !GameManager.instance.sheildJumpBtn;
+            }, 4);
+            Do("FightUIPanelMgr.SetJump");
+            Wait(0.2f);
+            Do("FightUIPanelMgr.SetJump");
+        }
         if (land) Wait(0.1f);
     }
 }
