@@ -379,8 +379,10 @@ public class WorldTests : GameTest
     [Fact]
     public void J51_PetFollowsAndAttacksWithThePlayer()
     {
-        PetDataMgr.instance.curPetId = 1;
-        StartFight(LevelType.Normal, 0);
+        // a player who owns the second pet and took it along
+        LItemManager.Instance.AddItem(102, 1);
+        LPlayerUtils.Save("curPetId", 1);
+        Play.StoryLevel(1);
         PetController pet = Player.currentPet;
         Assert.StartsWith("Pet1", pet.name);
         Assert.Equal(PlayerDataMgr.instance.GetCurPlayerMaxHp() + PetDataMgr.instance.GetPetMaxHp(1), Player.m_flags.m_maxHp);
