@@ -28,6 +28,7 @@ public class GayBossShowState : BiontBaseAction
         if (esController.curStateInfo.normalizedTime >= 1)
         {
             esController.SetChangeState(BiontState.Idle);
+            FightUIPanelMgr.instance.SetDisappearSpeedLine();
             BossCameraController.instance.SetGayBossCamTheLastStep();
         }
 

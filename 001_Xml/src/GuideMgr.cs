@@ -10,13 +10,34 @@ using UnityEngine;
 
 public class GuideMgr : Singleton<GuideMgr>
 {
-	public string[] guideTalks = new string[0];
+	//0、1：两个教学关；2~7：第1~6关第一次进入；8：冰霜魔王出场
+	public string[] guideTalks =
+	{
+		"欢迎来到训练关！|点击跳跃按钮跳起，在空中再点一次可以二段跳|点击攻击按钮可以消灭前方的怪物",
+		"攻击可以击碎挡路的箱子|掉进坑洞会受伤，记得及时跳过去|技能按钮出现后，点击它释放英雄技能",
+		"跑到终点就能过关|路上的金币和道具不要错过",
+		"怪物挡路时点击攻击按钮消灭它|连续击杀可以获得连杀奖励",
+		"小心从天而降的机器人|看准时机提前攻击",
+		"踩上弹簧可以弹到高处|抓住绳子可以荡过断崖",
+		"首领就要出现了！|躲开它的攻击，击败它就能过关",
+		"欢迎来到新的区域|这里的怪物更多，注意你的血量",
+		"冰霜魔王出现了！|跳过它放出的冰块，或者用攻击击碎冰块|打败它以后它还会变身，千万不要大意",
+	};
 
 	public bool _disControl;
 
 	List<string> curTalks;
 	int curTalkIndex;
 	bool isPauseGame;
+
+	//对话要在界面上点击：放在UI根节点下
+	void Awake()
+	{
+		if (UImgr.instance != null)
+		{
+			transform.SetParent(UImgr.instance.transform);
+		}
+	}
 
 	public void ShowGuideWithIndex(int index)
 	{

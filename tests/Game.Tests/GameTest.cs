@@ -32,10 +32,10 @@ public abstract class GameTest
         Boot.Start();
     }
 
-    /// <summary>Runs N seconds of frames, as the host's "wait N".</summary>
+    /// <summary>Runs N seconds of frames, as the host's "wait N" (a tutorial dialog is tapped through).</summary>
     protected static void Wait(float seconds)
     {
-        EngineLoop.Step(seconds);
+        Play.Frames(seconds);
     }
 
     /// <summary>A typed host line: "Class.Method [arguments]" or "wait N".</summary>
