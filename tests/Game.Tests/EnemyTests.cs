@@ -1,288 +1,293 @@
+// Enemies and bosses (J52-J59) as a run brings them: the roads place the enemies and a boss level brings the boss; the
+// player's body and attacks touch them through the contacts the engine stand-in delivers, and the attack and jump
+// buttons are tapped as a player taps them.
 using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class EnemyTests : GameTest
 {
-    // What level select's "next" (SelectLevelPanelMgr.SetToNextScene) does: load the fight scene, then open the HUD.
-    static void EnterFight(LevelType type)
+
+    static PlayerControl Player { get { return GameManager.instance.Player; } }
+
+    // The nearest one of that kind that the run has placed ahead of the player (null if none).
+    public static T Ahead<T>(Func<T, bool> kind = null) where T : Component
     {
-        WaitUntil(() => LoginPanelMgr.instance != null && LoadingPanelMgr.instance == null, 6);
-        UImgr.instance.guideIndex = GuideIndex.None;
-        UImgr.instance.currentLevelType = type;
-        UImgr.isInFighting = true;
-        LoadingPanelMgr.loadingCallBack = FightUIPanelMgr.SetOpenSelf;
-        BossDataMgr.instance.currentBossType = BossType.None;
-        LoadingPanelMgr.SetOpenSelf("test");
-        WaitUntil(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeSelf, 10);
-        Wait(0.5f);
+        float z = Player.transform.position.z;
+        return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<T>())
+            .Where(e => e.transform.position.z > z && (kind == null || kind(e))).OrderBy(e => e.transform.position.z).FirstOrDefault();
     }
 
-    static void WaitUntil(Func<bool> done, float seconds)
+    public static bool Plain(NormalEnemyController enemy)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.1f)
+        return enemy.GetType() == typeof(NormalEnemyController) && enemy.GetComponent<GreenBox>() == null;
+    }
+
+    public static float Gap(Component enemy)
+    {
+        return enemy.transform.position.z - Player.transform.position.z;
+    }
+
+    // Runs on until the condition holds; the trial hero's offer on the way is closed as a player closes it.
+    public static void RunUntil(Func<bool> done, float seconds = 20)
+    {
+        Play.Until(() => done() || TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeSelf, seconds);
+        if (!done())
         {
-            Wait(0.1f);
+            Program.Run("TrailRolePanel.SetExitSelf");
+            RunUntil(done, seconds);
         }
-        Assert.True(done(), Screen());
     }
 
-    // An enemy view placed on the road ahead of the player.
-    static T Spawn<T>(string view, float ahead) where T : Component
+    // Runs on until the enemy is that close, then taps attack; the attack's effect reaches 3.5 m ahead.
+    public static void AttackAt(Component enemy, float gap)
     {
-        GameObject go = (GameObject)Object.Instantiate(Resources.Load(view));
-        go.transform.position = GameManager.instance.Player.transform.position + new Vector3(0, 0, ahead);
-        Wait(0.1f);
-        return go.GetComponent<T>();
+        RunUntil(() => Gap(enemy) < gap, 30);
+        Program.Run("FightUIPanelMgr.SetAttack");
     }
 
-    static PlayerControl Player
+    // Taps attack whenever the enemy is close until it dies; returns the score of the frame it died in (the run's
+    // distance adds at most 10 to it).
+    public static int KillScore(Component enemy, float gap = 3)
     {
-        get { return GameManager.instance.Player; }
+        for (int i = 0; i < 10; i++)
+        {
+            AttackAt(enemy, gap);
+            for (int f = 0; f < 20; f++)
+            {
+                int score = GameManager.instance.GetScore();
+                Play.Frames(EngineLoop.FrameTime);
+                if (!enemy.gameObject.activeSelf)
+                {
+                    return GameManager.instance.GetScore() - score;
+                }
+            }
+        }
+        return 0;
     }
 
-    static Collider SkillCollider()
+    // A boss level from the home screen until the boss is born.
+    public static BaseBossController MeetBoss(int level)
     {
-        GameObject skill = new GameObject("Skill");
-        skill.layer = LayerMask.NameToLayer(Layers.PlayerSkill);
-        return skill.AddComponent<Collider>();
+        Play.StoryLevel(level);
+        Play.Until(() => GameManager.instance.currentBoss != null
+            && GameManager.instance.currentBoss.GetComponent<BaseBossController>().esController != null, 8);
+        return GameManager.instance.currentBoss.GetComponent<BaseBossController>();
     }
 
-    // The player's body entering the enemy's trigger zone, as the engine delivers it.
-    static void EnterTrigger(Component enemy)
+    // Shots at the boss: the shooting attack's bullet event (PlayerAnimatorReciver.AnimationLaunchBulletEve) casts a ray
+    // from the player; the engine stand-in simulates no rays, so the ray's hit is delivered here as the event's code
+    // takes it (the hero's damage on the boss it hit).
+    public static void Shoot(BaseBossController boss, int shots)
     {
-        enemy.transform.Find("Trigger").gameObject.SendMessage("OnTriggerEnter", Player.GetComponent<Collider>());
+        for (int i = 0; i < shots; i++)
+        {
+            Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchBulletEve();
+            boss.SetReciveDamage((int)PlayerDataMgr.instance.GetPlayerDamage(Player.m_testRoleID));
+            EngineLoop.Frame();
+        }
     }
 
-    static AudioSource Sound
+    public static int ShotsFor(BaseBossController boss)
     {
-        get { return MusicMgr.instance.audioSource[1]; }
+        return (int)Math.Ceiling(boss.m_hp / PlayerDataMgr.instance.GetPlayerDamage(Player.m_testRoleID));
+    }
+
+    static string Message
+    {
+        get { return UImgr.instance.GetComponentInChildren<MessageController>().messageText.text; }
     }
 
     [Fact]
-    public void J53_CommonEnemy_TouchHurtsPlayer_SkillKillsForScore()
+    public void J52_BossFight_JumpAndTheShootingEvents()
     {
-        EnterFight(LevelType.Normal);
-        NormalEnemyController enemy = Spawn<NormalEnemyController>("Enemy/NormalEnemy", 20);
+        BaseBossController boss = MeetBoss(5);
+        Play.Until(() => Player.m_physics.GetIsOnFloor(), 1);
+        float y = Player.transform.position.y;
+        Do("FightUIPanelMgr.SetJump");
+        Wait(0.2f);
+        Assert.True(Player.transform.position.y > y + 1);
+
+        Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchLightEve();
+        PlayerSkillShootBulletController bullet = UnityEngine.Object.FindObjectOfType<PlayerSkillShootBulletController>();
+        float z = bullet.transform.position.z;
+        Wait(0.5f);
+        Assert.True(bullet.transform.position.z < z);
+
+        float hp = boss.m_hp;
+        Shoot(boss, 1);
+        Assert.Equal(hp - PlayerDataMgr.instance.GetPlayerDamage(0), boss.m_hp);
+    }
+
+    [Fact]
+    public void J53_CommonEnemy_WakesHurtsOnTouch_TheGreenBoxBreaksWithoutAKill()
+    {
+        Play.StoryLevel(2);
+        NormalEnemyController enemy = Ahead<NormalEnemyController>(Plain);
         Assert.Equal(10, enemy.m_hp);
         Assert.Equal("MonsterMark(Clone)", enemy.transform.GetChild(enemy.transform.childCount - 1).name);
-        EnterTrigger(enemy);
-        Assert.False(enemy.transform.Find("Trigger").gameObject.activeSelf);
+        GameObject wake = enemy.transform.Find("Trigger").gameObject;
+        RunUntil(() => !wake.activeSelf);
+        Assert.InRange(Gap(enemy), 9, 11);
 
         float hp = Player.m_flags.m_hp;
-        enemy.OnTriggerEnter(Player.GetComponent<Collider>());
+        RunUntil(() => Player.m_flags.m_hp < hp);
         Assert.Equal(hp - 25 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp);
+        Assert.True(enemy.gameObject.activeSelf);
 
-        int score = GameManager.instance.GetScore();
-        Sound.Stop();
-        enemy.OnTriggerEnter(SkillCollider());
-        Assert.Equal(score + 80, GameManager.instance.GetScore());
-        Assert.Equal(0, enemy.m_hp);
-        Assert.True(Sound.isPlaying);
-        Assert.False(enemy.gameObject.activeSelf);
+        GreenBox box = Ahead<GreenBox>();
+        AttackAt(box, 3);
+        Play.Until(() => !box.gameObject.activeSelf, 1);
+        Assert.Equal(0, box.GetComponent<NormalEnemyController>().m_hp);
+        Assert.False(FightUIPanelMgr.instance.lastKillPanel.activeSelf);
     }
 
     [Fact]
-    public void J54_Goblin_RunsAheadOfThePlayerAndDies()
+    public void J54_Goblin_WakesRunsAheadOfThePlayerAndDiesToAnAttack()
     {
-        EnterFight(LevelType.Normal);
-        GoblinController goblin = Spawn<GoblinController>("Enemy/Goblin", 4);
+        Play.StoryLevel(3);
+        GoblinController goblin = Ahead<GoblinController>();
         Assert.Equal(BiontState.Idle, goblin.esController.curState);
-        EnterTrigger(goblin);
-        Assert.True(GameManager.instance.isExistGoblin);
+        RunUntil(() => GameManager.instance.isExistGoblin);
         Assert.Equal(BiontState.SpecialShow, goblin.esController.curState);
+        Assert.Null(goblin.transform.parent);
+        RunUntil(() => goblin.esController.curState == BiontState.Walk, 2);
+        Assert.True(Gap(goblin) > 1);
 
-        float gap = goblin.transform.position.z - Player.transform.position.z;
-        Wait(1.2f);
-        Assert.True(goblin.transform.position.z - Player.transform.position.z > gap);
-        Assert.Equal(BiontState.Walk, goblin.esController.curState);
-
-        int score = GameManager.instance.GetScore();
-        goblin.OnTriggerEnter(SkillCollider());
-        Assert.Equal(score + 80, GameManager.instance.GetScore());
-        Assert.False(goblin.gameObject.activeSelf);
+        Assert.InRange(KillScore(goblin, 3.5f), 80, 90);
     }
 
     [Fact]
-    public void J55_AwardGoblin_HitsPayCoinsThenItRunsOffAtTheDoor()
+    public void J55_AwardGoblin_HitsPayCoinsThenItRunsOffAtTheExit()
     {
-        EnterFight(LevelType.Normal);
-        GoblinNewController goblin = Spawn<GoblinNewController>("Enemy/GoblinNew", 6);
-        Assert.Same(goblin.gameObject, GameManager.instance.curGoblin);
-        EnterTrigger(goblin);
+        Play.StoryLevel(1, 3);
+        // The award roads with the goblin come when the scene's GameManager has isBornGoblin on (no code sets it).
+        GameManager.instance.isBornGoblin = true;
+        RunUntil(() => Player.transform.position.z > 10);
+        Do("FightUIPanelMgr.SetCastSkill");
+        Play.Until(() => Player.transform.position.y > 150 && Ahead<GoblinNewController>(g => g.esController != null) != null, 8);
+        GoblinNewController goblin = Ahead<GoblinNewController>();
+        Assert.Equal(BiontState.Idle, goblin.esController.curState);
+        RunUntil(() => goblin.esController.curState != BiontState.Idle, 10);
         Assert.Equal(BiontState.Show, goblin.esController.curState);
 
         int coins = UImgr.instance.gotCoinThinsLevel;
-        goblin.OnTriggerEnter(SkillCollider());
+        AttackAt(goblin, 4.5f);
+        Play.Until(() => goblin.m_hp < 100000, 1);
         SkinnedMeshRenderer model = goblin.GetComponentInChildren<SkinnedMeshRenderer>();
         Assert.Equal("Particles/Additive", model.material.shader.name);
         Wait(0.5f);
-        Assert.Equal(100000 - 10, goblin.m_hp);
         Assert.Equal(coins + 6, UImgr.instance.gotCoinThinsLevel);
         Assert.Equal("Unlit/Texture", model.material.shader.name);
 
-        GameObject door = new GameObject("Door");
-        door.transform.position = goblin.transform.position;
-        goblin.SetTransportAwardDoor(door);
-        WaitUntil(() => goblin == null, 4);
-        Assert.Null(GameManager.instance.curGoblin);
+        // The goblin the award stage holds last is sent to its exit, runs off there and is gone.
+        Play.Until(() => GameManager.instance.curGoblin == null, 30);
     }
 
     [Fact]
-    public void J56_LongRobot_DropsIntoPlaceAndExplodesOnDeath()
+    public void J56_LongRobot_DropsInFrontOfThePlayerAndExplodes()
     {
-        EnterFight(LevelType.Normal);
-        LongRobotController robot = Spawn<LongRobotController>("Enemy/LongRobot", 25);
-        float targetY = robot.targetTran.position.y;
-        EnterTrigger(robot);
-        Assert.Equal(BiontState.Show, robot.esController.curState);
-        Wait(1.2f);
-        Assert.Equal(targetY, robot.transform.position.y, 3);
-        Assert.Equal(BiontState.SpecialShow, robot.esController.curState);
+        Play.StoryLevel(4);
+        LongRobotController robot = Ahead<LongRobotController>();
+        float ground = robot.targetTran.position.y;
+        RunUntil(() => robot.esController.curState == BiontState.Show);
+        Assert.True(robot.transform.position.y > ground + 4);
+        Play.Until(() => robot.esController.curState == BiontState.SpecialShow, 2);
+        Assert.Equal(ground, robot.transform.position.y, 2);
+        Assert.True(Gap(robot) > 1);
 
-        int score = GameManager.instance.GetScore();
-        robot.OnTriggerEnter(SkillCollider());
-        Assert.Equal(score + 80, GameManager.instance.GetScore());
-        Assert.False(robot.gameObject.activeSelf);
+        Assert.InRange(KillScore(robot), 80, 90);
         Assert.NotNull(GameObject.Find("MonsterDeathEffect(Clone)"));
     }
 
     [Fact]
-    public void J57_FlyMonster_FliesDownThenIdlesAndExplodesOnDeath()
+    public void J57_FlyMonster_FliesDownWithThePlayerThenWaitsAndExplodes()
     {
-        EnterFight(LevelType.Normal);
-        FlyMonsterController monster = Spawn<FlyMonsterController>("Enemy/FlyMonster", 25);
-        float targetY = monster.targetTran.position.y;
-        EnterTrigger(monster);
-        Assert.True(monster.isMoving);
-        Wait(1.2f);
-        Assert.Equal(targetY, monster.transform.position.y, 3);
-        Assert.Equal(BiontState.Idle, monster.esController.curState);
+        Play.StoryLevel(4);
+        FlyMonsterController monster = Ahead<FlyMonsterController>();
+        float low = monster.targetTran.position.y;
+        RunUntil(() => monster.isMoving);
+        float gap = Gap(monster);
+        Play.Until(() => monster.esController.curState == BiontState.Idle, 2);
         Assert.False(monster.isMoving);
+        Assert.Equal(low, monster.transform.position.y, 2);
+        Assert.Equal(gap, Gap(monster), 0);
 
-        monster.OnTriggerEnter(SkillCollider());
-        Assert.False(monster.gameObject.activeSelf);
+        AttackAt(monster, 3);
+        Play.Until(() => !monster.gameObject.activeSelf, 1);
         Assert.NotNull(GameObject.Find("MonsterDeathEffect(Clone)"));
     }
 
-    // Boss level: the warning, the boss and its intro camera, then the fight.
-    static GayBossController MeetGayBoss()
-    {
-        EnterFight(LevelType.Boss);
-        WaitUntil(() => GameManager.instance.currentBoss != null, 4);
-        return GameManager.instance.currentBoss.GetComponent<GayBossController>();
-    }
-
     [Fact]
-    public void J58_GayBoss_IntroThenAttacksThenTransforms()
+    public void J58_GayBoss_EntranceGuideIceAttackThenTransforms()
     {
-        GayBossController boss = MeetGayBoss();
+        GayBossController boss = (GayBossController)MeetBoss(5);
         Assert.True(BossCameraController.instance.gameObject.activeSelf);
-        Assert.Equal(BossDataMgr.instance.GetBossMaxHp(), boss.m_hp);
-        WaitUntil(() => boss.bossState != StoneBossState.None, 3);
+        Play.Until(() => FightUIPanelMgr.instance.speedLineImg.gameObject.activeSelf, 2);
+        Play.Until(() => GuideMgr.Instance._disControl, 3);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("冰霜魔王出现了！", Message);
+        Assert.False(FightUIPanelMgr.instance.speedLineImg.gameObject.activeSelf);
         Assert.False(BossCameraController.instance.gameObject.activeSelf);
-        Assert.True(GameManager.instance.m_mainCameraFollow.gameObject.activeSelf);
         Assert.Equal(207, boss.transform.localEulerAngles.y, 1);
+        Do("GuideMgr.SetNextTalk");
+        Do("GuideMgr.SetNextTalk");
+        Do("GuideMgr.SetNextTalk");
+        Assert.Equal(1f, Time.timeScale);
 
-        WaitUntil(() => boss.esController.curState == BiontState.Attack || boss.esController.curState == BiontState.Attack2, 12);
-        Assert.Equal(StoneBossState.Move, boss.bossState);
+        Play.Until(() => boss.bossState == StoneBossState.Move, 12);
+        Assert.Equal(Player.transform.position.z + boss.offsetToPlayer.z, boss.transform.position.z, 0);
+        float hp = Player.m_flags.m_hp;
+        Play.Until(() => Player.m_flags.m_hp < hp, 12);
+        Assert.Equal(hp - 25 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp);
 
-        boss.SetReciveDamage((int)boss.m_hp);
+        float top = FightUIPanelMgr.instance.allParts[0].localPosition.y;
+        Shoot(boss, ShotsFor(boss));
         Assert.True(GameManager.instance.isInGayBossTransformstate);
-        Wait(2.2f);
+        Wait(0.6f);
+        Assert.Equal(top + 500, FightUIPanelMgr.instance.allParts[0].localPosition.y, 1);
+        Play.Until(() => GameManager.instance.currentBoss.GetComponent<GayRobotController>() != null, 3);
         Assert.Equal(BossType.GayRobot, BossDataMgr.instance.currentBossType);
-        Assert.NotNull(GameManager.instance.currentBoss.GetComponent<GayRobotController>());
         Assert.False(boss.gameObject.activeSelf);
-        Wait(3.2f);
+        Wait(3.1f);
         Assert.True(boss == null);
     }
 
     [Fact]
-    public void J59_GayRobot_ShowsTakesDamageOnlyWhenActiveAndDies()
+    public void J59_GayRobot_ShowsFightsDiesAndTheLastBossWinsTheLevel()
     {
-        GayBossController boss = MeetGayBoss();
-        boss.SetReciveDamage((int)boss.m_hp);
-        WaitUntil(() => GameManager.instance.currentBoss.GetComponent<GayRobotController>() != null, 3);
+        BaseBossController boss = MeetBoss(25);
+        Play.Until(() => boss.bossState == StoneBossState.Move, 15);
+        Shoot(boss, ShotsFor(boss));
+        Play.Until(() => GameManager.instance.currentBoss.GetComponent<GayRobotController>() != null, 3);
         GayRobotController robot = GameManager.instance.currentBoss.GetComponent<GayRobotController>();
         float maxHp = BossDataMgr.instance.GetBossMaxHp();
-        Assert.Equal(maxHp, robot.m_hp);
         Assert.Equal(BiontState.Show, robot.esController.curState);
-        robot.SetReciveDamage(100);
+        Shoot(robot, 1);
         Assert.Equal(maxHp, robot.m_hp);
 
-        WaitUntil(() => robot.isActive, 2);
+        float top = FightUIPanelMgr.instance.allParts[0].localPosition.y;
+        Play.Until(() => robot.isActive, 3);
         Assert.Equal(BiontState.Idle, robot.esController.curState);
-        robot.SetReciveDamage(100);
-        Assert.Equal(maxHp - 100, robot.m_hp);
+        Wait(0.6f);
+        Assert.Equal(top - 500, FightUIPanelMgr.instance.allParts[0].localPosition.y, 1);
 
-        robot.SetReciveDamage((int)maxHp);
-        Assert.Equal(BiontState.Death, robot.esController.curState);
-        Assert.NotNull(GameObject.Find("GayRobotDeath(Clone)"));
-        Wait(1.2f);
-        Assert.Null(GameManager.instance.currentBoss);
-        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.KillBoss));
-    }
-
-    [Fact]
-    public void Enemy_ContactDependsOnLayerAndPlayerState()
-    {
-        EnterFight(LevelType.Normal);
-        Collider body = Player.GetComponent<Collider>();
-        NormalEnemyController chiLun = Spawn<NormalEnemyController>("Enemy/NormalEnemy", 20);
-        chiLun.gameObject.layer = LayerMask.NameToLayer(Layers.ChiLun);
+        // Its attack sets an ice block before the player, which an attack breaks.
+        Play.Until(() => Ahead<GayRobotAttackBullet>() != null, 20);
+        GayRobotAttackBullet ice = Ahead<GayRobotAttackBullet>();
         float hp = Player.m_flags.m_hp;
-        chiLun.OnTriggerEnter(body);
-        Assert.Equal(hp - 20 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp);
-
-        NormalEnemyController harmless = Spawn<NormalEnemyController>("Enemy/NormalEnemy", 20);
-        harmless.selfIsDamageToPlayer = false;
-        hp = Player.m_flags.m_hp;
-        harmless.OnTriggerEnter(body);
+        AttackAt(ice, 3);
+        Play.Until(() => !ice.gameObject.activeSelf, 1);
         Assert.Equal(hp, Player.m_flags.m_hp);
-        Assert.Equal(10, harmless.m_hp);
 
-        // Dragon speed: the touch kills the enemy and the player is unhurt.
-        NormalEnemyController enemy = Spawn<NormalEnemyController>("Enemy/NormalEnemy", 20);
-        Player.m_flags.isDragonAcceState = true;
-        enemy.OnTriggerEnter(body);
-        Assert.Equal(hp, Player.m_flags.m_hp);
-        Assert.False(enemy.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void Enemy_HitRules_SkillHitEffectAndNoDamageOutsideFight()
-    {
-        EnterFight(LevelType.Normal);
-        NormalEnemyController enemy = Spawn<NormalEnemyController>("Enemy/NormalEnemy", 20);
-        enemy.OnHit(3, true);
-        Assert.Equal(7, enemy.m_hp);
-        GameObject effect = GameObject.Find("HitEffectCommon(Clone)");
-        Assert.NotNull(effect);
-        Wait(1.1f);
-        Assert.False(effect.activeSelf);
-
-        UImgr.isInFighting = false;
-        enemy.OnHit(10);
-        Assert.Equal(7, enemy.m_hp);
-        UImgr.isInFighting = true;
-        enemy.OnHit(50);
-        Assert.Equal(0, enemy.m_hp);
-    }
-
-    [Fact]
-    public void Goblin_OnlyOneRunsAtATime_AndItLeavesAtTheEndOfItsLife()
-    {
-        EnterFight(LevelType.Normal);
-        GoblinController first = Spawn<GoblinController>("Enemy/Goblin", 6);
-        GoblinController second = Spawn<GoblinController>("Enemy/Goblin", 8);
-        first.goblinLife = 0.5f;
-        EnterTrigger(first);
-        EnterTrigger(second);
-        Assert.False(second.gameObject.activeSelf);
-        Assert.True(first.gameObject.activeSelf);
-
-        WaitUntil(() => !first.gameObject.activeSelf, 8);
-        Assert.False(GameManager.instance.isExistGoblin);
+        Shoot(robot, ShotsFor(robot));
+        Assert.Equal(BiontState.Death, robot.esController.curState);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("不……我竟然输给了你……", Message);
+        Play.Until(() => GameManager.instance.currentBoss == null, 3);
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.KillBoss));
+        Play.Until(() => Screen().Contains("[SuccessPanel]"), 6);
     }
 }

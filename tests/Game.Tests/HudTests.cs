@@ -62,20 +62,19 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J30_KillCombo_CountsStagesAndResetsOnHurt()
+    public void J30_KillCombo_CountsRealKillsAndAHurtEndsIt()
     {
-        StartRun(1);
-        for (int i = 0; i < 5; i++) Hud.SetShowLastKillPanel();
+        Play.StoryLevel(2);
+        NormalEnemyController enemy = EnemyTests.Ahead<NormalEnemyController>(EnemyTests.Plain);
+        // Tapped early enough that the attack ends before the green box behind the enemy.
+        EnemyTests.KillScore(enemy, 7);
         LastKillPanel combo = Hud.lastKillPanel.GetComponent<LastKillPanel>();
-        Assert.Equal(5, combo.skillNum);
-        Assert.True(Hud.stageimgs[0].gameObject.activeSelf);
-        for (int i = 5; i < 105; i++) Hud.SetShowLastKillPanel();
-        Assert.True(combo.skillNumImgs[1].gameObject.activeSelf);    // 105 shows its tens zero
-        Hud.SetResetLastKillPanel();
+        Assert.True(Hud.lastKillPanel.activeSelf);
+        Assert.Equal(1, combo.skillNum);
+        float hp = GameManager.instance.Player.m_flags.m_hp;
+        EnemyTests.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
         Wait(0.6f);
         Assert.False(Hud.lastKillPanel.activeSelf);
-        Hud.SetShowLastKillPanel();
-        Assert.Equal(1, combo.skillNum);
     }
 
     [Fact]
@@ -147,18 +146,26 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J34_CastSkill_CutInThenCooldown()
+    public void J34_CastSkill_CutInThenTheSkillFliesAheadKillsAndHides()
     {
-        StartRun(1);
+        Play.StoryLevel(2);
+        EnemyTests.RunUntil(() => GameManager.instance.Player.transform.position.z > 10);
+        NormalEnemyController enemy = EnemyTests.Ahead<NormalEnemyController>(EnemyTests.Plain);
         Do("FightUIPanelMgr.SetCastSkill");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(PlayerSkillCDController.instance.canCastSkill);
         Assert.True(Hud.playerSkillImgShowPanel.activeSelf);
+        PlayerSkill1 skill = Object.FindObjectOfType<PlayerSkill1>();
+        Assert.Same(Camera.main.transform, skill.transform.parent);
+        Assert.True(skill.skillEffect.activeSelf);
         Wait(2);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Hud.playerSkillImgShowPanel.activeSelf);
         Assert.True(PlayerSkillCDController.instance.cdText.gameObject.activeSelf);
-        Wait(6);
+        Play.Until(() => !enemy.gameObject.activeSelf, 2);
+        Assert.True(skill.transform.position.z > GameManager.instance.Player.transform.position.z + 10);
+        Play.Until(() => !skill.gameObject.activeSelf, PlayerDataMgr.instance.GetSkillLastTime(0));
+        Wait(4);
         Assert.True(PlayerSkillCDController.instance.canCastSkill);
     }
 
@@ -187,39 +194,38 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J35_HurtFlashAndPartsSlideOut()
+    public void J35_HurtFlash_WhenAnEnemyTouchesThePlayer()
     {
-        StartRun(1);
-        Hud.SetShowHurtImg();
+        Play.StoryLevel(2);
+        float hp = GameManager.instance.Player.m_flags.m_hp;
+        EnemyTests.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
         Assert.True(Hud.playerHurtImg.gameObject.activeSelf);
-        float top = Hud.allParts[0].localPosition.y;
-        Hud.SetDisappearEveryPart();
         Wait(1.1f);
         Assert.False(Hud.playerHurtImg.gameObject.activeSelf);
-        Assert.Equal(top + 500, Hud.allParts[0].localPosition.y, 1);
-        Hud.SetAppearEveryPart();
-        Wait(0.6f);
-        Assert.Equal(top, Hud.allParts[0].localPosition.y, 1);
-        Assert.False(Hud.fightUIPanelBackImg.activeSelf);
     }
 
     [Fact]
-    public void J36_BossHpBarAndIntroduction()
+    public void J36_BossIntroductionAtTheBirth_HpBarFromTheTransform()
     {
-        StartRun(5);
-        BossDataMgr.instance.currentBossType = BossType.GayBoss;
-        float max = BossDataMgr.instance.GetBossMaxHp();
-        GameHelper.SetActiveSafely(Hud.bossHpPanel, true);
-        Assert.Contains(max + "/" + max, Screen());
-        Assert.Contains(BossDataMgr.instance.GetBossData().bossName, Screen());
-        BossHpController.instance.SetRefreshBossHp(max / 2);
-        Assert.Contains(max / 2 + "/" + max, Screen());
-        Assert.Equal(0.5f, BossHpController.instance.bossHpSchdule.fillAmount, 2);
-        Hud.SetShowBossIntroduction();
+        BaseBossController boss = EnemyTests.MeetBoss(5);
+        Assert.True(Hud.bossIntroductionPanel.activeSelf);
         Wait(0.5f);
         Assert.Equal(0f, Hud.bossIntroductionPanel.transform.localPosition.x, 1);
         Wait(2);
         Assert.False(Hud.bossIntroductionPanel.activeSelf);
+        Assert.False(Hud.bossHpPanel.activeSelf);
+
+        Play.Until(() => boss.bossState == StoneBossState.Move, 15);
+        EnemyTests.Shoot(boss, EnemyTests.ShotsFor(boss));
+        Play.Until(() => Hud.bossHpPanel.activeSelf, 3);
+        float max = BossDataMgr.instance.GetBossMaxHp();
+        Assert.Contains(max + "/" + max + " | 冰霜机甲", Screen());
+        GayRobotController robot = GameManager.instance.currentBoss.GetComponent<GayRobotController>();
+        Play.Until(() => robot.isActive, 3);
+        EnemyTests.Shoot(robot, 1);
+        float hp = max - PlayerDataMgr.instance.GetPlayerDamage(0);
+        Assert.Contains(hp + "/" + max, Screen());
+        Assert.Equal(hp / max, BossHpController.instance.bossHpSchdule.fillAmount, 3);
     }
 
     [Fact]

@@ -371,23 +371,4 @@ public class WorldTests : GameTest
         Wait(0.2f);
         Assert.Equal(BiontState.Attack, pet.GetComponent<PetStateController>().curState);
     }
-
-    [Fact]
-    public void J52_SkillBulletHitsTheBoss()
-    {
-        StartFight(LevelType.Boss, 0);
-        Wait(3);
-        GameObject boss = GameManager.instance.currentBoss;
-        BaseBossController controller = boss.GetComponent<BaseBossController>();
-        float hp = controller.m_hp;
-        Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchLightEve();
-        PlayerSkillShootBulletController bullet = Object.FindObjectOfType<PlayerSkillShootBulletController>();
-        float z = bullet.transform.position.z;
-        Wait(0.5f);
-        Assert.True(bullet.transform.position.z < z);
-        Collider bossCollider = boss.GetComponent<Collider>() != null ? boss.GetComponent<Collider>() : boss.AddComponent<Collider>();
-        bullet.gameObject.SendMessage("OnTriggerEnter", bossCollider);
-        Assert.Equal(hp - (int)(1.5f * PlayerDataMgr.instance.GetPlayerDamage(0)), controller.m_hp);
-        Assert.False(bullet.gameObject.activeSelf);
-    }
 }
