@@ -30,15 +30,6 @@ public class GuideMgr : Singleton<GuideMgr>
 	int curTalkIndex;
 	bool isPauseGame;
 
-	//对话要在界面上点击：放在UI根节点下
-	void Awake()
-	{
-		if (UImgr.instance != null)
-		{
-			transform.SetParent(UImgr.instance.transform);
-		}
-	}
-
 	public void ShowGuideWithIndex(int index)
 	{
 		if (index < 0 || index >= guideTalks.Length || string.IsNullOrEmpty(guideTalks[index]))
@@ -48,9 +39,10 @@ public class GuideMgr : Singleton<GuideMgr>
 		ShowGuideWithTalks(new List<string>(guideTalks[index].Split('|')), string.Empty, string.Empty, true, true);
 	}
 
-	//战斗界面打开时：上一场的对话不再锁定操作
+	//战斗界面打开时：对话挂在战斗界面上（点击对话即点击界面），上一场的对话不再锁定操作
 	public void ShowFightGuide(GameObject fightpanel)
 	{
+		transform.SetParent(fightpanel.transform);
 		curTalks = null;
 		_disControl = false;
 	}

@@ -13,6 +13,11 @@ public class EndTests : GameTest
         Do("SelectLevelPanelMgr.SetNextState");
         Do("PreGamePanelMgr.SetStartGame");
         Assert.True(WaitFor(() => GameManager.instance != null && !GameManager.instance.stateBeforeBeginGame));
+        if (type != LevelType.Endless)
+        {
+            // past the first road's tutorial dialog of a first visit, which the player taps through
+            Play.Until(() => GameManager.instance.Player.transform.position.z > 9, 3);
+        }
         return GameManager.instance;
     }
 

@@ -203,7 +203,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J57_FlyMonster_FliesDownWithThePlayerThenWaitsAndExplodes()
+    public void J57_FlyMonster_FliesDownWithThePlayerThenWaitsAndTheSkillBlowsItUp()
     {
         Play.StoryLevel(4);
         FlyMonsterController monster = Ahead<FlyMonsterController>();
@@ -215,8 +215,10 @@ public class EnemyTests : GameTest
         Assert.Equal(low, monster.transform.position.y, 2);
         Assert.Equal(gap, Gap(monster), 0);
 
-        AttackAt(monster, 3);
-        Play.Until(() => !monster.gameObject.activeSelf, 1);
+        // The hero's skill flies ahead of the player and takes it out.
+        Do("FightUIPanelMgr.SetCastSkill");
+        Play.Until(() => !monster.gameObject.activeSelf, 3);
+        Assert.True(Gap(monster) > 2);
         Assert.NotNull(GameObject.Find("MonsterDeathEffect(Clone)"));
     }
 
