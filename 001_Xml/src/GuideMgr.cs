@@ -39,10 +39,9 @@ public class GuideMgr : Singleton<GuideMgr>
 		ShowGuideWithTalks(new List<string>(guideTalks[index].Split('|')), string.Empty, string.Empty, true, true);
 	}
 
-	//战斗界面打开时：对话挂在战斗界面上（点击对话即点击界面），上一场的对话不再锁定操作
+	//战斗界面打开时：上一场的对话不再锁定操作
 	public void ShowFightGuide(GameObject fightpanel)
 	{
-		transform.SetParent(fightpanel.transform);
 		curTalks = null;
 		_disControl = false;
 	}
@@ -52,6 +51,11 @@ public class GuideMgr : Singleton<GuideMgr>
 		if (talks == null || talks.Count == 0)
 		{
 			return;
+		}
+		//对话显示在战斗界面上：点击界面说下一句
+		if (FightUIPanelMgr.instance != null)
+		{
+			transform.SetParent(FightUIPanelMgr.instance.transform);
 		}
 		curTalks = talks;
 		curTalkIndex = 0;
