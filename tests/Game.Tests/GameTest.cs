@@ -40,10 +40,10 @@ public abstract class GameTest
         Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) Exceptions.Add(text); };
     }
 
-    /// <summary>Runs N seconds of frames, as the host's "wait N".</summary>
+    /// <summary>Runs N seconds of frames, as the host's "wait N" (a tutorial dialog is tapped through).</summary>
     protected static void Wait(float seconds)
     {
-        EngineLoop.Step(seconds);
+        Play.Frames(seconds);
     }
 
     /// <summary>A typed host line: "Class[@Object].Method [arguments]", "type TEXT" or "wait N".</summary>

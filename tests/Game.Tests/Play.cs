@@ -140,13 +140,38 @@ public static class Play
         return list.Where(r => r != null).ToArray();
     }
 
-    /// <summary>Runs frames until the condition holds (fails the test after that many seconds).</summary>
+    /// <summary>Runs frames until the condition holds (fails the test after that many seconds); a tutorial dialog that
+    /// shows meanwhile is tapped on.</summary>
     public static void Until(Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds && !done(); t += EngineLoop.FrameTime)
         {
             EngineLoop.Frame();
+            if (!done())
+            {
+                PastGuide();
+            }
         }
         Assert.True(done(), "not reached in " + seconds + " s\n" + Program.Screen());
+    }
+
+    /// <summary>Runs that many seconds of frames (at least one), tapping on through a tutorial dialog as it shows.</summary>
+    public static void Frames(float seconds)
+    {
+        for (int i = Math.Max(1, (int)Math.Round(seconds / EngineLoop.FrameTime)); i > 0; i--)
+        {
+            EngineLoop.Frame();
+            PastGuide();
+        }
+    }
+
+    /// <summary>A tutorial dialog (GuideMgr) pauses the run until the player taps through its lines.</summary>
+    public static void PastGuide()
+    {
+        GuideMgr guide = UnityEngine.Object.FindObjectOfType<GuideMgr>();
+        while (guide != null && guide._disControl)
+        {
+            Program.Run("GuideMgr.SetNextTalk");
+        }
     }
 }
