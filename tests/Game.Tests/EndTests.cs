@@ -266,9 +266,9 @@ public class EndTests : GameTest
         RankDataMgr.instance.curRankLevel = 5;
         StartRun();
         int score = Win();
-        Assert.Contains(score + "/1800", Screen());
+        Assert.Contains(score + "/2400", Screen());
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
-        Assert.Equal(3 - score / 600, RankDataMgr.instance.curRankStage);
+        Assert.Equal(3 - score / 800, RankDataMgr.instance.curRankStage);
         Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
         Do("SuccessPanel.SetBtnContinue");
         Do("TreasureOpenPanel.SetBackToMainCity");

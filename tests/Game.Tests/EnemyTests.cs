@@ -110,13 +110,16 @@ public class EnemyTests : GameTest
         Wait(0.2f);
         Assert.True(Player.transform.position.y > y + 1);
 
+        // after its entrance the boss keeps behind the hero: the light shot leaves the hero backwards and hits it
+        Play.Until(() => boss.transform.position.z < Player.transform.position.z - 5 && Math.Abs(boss.transform.position.x) < 1, 20);
+        float hp = boss.m_hp;
         Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchLightEve();
         PlayerSkillShootBulletController bullet = UnityEngine.Object.FindObjectOfType<PlayerSkillShootBulletController>();
-        float z = bullet.transform.position.z;
-        Wait(0.5f);
-        Assert.True(bullet.transform.position.z < z);
+        Assert.True(bullet.transform.position.z < Player.transform.position.z);
+        Play.Until(() => !bullet.gameObject.activeSelf, 5);
+        Assert.Equal(hp - (int)(1.5f * PlayerDataMgr.instance.GetPlayerDamage(0)), boss.m_hp);
 
-        float hp = boss.m_hp;
+        hp = boss.m_hp;
         Shoot(boss, 1);
         Assert.Equal(hp - PlayerDataMgr.instance.GetPlayerDamage(0), boss.m_hp);
     }
@@ -163,8 +166,6 @@ public class EnemyTests : GameTest
     public void J55_AwardGoblin_HitsPayCoinsThenItRunsOffAtTheExit()
     {
         Play.StoryLevel(1, 3);
-        // The award roads with the goblin come when the scene's GameManager has isBornGoblin on (no code sets it).
-        GameManager.instance.isBornGoblin = true;
         RunUntil(() => Player.transform.position.z > 10);
         Do("FightUIPanelMgr.SetCastSkill");
         Play.Until(() => Player.transform.position.y > 150 && Ahead<GoblinNewController>(g => g.esController != null) != null, 8);

@@ -172,8 +172,9 @@ public class WorldTests : GameTest
         Play.Until(() => Player.transform.position.y > 150, 5);
         Assert.Equal(EndlessModeDifficulty.AwardLevel, GameManager.instance.endlessModeDifficulty);
         Assert.StartsWith("Road_Future_11", GroundManager.instance.currentRoad.name);
+        // the award goblin pays coins for the hits it takes
         int coins = GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin);
-        Play.Until(() => GroundManager.instance.CurrentRoadIndex == 2, 15);
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 2, 15);
         Assert.True(GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin) > coins);
         Play.Until(() => Player.transform.position.y < 50, 8);
         Assert.Equal(EndlessModeDifficulty.Easy, GameManager.instance.endlessModeDifficulty);

@@ -56,6 +56,8 @@ namespace UnityEngine
                 if (Ready(c)) c.Resume();
             }
             FlushDestroy();
+            // Start runs before an object's first contacts, as in Unity
+            RunStarts();
             Contacts.Run();
             FlushDestroy();
             foreach (MonoBehaviour mb in s_behaviours.ToArray()) if (Runs(mb)) Send(mb, "LateUpdate");
