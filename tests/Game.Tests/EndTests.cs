@@ -77,9 +77,11 @@ public class EndTests : GameTest
         Home();
     }
 
+    // Runs on without a tap: the first level's enemies and the hole on its third road take the hero's life; the
+    // revive offer comes a second later.
     static void Die()
     {
-        GameManager.instance.Player.OnHurt(100000f);
+        Play.Until(() => { Play.CloseTrialOffer(); return GameManager.instance.Player.m_flags.m_hp <= 0; }, 40);
         Wait(1.5f);
     }
 
@@ -141,13 +143,19 @@ public class EndTests : GameTest
         Assert.Contains("[RevivePanel]", Screen());
         Assert.Equal(0f, Time.timeScale);
         Do("RevivePanel.SetBuyRevive");
+        Wait(3);
         Assert.True(gm.Player.m_flags.m_isEquipShield);    // a short shield after coming back
         Assert.Equal(gm.Player.m_flags.m_maxHp, gm.Player.m_flags.m_hp);
-        Wait(3);
         Assert.DoesNotContain("[RevivePanel]", Screen());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0, Items(1));
         Assert.Equal(1, gm.reviveTimes);
+        // back from the hole on the road, the hero jumps again
+        Play.Until(() => gm.Player.m_physics.GetIsOnFloor() && !gm.sheildJumpBtn, 3);
+        float y = gm.Player.transform.position.y;
+        Do("FightUIPanelMgr.SetJump");
+        Wait(0.2f);
+        Assert.True(gm.Player.transform.position.y > y + 0.5f);
     }
 
     [Fact]

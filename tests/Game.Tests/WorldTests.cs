@@ -239,8 +239,8 @@ public class WorldTests : GameTest
     [Fact]
     public void J46_EnergyBoxCallsTheMount()
     {
-        Replay(1);
-        Transform box = Roads()[2].transform.Find("MountEnergyBox");
+        Replay(2);
+        Transform box = Roads().First(r => r.name.StartsWith("Road_Future_5")).transform.Find("MountEnergyBox");
         RunUntil(() => Player.m_flags.m_isEquipMount, 16);
         // the box's energy calls it at once, long before the run alone fills the bar
         Assert.True(Player.transform.position.z < box.position.z + 2);
