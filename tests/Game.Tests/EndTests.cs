@@ -77,11 +77,11 @@ public class EndTests : GameTest
         Home();
     }
 
-    // Runs on without a tap: the first level's enemies and the hole on its third road take the hero's life; the
-    // revive offer comes a second later.
-    static void Die()
+    // Runs on without a tap until the hero's life is gone (in the first level the enemies and the hole on its third
+    // road take it; an endless run lasts to the boss); the revive offer comes a second later.
+    static void Die(float seconds = 40)
     {
-        Play.Until(() => { Play.CloseTrialOffer(); return GameManager.instance.Player.m_flags.m_hp <= 0; }, 40);
+        Play.Until(() => { Play.CloseTrialOffer(); return GameManager.instance.Player.m_flags.m_hp <= 0; }, seconds);
         Wait(1.5f);
     }
 
@@ -143,7 +143,7 @@ public class EndTests : GameTest
         Assert.Contains("[RevivePanel]", Screen());
         Assert.Equal(0f, Time.timeScale);
         Do("RevivePanel.SetBuyRevive");
-        Wait(3);
+        Play.Until(() => gm.reviveTimes == 1, 5);
         Assert.True(gm.Player.m_flags.m_isEquipShield);    // a short shield after coming back
         Assert.Equal(gm.Player.m_flags.m_maxHp, gm.Player.m_flags.m_hp);
         Assert.DoesNotContain("[RevivePanel]", Screen());
@@ -151,11 +151,10 @@ public class EndTests : GameTest
         Assert.Equal(0, Items(1));
         Assert.Equal(1, gm.reviveTimes);
         // back from the hole on the road, the hero jumps again
-        Play.Until(() => gm.Player.m_physics.GetIsOnFloor() && !gm.sheildJumpBtn, 3);
+        Play.Until(() => { Play.CloseTrialOffer(); return gm.Player.m_stateMachine.GetCurrentState() == ActionType.Run; }, 3);
         float y = gm.Player.transform.position.y;
         Do("FightUIPanelMgr.SetJump");
-        Wait(0.2f);
-        Assert.True(gm.Player.transform.position.y > y + 0.5f);
+        Play.Until(() => { Play.CloseTrialOffer(); return gm.Player.transform.position.y > y + 0.5f; }, 0.5f);
     }
 
     [Fact]
@@ -253,10 +252,14 @@ public class EndTests : GameTest
     public void J62_Endless_CompletedChallengesListedBeforeTheChest()
     {
         StartRun(LevelType.Endless);
-        Wait(1);
+        // with the tests' fixed seed the first challenge is ten double jumps
         Achievement done = AchievementDataMgr.instance.allAchievements.Find(x => (AchievementType)x.achievementId == AchievementDataMgr.curAchievementId);
-        GameManager.instance.AddAchievemetnNum(AchievementDataMgr.curAchievementId, done.count);
-        Die();
+        Assert.Equal((int)AchievementType.DoubleJumpNum, done.achievementId);
+        for (int i = 0; i < done.count; i++)
+        {
+            Play.DoubleJump();
+        }
+        Die(100);
         Do("RevivePanel.SetCancelRevive");
         Wait(11);
         Do("SuccessPanel.SetBtnContinue");

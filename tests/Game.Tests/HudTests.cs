@@ -69,8 +69,7 @@ public class HudTests : GameTest
         Assert.True(bonus > 100);
         Assert.True(GameManager.instance.GetScore() - before >= bonus);
         Assert.Equal(GameManager.instance.GetScore().ToString(), Hud.gameScore.text);
-        Wait(1.1f);
-        Assert.False(Hud.overWallPanel.activeSelf);
+        Play.Fight(() => !Hud.overWallPanel.activeSelf, 1.1f);
         // the road's cups: ten coins each, on the HUD and for the level
         Assert.Equal(20, UImgr.instance.gotCoinThinsLevel);
         Assert.Equal("20", Hud.gotCoinText.text);
@@ -260,10 +259,10 @@ public class HudTests : GameTest
         string text = Hud.achievementDiscription.text;
         for (int i = 0; i < 9; i++)
         {
-            DoubleJump();
+            Play.DoubleJump();
         }
         Assert.Contains(">1<", Hud.achievementDiscription.text);
-        DoubleJump(false);
+        Play.DoubleJump(false);
         Assert.Single(AchievementDataMgr.instance.completeAchievements);
         // the bar grows one step a frame towards full
         float before = Hud.achievementSchdule.rect.width;
@@ -273,23 +272,5 @@ public class HudTests : GameTest
         Wait(3);
         Assert.NotEqual(AchievementType.DoubleJumpNum, AchievementDataMgr.curAchievementId);
         Assert.NotEqual(text, Hud.achievementDiscription.text);
-    }
-
-    // Jump, then jump again in the air (again if a hole or the trial offer got in the way).
-    static void DoubleJump(bool land = true)
-    {
-        int before = GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum);
-        for (int i = 0; i < 5 && GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum) == before; i++)
-        {
-            Play.Until(() =>
-            {
-                Play.CloseTrialOffer();
-                return GameManager.instance.Player.m_physics.GetIsOnFloor() && !GameManager.instance.sheildJumpBtn;
-            }, 4);
-            Do("FightUIPanelMgr.SetJump");
-            Wait(0.2f);
-            Do("FightUIPanelMgr.SetJump");
-        }
-        if (land) Wait(0.1f);
     }
 }

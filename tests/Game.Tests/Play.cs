@@ -96,8 +96,8 @@ public static class Play
     }
 
     /// <summary>Plays as a player does until the condition holds: taps attack now and then, jumps a hole that comes
-    /// near and closes the trial-hero offer (fails the test after that many seconds).</summary>
-    public static void Fight(Func<bool> done, float seconds)
+    /// near (unless told not to) and closes the trial-hero offer (fails the test after that many seconds).</summary>
+    public static void Fight(Func<bool> done, float seconds, bool jumpHoles = true)
     {
         float nextAttack = 0;
         Until(() =>
@@ -111,7 +111,7 @@ public static class Play
                 nextAttack = Time.time + 0.3f;
                 Program.Run("FightUIPanelMgr.SetAttack");
             }
-            foreach (Collider c in Roads().SelectMany(r => r.GetComponentsInChildren<Collider>()))
+            foreach (Collider c in Roads().SelectMany(r => r.GetComponentsInChildren<Collider>()).Where(c => jumpHoles))
             {
                 float ahead = c.transform.position.z - player.transform.position.z;
                 if (c.CompareTag(TagKey.DeadZone) && ahead > 1.5f && ahead < 2.5f && player.m_physics.GetIsOnFloor())
@@ -121,6 +121,24 @@ public static class Play
             }
             return done();
         }, seconds);
+    }
+
+    /// <summary>Jump, then jump again in the air (again if a hole or the trial offer got in the way).</summary>
+    public static void DoubleJump(bool land = true)
+    {
+        int before = GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum);
+        for (int i = 0; i < 5 && GameManager.instance.GetAchievementNum(AchievementType.DoubleJumpNum) == before; i++)
+        {
+            Until(() =>
+            {
+                CloseTrialOffer();
+                return GameManager.instance.Player.m_physics.GetIsOnFloor() && !GameManager.instance.sheildJumpBtn;
+            }, 4);
+            Program.Run("FightUIPanelMgr.SetJump");
+            EngineLoop.Step(0.2f);
+            Program.Run("FightUIPanelMgr.SetJump");
+        }
+        if (land) EngineLoop.Step(0.1f);
     }
 
     /// <summary>Closes the trial-hero offer that pauses the run, if it shows.</summary>

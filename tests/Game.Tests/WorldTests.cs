@@ -104,7 +104,8 @@ public class WorldTests : GameTest
     {
         Play.StoryLevel(1);
         float hp = 0;
-        Play.Until(() => { if (!GameManager.instance.sheildJumpBtn) hp = Player.m_flags.m_hp; return GameManager.instance.sheildJumpBtn; }, 15);
+        // the enemies on the way are struck down, the hole is not jumped
+        Play.Fight(() => { if (!GameManager.instance.sheildJumpBtn) hp = Player.m_flags.m_hp; return GameManager.instance.sheildJumpBtn; }, 15, false);
         Assert.Equal(hp - 45 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp, 2);
         Assert.Equal(2, GroundManager.instance.CurrentRoadIndex);
         Play.Until(() => !GameManager.instance.sheildJumpBtn, 3);
@@ -215,10 +216,10 @@ public class WorldTests : GameTest
         Play.Until(() => !cup.gameObject.activeSelf, 3);
         Assert.True(cup.position.z - Player.transform.position.z > 3);
         Assert.Equal(10, GameManager.instance.GetAchievementNum(AchievementType.ReceiveCoin));
-        RunUntil(() => !Player.m_coinCollect.activeSelf, 12);
+        Play.Fight(() => !Player.m_coinCollect.activeSelf, 12);
         Assert.InRange(Time.time - magnetTime, 9.9f, 10.1f);
         // the shield on the fourth road: its effect shows, and the goblin and the next road's enemies cost nothing
-        RunUntil(() => Player.shieldEffect.activeSelf, 15);
+        Play.Fight(() => Player.shieldEffect.activeSelf, 15);
         Assert.True(Player.m_flags.m_isEquipShield);
         float hp = Player.m_flags.m_hp;
         Transform road = Roads().First(r => r.RoadIndex == 4).transform;
@@ -240,7 +241,7 @@ public class WorldTests : GameTest
     public void J46_EnergyBoxCallsTheMount()
     {
         Replay(2);
-        Transform box = Roads().First(r => r.name.StartsWith("Road_Future_5")).transform.Find("MountEnergyBox");
+        Transform box = Roads().First(r => r.name.StartsWith("Road_Future_4")).transform.Find("MountEnergyBox");
         RunUntil(() => Player.m_flags.m_isEquipMount, 16);
         // the box's energy calls it at once, long before the run alone fills the bar
         Assert.True(Player.transform.position.z < box.position.z + 2);
