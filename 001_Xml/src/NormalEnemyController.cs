@@ -145,6 +145,10 @@ public class NormalEnemyController : EnemyActor
                     }                   
                 }
             }
+            else if (GetComponent<GreenBox>() != null)
+            {
+                GameManager.instance.AddAchievemetnNum(AchievementType.DestroyGreenBox, 1);
+            }
             // Clamped so that overkill leaves no negative hp.
             m_hp = 0;
             if (esController != null && isPlayDeathAnim)

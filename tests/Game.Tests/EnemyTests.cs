@@ -145,6 +145,8 @@ public class EnemyTests : GameTest
         Play.Until(() => !box.gameObject.activeSelf, 1);
         Assert.Equal(0, box.GetComponent<NormalEnemyController>().m_hp);
         Assert.False(FightUIPanelMgr.instance.lastKillPanel.activeSelf);
+        // but it counts for the green-box challenge
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.DestroyGreenBox));
     }
 
     [Fact]

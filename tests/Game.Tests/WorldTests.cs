@@ -163,6 +163,20 @@ public class WorldTests : GameTest
         // the portal's protection lasts a few seconds, then the boss stage can hurt
         Play.Until(() => !Player.m_flags.m_isUltraMode, 8);
         Play.Until(() => GameManager.instance.currentBoss != null, 10);
+
+        // the boss and then its robot shot down, a portal ahead leads out to the harder roads
+        BaseBossController boss = GameManager.instance.currentBoss.GetComponent<BaseBossController>();
+        Play.Fight(() => boss.bossState == StoneBossState.Move, 15);
+        EnemyTests.Shoot(boss, EnemyTests.ShotsFor(boss));
+        Play.Fight(() => GameManager.instance.currentBoss.GetComponent<GayRobotController>() != null, 3);
+        GayRobotController robot = GameManager.instance.currentBoss.GetComponent<GayRobotController>();
+        Play.Fight(() => robot.isActive, 5);
+        EnemyTests.Shoot(robot, EnemyTests.ShotsFor(robot));
+        Play.Fight(() => GameManager.instance.endlessModeDifficulty == EndlessModeDifficulty.Difficulty, 10);
+        Assert.True(Player.m_flags.m_isUltraMode);
+        Play.Fight(() => !GameManager.instance.isInBossState && Player.m_physics.m_moveSpeed > 0, 5);
+        Assert.Equal(EndlessModeDifficulty.Difficulty, GameManager.instance.oldDifficulty);
+        Play.Fight(() => !Player.m_flags.m_isUltraMode, 8);
     }
 
     [Fact]
