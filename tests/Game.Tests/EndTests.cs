@@ -13,26 +13,7 @@ public class EndTests : GameTest
         }
         Home();
         Play.ClosePopups();
-        if (type == LevelType.Endless)
-        {
-            Do("SelectRolePanelMgr.SetToEndlessState");
-            Wait(0.5f);
-            Do("OtherUpgradePanel.SetNextState");
-        }
-        else
-        {
-            Do("SelectRolePanelMgr.SetToStateMode");
-            Wait(0.5f);
-            Do("OtherUpgradePanel.SetNextState");
-            Do("SelectLevelPanelMgr.SetNextState");
-        }
-        Do("PreGamePanelMgr.SetStartGame");
-        Assert.True(WaitFor(() => GameManager.instance != null && !GameManager.instance.stateBeforeBeginGame));
-        if (type != LevelType.Endless)
-        {
-            // past the first road's tutorial dialog of a first visit, which the player taps through
-            Play.Until(() => GameManager.instance.Player.transform.position.z > 9, 3);
-        }
+        Play.FromHeroSelect(type);
         return GameManager.instance;
     }
 

@@ -30,21 +30,10 @@ public class EnemyTests : GameTest
         return enemy.transform.position.z - Player.transform.position.z;
     }
 
-    // Runs on until the condition holds; the trial hero's offer on the way is closed as a player closes it.
-    public static void RunUntil(Func<bool> done, float seconds = 20)
-    {
-        Play.Until(() => done() || TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeSelf, seconds);
-        if (!done())
-        {
-            Program.Run("TrailRolePanel.SetExitSelf");
-            RunUntil(done, seconds);
-        }
-    }
-
     // Runs on until the enemy is that close, then taps attack; the attack's effect reaches 3.5 m ahead.
     public static void AttackAt(Component enemy, float gap)
     {
-        RunUntil(() => Gap(enemy) < gap, 30);
+        Play.RunUntil(() => Gap(enemy) < gap, 30);
         Program.Run("FightUIPanelMgr.SetAttack");
     }
 
@@ -132,11 +121,11 @@ public class EnemyTests : GameTest
         Assert.Equal(10, enemy.m_hp);
         Assert.Equal("MonsterMark(Clone)", enemy.transform.GetChild(enemy.transform.childCount - 1).name);
         GameObject wake = enemy.transform.Find("Trigger").gameObject;
-        RunUntil(() => !wake.activeSelf);
+        Play.RunUntil(() => !wake.activeSelf);
         Assert.InRange(Gap(enemy), 9, 11);
 
         float hp = Player.m_flags.m_hp;
-        RunUntil(() => Player.m_flags.m_hp < hp);
+        Play.RunUntil(() => Player.m_flags.m_hp < hp);
         Assert.Equal(hp - 25 * UImgr.instance.obtacleDifficulty, Player.m_flags.m_hp);
         Assert.True(enemy.gameObject.activeSelf);
 
@@ -155,10 +144,10 @@ public class EnemyTests : GameTest
         Play.StoryLevel(3);
         GoblinController goblin = Ahead<GoblinController>();
         Assert.Equal(BiontState.Idle, goblin.esController.curState);
-        RunUntil(() => GameManager.instance.isExistGoblin);
+        Play.RunUntil(() => GameManager.instance.isExistGoblin);
         Assert.Equal(BiontState.SpecialShow, goblin.esController.curState);
         Assert.Null(goblin.transform.parent);
-        RunUntil(() => goblin.esController.curState == BiontState.Walk, 2);
+        Play.RunUntil(() => goblin.esController.curState == BiontState.Walk, 2);
         Assert.True(Gap(goblin) > 1);
 
         Assert.InRange(KillScore(goblin, 3.5f), 80, 90);
@@ -168,12 +157,12 @@ public class EnemyTests : GameTest
     public void J55_AwardGoblin_HitsPayCoinsThenItRunsOffAtTheExit()
     {
         Play.StoryLevel(1, 3);
-        RunUntil(() => Player.transform.position.z > 10);
+        Play.RunUntil(() => Player.transform.position.z > 10);
         Do("FightUIPanelMgr.SetCastSkill");
         Play.Until(() => Player.transform.position.y > 150 && Ahead<GoblinNewController>(g => g.esController != null) != null, 8);
         GoblinNewController goblin = Ahead<GoblinNewController>();
         Assert.Equal(BiontState.Idle, goblin.esController.curState);
-        RunUntil(() => goblin.esController.curState != BiontState.Idle, 10);
+        Play.RunUntil(() => goblin.esController.curState != BiontState.Idle, 10);
         Assert.Equal(BiontState.Show, goblin.esController.curState);
 
         int coins = UImgr.instance.gotCoinThinsLevel;
@@ -195,7 +184,7 @@ public class EnemyTests : GameTest
         Play.StoryLevel(4);
         LongRobotController robot = Ahead<LongRobotController>();
         float ground = robot.targetTran.position.y;
-        RunUntil(() => robot.esController.curState == BiontState.Show);
+        Play.RunUntil(() => robot.esController.curState == BiontState.Show);
         Assert.True(robot.transform.position.y > ground + 4);
         Play.Until(() => robot.esController.curState == BiontState.SpecialShow, 2);
         Assert.Equal(ground, robot.transform.position.y, 2);
@@ -211,7 +200,7 @@ public class EnemyTests : GameTest
         Play.StoryLevel(4);
         FlyMonsterController monster = Ahead<FlyMonsterController>();
         float low = monster.targetTran.position.y;
-        RunUntil(() => monster.isMoving);
+        Play.RunUntil(() => monster.isMoving);
         float gap = Gap(monster);
         Play.Until(() => monster.esController.curState == BiontState.Idle, 2);
         Assert.False(monster.isMoving);

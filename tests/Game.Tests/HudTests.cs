@@ -18,24 +18,9 @@ public class HudTests : GameTest
         Run(level, type);
     }
 
-    // From hero select through the equipment screen (and the level select for a level) and the pre-game screen.
     static void Run(int level, LevelType type = LevelType.Normal)
     {
-        if (type == LevelType.Endless)
-        {
-            Do("SelectRolePanelMgr.SetToEndlessState");
-            Wait(0.5f);
-            Do("OtherUpgradePanel.SetNextState");
-        }
-        else
-        {
-            Do("SelectRolePanelMgr.SetToStateMode");
-            Wait(0.5f);
-            Do("OtherUpgradePanel.SetNextState");
-            Do("LevelData@Level" + level + ".SetSlecetLevel");
-        }
-        Do("PreGamePanelMgr.SetStartGame");
-        Wait(3);
+        Play.FromHeroSelect(type, level);
         Assert.True(Hud.gameObject.activeSelf);
     }
 
@@ -86,7 +71,7 @@ public class HudTests : GameTest
         Assert.True(Hud.lastKillPanel.activeSelf);
         Assert.Equal(1, combo.skillNum);
         float hp = GameManager.instance.Player.m_flags.m_hp;
-        EnemyTests.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
+        Play.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
         Wait(0.6f);
         Assert.False(Hud.lastKillPanel.activeSelf);
     }
@@ -169,7 +154,7 @@ public class HudTests : GameTest
     public void J34_CastSkill_CutInThenTheSkillFliesAheadKillsAndHides()
     {
         Play.StoryLevel(2);
-        EnemyTests.RunUntil(() => GameManager.instance.Player.transform.position.z > 10);
+        Play.RunUntil(() => GameManager.instance.Player.transform.position.z > 10);
         NormalEnemyController enemy = EnemyTests.Ahead<NormalEnemyController>(EnemyTests.Plain);
         Do("FightUIPanelMgr.SetCastSkill");
         Assert.Equal(0f, Time.timeScale);
@@ -218,7 +203,7 @@ public class HudTests : GameTest
     {
         Play.StoryLevel(2);
         float hp = GameManager.instance.Player.m_flags.m_hp;
-        EnemyTests.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
+        Play.RunUntil(() => GameManager.instance.Player.m_flags.m_hp < hp);
         Assert.True(Hud.playerHurtImg.gameObject.activeSelf);
         Wait(1.1f);
         Assert.False(Hud.playerHurtImg.gameObject.activeSelf);

@@ -20,11 +20,21 @@ public static class Play
     public static void StoryLevel(int level, int hero = -1)
     {
         HeroSelect(level, hero);
-        Program.Run("SelectRolePanelMgr.SetToStateMode");
+        FromHeroSelect(LevelType.Normal, level);
+    }
+
+    /// <summary>From hero select into a run: through the equipment screen and the level select (level N, or the newest
+    /// with "next" for 0) for a story level, or to the pre-game screen for Endless; then the start.</summary>
+    public static void FromHeroSelect(LevelType type, int level = 0)
+    {
+        Program.Run(type == LevelType.Endless ? "SelectRolePanelMgr.SetToEndlessState" : "SelectRolePanelMgr.SetToStateMode");
         EngineLoop.Step(1);
         Program.Run("OtherUpgradePanel.SetNextState");
-        EngineLoop.Step(1);
-        Program.Run("LevelData@Level" + level + ".SetSlecetLevel");
+        if (type != LevelType.Endless)
+        {
+            EngineLoop.Step(1);
+            Program.Run(level > 0 ? "LevelData@Level" + level + ".SetSlecetLevel" : "SelectLevelPanelMgr.SetNextState");
+        }
         Start();
     }
 
@@ -42,10 +52,7 @@ public static class Play
     public static void Endless(int hero = -1)
     {
         HeroSelect(0, hero);
-        Program.Run("SelectRolePanelMgr.SetToEndlessState");
-        EngineLoop.Step(1);
-        Program.Run("OtherUpgradePanel.SetNextState");
-        Start();
+        FromHeroSelect(LevelType.Endless);
     }
 
     /// <summary>From the start-up to hero select, for a player who opened that many levels (and owns the hero given).</summary>
@@ -139,6 +146,12 @@ public static class Play
             Program.Run("FightUIPanelMgr.SetJump");
         }
         if (land) EngineLoop.Step(0.1f);
+    }
+
+    /// <summary>Runs on until the condition holds, closing the trial-hero offer (which pauses the run) as a player does.</summary>
+    public static void RunUntil(Func<bool> done, float seconds = 20)
+    {
+        Until(() => { CloseTrialOffer(); return done(); }, seconds);
     }
 
     /// <summary>Closes the trial-hero offer that pauses the run, if it shows.</summary>

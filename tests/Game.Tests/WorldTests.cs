@@ -1,5 +1,5 @@
-// The running world (J38-J52): a fight started as the pre-game starts it, then what the engine would deliver
-// (triggers with the player's collider) and the HUD's buttons.
+// The running world (J38-J51): runs started from the home screen as a player starts them, the roads' content met
+// through the contacts the engine stand-in delivers, and the HUD's buttons tapped.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,49 +8,9 @@ public class WorldTests : GameTest
 {
     static PlayerControl Player { get { return GameManager.instance.Player; } }
 
-    static Collider PlayerCollider { get { return Player.GetComponent<Collider>(); } }
-
-    // As the pre-game's start button does (PreGamePanelMgr.SetStartGame), for a 0-based level of a mode.
-    static void StartFight(LevelType type, int level)
-    {
-        Wait(3);
-        UImgr.instance.guideIndex = GuideIndex.None;
-        UImgr.instance.currentLevelType = type;
-        UImgr.instance.curLevelId = level;
-        UImgr.instance.obtacleDifficulty = UImgr.instance.ObtacleDifficulty[0];
-        UImgr.isInFighting = true;
-        AchievementDataMgr.instance.SetInitInfo();
-        LevelAwardDataMgr.instance.SetInitAwardInfo();
-        LoadingPanelMgr.loadingCallBack = FightUIPanelMgr.SetOpenSelf;
-        LoadingPanelMgr.SetOpenSelf("test");
-        Wait(3.5f);
-    }
-
-    // A scene item of the given kind with a trigger collider, in front of the player.
-    static T Item<T>() where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.AddComponent<Collider>();
-        go.transform.position = Player.transform.position + new Vector3(0, 0, 1);
-        return go.AddComponent<T>();
-    }
-
-    // The engine's trigger: the player runs into the item (both sides get OnTriggerEnter).
-    static void Touch(Component item)
-    {
-        Player.gameObject.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
-    }
-
-    static void Enter(Component item)
-    {
-        item.gameObject.SendMessage("OnTriggerEnter", PlayerCollider);
-    }
-
     static Ground[] Roads()
     {
-        var list = (System.Collections.Generic.List<Ground>)typeof(GroundManager).GetField("m_roadList",
-            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GroundManager.instance);
-        return list.ToArray();
+        return Play.Roads();
     }
 
     [Fact]
@@ -207,16 +167,6 @@ public class WorldTests : GameTest
         Play.StoryLevel(level);
     }
 
-    // Runs until done, closing the trial hero's panel (which pauses the run) as a player does.
-    static void RunUntil(System.Func<bool> done, float seconds)
-    {
-        Play.Until(() =>
-        {
-            if (TrailRolePanel.instance != null && TrailRolePanel.instance.gameObject.activeSelf) Do("TrailRolePanel.SetExitSelf");
-            return done();
-        }, seconds);
-    }
-
     [Fact]
     public void J45_PickupsMagnetShieldAndCup()
     {
@@ -237,7 +187,7 @@ public class WorldTests : GameTest
         Assert.True(Player.m_flags.m_isEquipShield);
         float hp = Player.m_flags.m_hp;
         Transform road = Roads().First(r => r.RoadIndex == 4).transform;
-        RunUntil(() => Player.transform.position.z > road.position.z + 28, 10);
+        Play.RunUntil(() => Player.transform.position.z > road.position.z + 28, 10);
         Assert.Equal(hp, Player.m_flags.m_hp);
     }
 
@@ -256,7 +206,7 @@ public class WorldTests : GameTest
     {
         Replay(2);
         Transform box = Roads().First(r => r.name.StartsWith("Road_Future_4")).transform.Find("MountEnergyBox");
-        RunUntil(() => Player.m_flags.m_isEquipMount, 16);
+        Play.RunUntil(() => Player.m_flags.m_isEquipMount, 16);
         // the box's energy calls it at once, long before the run alone fills the bar
         Assert.True(Player.transform.position.z < box.position.z + 2);
         Assert.StartsWith("Mount" + MountDataMgr.defaultMountId, Player.m_mount.name);
@@ -267,8 +217,8 @@ public class WorldTests : GameTest
     public void J46_TrialMountOverTheMountStaysOnTrialAndAttacks()
     {
         Replay(2);
-        RunUntil(() => Player.m_flags.m_isEquipMount, 14);
-        RunUntil(() => Player.m_mount != null && Player.m_mount.name.StartsWith("Mount3"), 12);
+        Play.RunUntil(() => Player.m_flags.m_isEquipMount, 14);
+        Play.RunUntil(() => Player.m_mount != null && Player.m_mount.name.StartsWith("Mount3"), 12);
         Assert.True(Player.m_flags.m_isTrialMount);
         Assert.Equal("试用中", FightUIPanelMgr.instance.mountHpText.text);
         Do("FightUIPanelMgr.SetAttack");
