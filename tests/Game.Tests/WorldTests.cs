@@ -321,24 +321,15 @@ public class WorldTests : GameTest
     [Fact]
     public void J50_TutorialRoadShowsTheGuideThenTheSkillButton()
     {
-        Wait(7);
-        Play.OpenLevels(26);
-        Do("BanHaoPanel.SetStartFunc");
-        Do("LoginPanelMgr.SetToSelectRolePanel");
-        Wait(1);
-        Do("SelectRolePanelMgr.SetToTrainMode");
-        Wait(1);
-        TrainSelectLevelPanel.instance.GetComponentsInChildren<LevelData>().First(n => n.levelId == 26).SetEnterLevel();
-        Play.Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
-            && !GameManager.instance.stateBeforeBeginGame, 10);
-        // the guide's lines are another job's data: the test gives its own
-        GuideMgr.Instance.guideTalks = new[] { "训练开始|跳过深坑" };
+        Play.Training(26);
         FightUIPanelMgr hud = FightUIPanelMgr.instance;
         Assert.Equal(hud.btnSkillTargetTrans[1].localPosition.x, hud.btnSkill.localPosition.x);
         Play.Until(() => Time.timeScale == 0, 6);
-        Assert.Equal("训练开始", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
+        Assert.Equal("欢迎来到训练关！", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
         Do("GuideMgr.SetNextTalk");
         Do("GuideMgr.SetNextTalk");
+        Do("GuideMgr.SetNextTalk");
+        Assert.Equal(1f, Time.timeScale);
         Play.Until(() => hud.btnSkill.localPosition.x == hud.btnSkillTargetTrans[0].localPosition.x, 3);
     }
 
