@@ -1,8 +1,8 @@
 // The start: runs the game's frames and lets a person play through typed lines.
-//   Class.Method [arguments]   a tap: calls that public handler on the active object of that class that lies on or
-//                              under a UI panel (what a tap on its button does); nothing else is reached
-//   Class@Object.Method [...]  the same on the one of them whose object has that name, or on the N-th of them on the
-//                              screen for a number N from 0 (one of several buttons, e.g. a cell of a strip)
+//   Class.Method [argument]    a tap on an active button whose view binds it to that handler (with that argument);
+//                              nothing else is reached: callbacks, hidden buttons and unbound methods are refused
+//   Class@Object.Method [...]  the same on the one of them whose object (or the object whose handler it runs) has that
+//                              name, or on the N-th of them on the screen for a number N from 0 (a cell of a strip)
 //   type TEXT                  writes TEXT into the active input field
 //   wait N                     runs N seconds of frames
 // After each line it prints the active panels with their visible texts; log lines print as they come.
@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -56,7 +55,7 @@ public static class Program
             return;
         }
         int dot = words[0].LastIndexOf('.');
-        if (dot < 0) throw new ArgumentException("Class.Method [arguments], Class@Object.Method [arguments], type TEXT or wait N");
+        if (dot < 0) throw new ArgumentException("Class.Method [argument], Class@Object.Method [argument], type TEXT or wait N");
         string className = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1), objectName = null;
         int at = className.IndexOf('@');
         if (at >= 0)
@@ -64,40 +63,38 @@ public static class Program
             objectName = className.Substring(at + 1);
             className = className.Substring(0, at);
         }
-        Type type = typeof(UImgr).Assembly.GetType(className) ?? throw new ArgumentException("no class " + className);
-        string[] args = words.Skip(1).ToArray();
-        // a handler of the game's own code; property setters are no buttons
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .FirstOrDefault(m => m.Name == methodName && !m.IsSpecialName && m.DeclaringType.Assembly == type.Assembly
-                && args.Length <= m.GetParameters().Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
-            ?? throw new ArgumentException("no handler " + words[0] + " with " + args.Length + " arguments");
-        // the one of that name, or the N-th of them on the screen (from 0; the cells of a strip share one name)
-        List<Component> found = UiObjects(type).ToList();
+        string argument = words.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : null;
+        // the active buttons bound to that handler (with that argument), in screen order
+        List<Button> found = UiObjects(typeof(Button)).Cast<Button>()
+            .Where(b => b.enabled && b.onClick.Runs(className + "." + methodName) && (argument == null || b.onClick.m_argument == argument)
+                && Shown(b.transform)).ToList();
+        // the one whose object (or the object whose handler it runs) has that name, or the N-th of them (from 0)
         int place;
-        Component target = objectName == null ? found.FirstOrDefault() : found.FirstOrDefault(c => c.name == objectName)
+        Button button = objectName == null ? found.FirstOrDefault()
+            : found.FirstOrDefault(b => b.name == objectName || (b.onClick.GetPersistentEventCount() > 0
+                && ((Component)b.onClick.GetPersistentTarget(0))?.name == objectName))
             ?? (int.TryParse(objectName, out place) && place >= 0 && place < found.Count ? found[place] : null);
-        if (target == null) throw new ArgumentException("no active " + className + (objectName == null ? "" : "@" + objectName) + " on a panel");
-        ParameterInfo[] ps = method.GetParameters();
-        object[] values = new object[ps.Length];
-        for (int i = 0; i < ps.Length; i++)
-            values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
-        method.Invoke(target, values);
+        if (button == null) throw new ArgumentException("no button " + line + " on the screen");
+        button.onClick.Invoke();
         EngineLoop.Frame();
     }
 
-    /// <summary>The active components of the type that lie on or under a UI panel, in screen order.</summary>
+    /// <summary>Not shrunk to nothing (the way a menu folds its buttons away).</summary>
+    static bool Shown(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+        }
+        return true;
+    }
+
+    /// <summary>The active components of the type in the scene, in screen order.</summary>
     static IEnumerable<Component> UiObjects(Type type)
     {
         return SceneManager.GetActiveScene().GetRootGameObjects()
             .SelectMany(root => root.GetComponentsInChildren<Component>())
-            .Where(c => type.IsInstanceOfType(c) && NearestPanel(c.transform) != null);
-    }
-
-    static object Convert(string text, Type type)
-    {
-        if (type.IsEnum) return Enum.Parse(type, text);
-        if (type == typeof(string)) return text;
-        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            .Where(c => type.IsInstanceOfType(c));
     }
 
     /// <summary>The active panels and, under each, its visible texts.</summary>

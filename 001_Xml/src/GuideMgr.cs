@@ -7,6 +7,7 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class GuideMgr : Singleton<GuideMgr>
 {
@@ -29,6 +30,15 @@ public class GuideMgr : Singleton<GuideMgr>
 	List<string> curTalks;
 	int curTalkIndex;
 	bool isPauseGame;
+	Button talkBtn;
+
+	void Awake()
+	{
+		//对话的点击：只在对话显示时可点
+		talkBtn = gameObject.AddComponent<Button>();
+		talkBtn.onClick.AddListener(SetNextTalk);
+		talkBtn.enabled = false;
+	}
 
 	public void ShowGuideWithIndex(int index)
 	{
@@ -43,6 +53,7 @@ public class GuideMgr : Singleton<GuideMgr>
 	public void ShowFightGuide(GameObject fightpanel)
 	{
 		curTalks = null;
+		talkBtn.enabled = false;
 		_disControl = false;
 	}
 
@@ -61,6 +72,7 @@ public class GuideMgr : Singleton<GuideMgr>
 		curTalkIndex = 0;
 		isPauseGame = ispause;
 		_disControl = discontrol;
+		talkBtn.enabled = true;
 		if (isPauseGame)
 		{
 			Time.timeScale = 0;
@@ -93,6 +105,7 @@ public class GuideMgr : Singleton<GuideMgr>
 	void SetCloseTalk()
 	{
 		curTalks = null;
+		talkBtn.enabled = false;
 		_disControl = false;
 		if (isPauseGame)
 		{

@@ -9,7 +9,7 @@ public class EndTests : GameTest
     {
         if (SelectRolePanelMgr.instance == null)
         {
-            Play.HeroSelect(1);
+            Play.HeroSelect(type == LevelType.Endless ? 4 : 1);
         }
         Home();
         Play.ClosePopups();
@@ -50,12 +50,28 @@ public class EndTests : GameTest
         return int.Parse(string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
     }
 
-    // After the result screen: on to the chest, and back to hero select.
-    static void BackHome()
+    // After the result screen: on to the chest, open it, and back from its rewards to the main city.
+    static void OpenChest()
     {
         Do("SuccessPanel.SetBtnContinue");
-        Do("TreasureOpenPanel.SetBackToMainCity");
+        Assert.True(WaitFor(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf));
+        Do("TreasureOpenPanel.SetOpenTreasure");
+        Assert.True(WaitFor(() => Screen().Contains("[GainThingPanel]")));
+        Wait(0.5f);
+        Do("GainThingPanel.SetBackFunc");
+    }
+
+    // The chest, and back to hero select.
+    static void BackHome()
+    {
+        OpenChest();
         Home();
+    }
+
+    // No rewarded video left today, so the revive offer shows its paid button.
+    static void NoVideoToday()
+    {
+        PlayerPrefs.SetInt("GMGSDK_video_" + System.DateTime.Now.ToString("yyyyMMdd"), 10);
     }
 
     // Runs on without a tap until the hero's life is gone (in the first level the enemies and the hole on its third
@@ -120,6 +136,7 @@ public class EndTests : GameTest
     {
         GameManager gm = StartRun();
         LItemManager.Instance.AddItem(1, 50 - Items(1));
+        NoVideoToday();
         Die();
         Assert.Contains("[RevivePanel]", Screen());
         Assert.Equal(0f, Time.timeScale);
@@ -143,6 +160,7 @@ public class EndTests : GameTest
     {
         GameManager gm = StartRun();
         LItemManager.Instance.AddItem(1, 49 - Items(1));
+        NoVideoToday();
         Die();
         Do("RevivePanel.SetBuyRevive");
         Wait(0.5f);
@@ -164,6 +182,7 @@ public class EndTests : GameTest
     {
         GameManager gm = StartRun();
         UImgr.instance.isSpecialUser = true;
+        NoVideoToday();
         Die();
         Do("RevivePanel.SetBuyRevive");
         Do("SpecialSecondConfirmPanel.SetBtnDone");
@@ -217,7 +236,7 @@ public class EndTests : GameTest
         Wait(3);
         Assert.True(UImgr.instance.autoBackToMainCity);
         Assert.Equal(LevelStarDataMgr.thisLevelStarNum, GainThingPanel.instance.gainThingItems.Length - System.Array.FindAll(GainThingPanel.instance.gainThingItems, i => !i.gameObject.activeSelf).Length);
-        Do("TreasureOpenPanel.SetBackToMainCity");
+        Do("GainThingPanel.SetBackFunc");
         Home();
         Assert.True(UImgr.isBackFromFight);
 
@@ -262,8 +281,7 @@ public class EndTests : GameTest
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
         Assert.Equal(3 - score / 800, RankDataMgr.instance.curRankStage);
         Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
-        Do("SuccessPanel.SetBtnContinue");
-        Do("TreasureOpenPanel.SetBackToMainCity");
+        OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankStageUpgradeObj.activeSelf);
@@ -275,8 +293,7 @@ public class EndTests : GameTest
         StartRun();
         Win();
         Assert.Equal(6, RankDataMgr.instance.curRankLevel);
-        Do("SuccessPanel.SetBtnContinue");
-        Do("TreasureOpenPanel.SetBackToMainCity");
+        OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
@@ -290,8 +307,7 @@ public class EndTests : GameTest
         Assert.Equal(1, RankDataMgr.instance.curRankLevel);
         Assert.Equal(0, RankDataMgr.instance.curRankExp);
         Assert.Equal(RankUpgradType.RankUpgrade, RankDataMgr.instance.rankUpgradeType);
-        Do("SuccessPanel.SetBtnContinue");
-        Do("TreasureOpenPanel.SetBackToMainCity");
+        OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);

@@ -10,16 +10,19 @@ public class HeroTests : GameTest
         return LItemManager.Instance.GetItem(itemid);
     }
 
-    static void OpenHeroSelect()
+    // Hero select from the start screen; for a player past the guide with that many levels opened, if given.
+    static void OpenHeroSelect(int levels = 0)
     {
-        Wait(3);
+        if (levels > 0) Play.OpenLevels(levels);
+        Wait(7);
+        Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(0.5f);
     }
 
     static void OpenEquipment()
     {
-        OpenHeroSelect();
+        OpenHeroSelect(4);
         Do("SelectRolePanelMgr.SetToStateMode");
         Wait(1);
     }
@@ -37,6 +40,7 @@ public class HeroTests : GameTest
         Assert.Contains("[SelectRolePanelMgr]", screen);
         Assert.Contains("训练模式", screen);
         Assert.DoesNotContain("无尽模式", screen);
+        Assert.Throws<System.ArgumentException>(() => Do("SelectRolePanelMgr.SetToStateMode"));    // hidden in the guide
         Assert.True(AllRoleMgr.instance.players[0].activeSelf);
         Assert.False(SelectRolePanelMgr.instance.unlockBtn.activeSelf);
         Assert.Equal(3, ActiveDigits(SelectRolePanelMgr.instance.totalPowerImgs));    // 400: hero and weapon at level 1
@@ -45,14 +49,16 @@ public class HeroTests : GameTest
     [Fact]
     public void J08_ModeButtons_FollowTheGuideAndTheOpenedLevels()
     {
-        Wait(3);
+        Wait(7);
         UImgr.instance.guideIndex = GuideIndex.None;
+        Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Assert.Contains("关卡模式", Screen());
         Assert.DoesNotContain("无尽模式", Screen());
         Do("SelectRolePanelMgr.SetBackFunc");
         Assert.Contains("[LoginPanelMgr]", Screen());
         LItemManager.Instance.AddItem(4, 3);
+        Wait(1.2f);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Assert.Contains("无尽模式", Screen());
         Assert.DoesNotContain("训练模式", Screen());
@@ -121,12 +127,13 @@ public class HeroTests : GameTest
     [Fact]
     public void J10_Modes_TrainingGoesToTrainingAndAnUnownedHeroIsOfferedFirst()
     {
-        OpenHeroSelect();
+        OpenHeroSelect(4);
         Do("SelectRolePanelMgr.SetToTrainMode");
         Assert.Contains("[TrainSelectLevelPanel]", Screen());
         Assert.DoesNotContain("[SelectRolePanelMgr]", Screen());
 
         Do("TrainSelectLevelPanel.SetBackFunc");
+        Play.ClosePopups();
         Assert.Contains("[SelectRolePanelMgr]", Screen());
         Do("SelectRolePanelMgr.SetRightBtn");
         Do("SelectRolePanelMgr.SetToEndlessState");
@@ -175,6 +182,7 @@ public class HeroTests : GameTest
         Assert.Contains("武器觉醒", Screen());
         Assert.False(OtherUpgradePanel.instance.itemPanel.gameObject.activeSelf);
         Do("OtherUpgradePanel.SetBackFunc");
+        Play.ClosePopups();    // the gift offers that greet a player past the guide
         Assert.Contains("[SelectRolePanelMgr]", Screen());
     }
 
@@ -241,6 +249,7 @@ public class HeroTests : GameTest
 
         Do("SelectLevelPanelMgr.SetBackFunc");
         Do("OtherUpgradePanel.SetBackFunc");
+        Play.ClosePopups();
         Do("SelectRolePanelMgr.SetToEndlessState");
         Do("OtherUpgradePanel.SetNextState");
         Assert.Contains("[PreGamePanelMgr]", Screen());
@@ -292,7 +301,7 @@ public class HeroTests : GameTest
     [Fact]
     public void J16_WeaponAwaken_UnpaidKeepsTheLevelPaidMakesItFull()
     {
-        OpenHeroSelect();
+        OpenHeroSelect(4);
         Do("SelectRolePanelMgr.SetToEndlessState");
         Do("OtherUpgradePanel.SetNextState");
         Do("PreGamePanelMgr.SetEnterWeaponPanel");

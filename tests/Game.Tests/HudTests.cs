@@ -11,9 +11,9 @@ public class HudTests : GameTest
     // From the home screen into a run, as a player gets there.
     static void StartRun(int level, LevelType type = LevelType.Normal)
     {
-        Wait(3);
-        UImgr.instance.guideIndex = GuideIndex.None;
-        LItemManager.Instance.AddItem(4, level - LItemManager.Instance.GetItem(4).Count);
+        Wait(7);
+        Play.OpenLevels(level);
+        Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Run(level, type);
     }
@@ -144,10 +144,17 @@ public class HudTests : GameTest
     [Fact]
     public void J33_PackButton_OpensOnePackOnce()
     {
+        // the pack button shows once VIP is bought, here from the change-hero button in the run
+        com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
         StartRun(1);
-        int panels = UImgr.instance.curOpenedPanels.Count;
+        Do("FightUIPanelMgr.SetBtnChangeRoleFunc");
+        Do("PackageController.SetBuyPackage");
+        Wait(0.2f);
+        Do("GainThingPanel.SetBackFunc");
+        Wait(0.5f);
         Do("FightUIPanelMgr.SetEnterPackagePanle");
-        Assert.Equal(panels + 1, UImgr.instance.curOpenedPanels.Count);
+        Assert.Contains("[PackagePanel]", Screen());
+        Assert.Single(UImgr.instance.curOpenedPanels, p => p == PackagePanel.instance.gameObject);
     }
 
     [Fact]

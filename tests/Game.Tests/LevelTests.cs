@@ -28,7 +28,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J25_LevelSelect_PickLevelOpensPreGame()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(7);
         ToLevelSelect();
         Assert.Equal(-1280f, SelectLevelPanelMgr.instance.chapterView.localPosition.x);
@@ -41,7 +41,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J26_PreGame_ShowsTheHeroAndLoadout()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(1);
         ToLevelSelect();
         Do("LevelData@Level1.SetSlecetLevel");
@@ -59,7 +59,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J27_StartRun_LoadsTheFightAndOpensTheHud()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(3);
         ToLevelSelect();
         Do("LevelData@Level3.SetSlecetLevel");
@@ -74,7 +74,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J25_LevelSelect_NodesShowStarsAndLocks()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(2);
         LPlayerUtils.Save("levelStar_0", 2);
         ToLevelSelect();
@@ -96,7 +96,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J25_LevelSelect_ArrowsMoveOnePageAtATime()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(1);
         ToLevelSelect();
         Do("SelectLevelPanelMgr.SetBtnRight");
@@ -104,7 +104,7 @@ public class LevelTests : GameTest
         Wait(0.6f);
         Assert.Equal(-1280f, SelectLevelPanelMgr.instance.chapterView.localPosition.x, 1);
         Assert.True(SelectLevelPanelMgr.instance.btnLeft.activeSelf);
-        Do("SelectLevelPanelMgr.SetSlideRight");
+        Do("SelectLevelPanelMgr.SetBtnLeft");
         Wait(0.6f);
         Assert.Equal(0f, SelectLevelPanelMgr.instance.chapterView.localPosition.x, 1);
     }
@@ -112,7 +112,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J25_Next_PlaysTheNewestLevelCappedAt25()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(30);
         ToLevelSelect();
         Do("SelectLevelPanelMgr.SetNextState");
@@ -125,7 +125,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J25_Training_LockedDuringTheGuideThenStartsTheRun()
     {
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Do("SelectRolePanelMgr.SetToTrainMode");
         Do("TrainSelectLevelPanel.SetBackFunc");
@@ -145,7 +145,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J27_StartGame_DifficultyByLevelAndEndless()
     {
-        Wait(3);
+        Wait(4);
         OpenLevels(9);
         ToLevelSelect();
         Do("LevelData@Level9.SetSlecetLevel");

@@ -51,7 +51,8 @@ public static class Play
     /// <summary>An endless run from the home screen, until it begins.</summary>
     public static void Endless(int hero = -1)
     {
-        HeroSelect(0, hero);
+        // endless shows once more than three levels are open
+        HeroSelect(4, hero);
         FromHeroSelect(LevelType.Endless);
     }
 
@@ -60,9 +61,7 @@ public static class Play
     {
         EngineLoop.Step(7);
         OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
-        Program.Run("BanHaoPanel.SetStartFunc");
-        EngineLoop.Step(1.5f);
-        ClosePopups();
+        PastNotice();
         Program.Run("LoginPanelMgr.SetToSelectRolePanel");
         EngineLoop.Step(1);
         ClosePopups();
@@ -75,6 +74,16 @@ public static class Play
             }
             EngineLoop.Step(1);
         }
+    }
+
+    /// <summary>Past the start-up notice, once its start button shows, and what opens after it, to the home screen's
+    /// start button (it slides in 1 s after the home screen shows again).</summary>
+    public static void PastNotice()
+    {
+        Program.Run("BanHaoPanel.SetStartFunc");
+        EngineLoop.Step(1.5f);
+        ClosePopups();
+        EngineLoop.Step(1);
     }
 
     /// <summary>Backs out of what opens by itself: the start-up notice, the seven-day reward, the gift packs.</summary>

@@ -14,7 +14,7 @@ public class SdkTests : GameTest
     [Fact]
     public void J64_Payment_FullLevelFromTheHeroPanel_UnpaidKeepsPaidUpgradesAndIsCounted()
     {
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(0.5f);
         Do("PlayerPropertyPanelMgr.SetOneKeyFullLevel");
@@ -63,7 +63,9 @@ public class SdkTests : GameTest
     [Fact]
     public void J66_NativeSdk_HelpAndAboutTextsFromTheJavaSideReachTheirPanels()
     {
-        Wait(3);
+        Wait(4);
+        Do("MenuFunc.SetBtnMenuFunc");
+        Wait(0.5f);
         Do("MenuFunc.SetHelp");
         Assert.Contains("[HelpPanel] 帮助 | 点击跳跃和攻击按钮", Screen());
         Do("HelpPanel.SetBackFunc");
@@ -76,7 +78,7 @@ public class SdkTests : GameTest
     {
         List<string> logs = new List<string>();
         Application.logMessageReceived += (text, stack, type) => logs.Add(text);
-        Wait(3);
+        Wait(4);
         Assert.Contains("[LoginPanelMgr]", Screen());
         Assert.Contains("插屏广告1", logs);
     }

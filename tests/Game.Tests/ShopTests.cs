@@ -19,7 +19,7 @@ public class ShopTests : GameTest
     // Hero select, then the shop from its coins and diamonds bar.
     static void OpenShop()
     {
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Do("AssetsPanelMgr.SetToShopPanel");
     }
@@ -60,7 +60,7 @@ public class ShopTests : GameTest
     public void J19_PackagePanel_PageRightAndBuyThePack()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Do("SelectRolePanelMgr.SetEnterPackagePanle");
         Assert.Contains("礼包4", Screen());
@@ -82,7 +82,7 @@ public class ShopTests : GameTest
     public void J19_PackagePanel_VipMakesTheHeroesOwnedAndClosesThePanel()
     {
         com.dorteza.PaymentSdkV2.PaymentJoy.ChargeResultCode = 1;
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Do("SelectRolePanelMgr.SetEnterVipPanel");
         Do("PackageController.SetBuyPackage");
@@ -125,7 +125,7 @@ public class ShopTests : GameTest
     [Fact]
     public void J21_HeroSelect_OffersVipThenPackThenOneYuanThenEnds()
     {
-        Wait(3);
+        Wait(4);
         UImgr.instance.guideIndex = GuideIndex.None;
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
@@ -143,7 +143,8 @@ public class ShopTests : GameTest
     [Fact]
     public void J22_GainThing_StacksItemsAndOneBackClosesThenRunsTheNextPanel()
     {
-        Wait(3);
+        Wait(7);
+        Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         int next = 0;
@@ -193,7 +194,7 @@ public class ShopTests : GameTest
     [Fact]
     public void J24_Video_GivesTenDiamondsUntilTheDailyLimitThenTheButtonIsGone()
     {
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         int diamonds = Count(1);
@@ -207,10 +208,14 @@ public class ShopTests : GameTest
         Do("SelectRolePanelMgr.GetVideoAward");
         Assert.Equal(diamonds + 10 * GMGSDK.VideoLimitPerDay, Count(1));
         Assert.Equal("视频已达上限，明日再来！", Message());
+        // the video's result is the ad SDK's callback, not a button
+        Assert.Throws<System.ArgumentException>(() => Do("SelectRolePanelMgr.VideoCallBack"));
+        Assert.Equal(diamonds + 10 * GMGSDK.VideoLimitPerDay, Count(1));
         Boot.Start();
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         Assert.False(SelectRolePanelMgr.instance.btnVideo.activeSelf);
+        Assert.Throws<System.ArgumentException>(() => Do("SelectRolePanelMgr.GetVideoAward"));
     }
 }

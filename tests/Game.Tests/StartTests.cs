@@ -32,7 +32,7 @@ public class StartTests : GameTest
     [Fact]
     public void J02_Loading_RealPathLoadsSceneThenCallsBackOnce()
     {
-        Wait(3);
+        Wait(4);
         int called = 0;
         LoadingPanelMgr.loadingCallBack = () => called++;
         LoadingPanelMgr.SetOpenSelf("main");
@@ -62,7 +62,7 @@ public class StartTests : GameTest
     [Fact]
     public void J03_HomeScreen_StartGoesToHeroSelect()
     {
-        Wait(3);
+        Wait(4);
         Assert.Equal("Managers", UImgr.instance.sceneManager.name);
         Assert.False(UImgr.instance.sceneManager.activeSelf);
         Do("LoginPanelMgr.SetToSelectRolePanel");
@@ -74,7 +74,7 @@ public class StartTests : GameTest
     [Fact]
     public void J04_SettingsMenu_OpensSlidesSwitchesSoundAndShowsHelpAndAbout()
     {
-        Wait(3);
+        Wait(4);
         Transform menu = Object.FindObjectOfType<MenuFunc>().transform;
         Do("MenuFunc.SetBtnMenuFunc");
         Wait(0.5f);
@@ -99,9 +99,11 @@ public class StartTests : GameTest
     [Fact]
     public void J05_CDK_KnownCodeGivesDiamondsAndCloses()
     {
-        Wait(4);
+        Wait(7);
         Do("BanHaoPanel.SetStartFunc");
         int diamonds = Count(1);
+        Do("MenuFunc.SetBtnMenuFunc");
+        Wait(0.5f);
         Do("MenuFunc.SetCDK");
         Do("type DIAMOND500");
         Do("CDKPanel.SetDoneFunc");
@@ -113,14 +115,18 @@ public class StartTests : GameTest
     [Fact]
     public void J05_CDK_EmptyOrUnknownCodeIsRefused()
     {
-        Wait(3);
+        Wait(4);
         int diamonds = Count(1);
+        Do("MenuFunc.SetBtnMenuFunc");
+        Wait(0.5f);
         Do("MenuFunc.SetCDK");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal("请输入兑换码！", Toast());
         Do("type NOSUCHCODE");
         Do("CDKPanel.SetDoneFunc");
         Assert.Equal("兑换失败！", Toast());
+        // the redeem service's answer is a callback, not a button
+        Assert.Throws<System.ArgumentException>(() => Do("CDKPanel.SetCDKFunc true {\"status\":1,\"data\":[\"1_901_1\"]}"));
         Assert.Equal(diamonds, Count(1));
         Assert.Contains("[CDKPanel]", Screen());
     }
@@ -128,7 +134,9 @@ public class StartTests : GameTest
     [Fact]
     public void J05_CDK_LevelCodeUnlocksLevelsAndEndsGuide()
     {
-        Wait(3);
+        Wait(4);
+        Do("MenuFunc.SetBtnMenuFunc");
+        Wait(0.5f);
         Do("MenuFunc.SetCDK");
         Do("type LEVEL10");
         Do("CDKPanel.SetDoneFunc");
@@ -139,7 +147,7 @@ public class StartTests : GameTest
     [Fact]
     public void J06_SevenDayReward_ClaimGivesTheDaysAward()
     {
-        Wait(3);
+        Wait(4);
         int coins = Count(2);
         Do("LoginPanelMgr.SetToSevenDayAwardPanel");
         Assert.Contains("[SevenDaysAwardPanel] 七日登录奖励", Screen());
@@ -155,7 +163,7 @@ public class StartTests : GameTest
     {
         LPlayerUtils.Save("dayIndex", 6);
         Boot.Start();
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSevenDayAwardPanel");
         Do("SevenDaysAwardPanel.SetGetAward");
         Assert.Equal(100, Count(1));
@@ -166,7 +174,7 @@ public class StartTests : GameTest
     [Fact]
     public void J07_Dialogs_YesNoAndConfirmRunTheirCallbackOnce()
     {
-        Wait(3);
+        Wait(4);
         int yes = 0, no = 0;
         WhetherContinuePanel.SetOpenSelf(() => yes++, () => no++, "是否继续？");
         Assert.Contains("[WhetherContinuePanel] 是否继续？", Screen());
@@ -192,7 +200,7 @@ public class StartTests : GameTest
     [Fact]
     public void J07_Dialogs_SpecialUserConfirmsThePriceFirst()
     {
-        Wait(3);
+        Wait(4);
         UImgr.instance.isSpecialUser = true;
         UImgr.instance.tempBuyItemId = 1;
         UImgr.instance.tempBuyItemCount = 100;

@@ -136,7 +136,7 @@ public class UtilityTests : GameTest
     [Fact]
     public void J74_Singleton_HeroSelectMakesTheOneGuideManager()
     {
-        Wait(3);
+        Wait(4);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         Assert.Same(Object.FindObjectOfType<GuideMgr>(), GuideMgr.Instance);

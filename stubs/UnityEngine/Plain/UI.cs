@@ -25,6 +25,41 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
 
+    // A button. Its view writes the inspector's onClick binding as "onClick": "Class.Method", with "argument" where the
+    // view fixes one and "target" (a path in the view) where another object's component runs it; by default the
+    // button's own object or the nearest above it that has that component. A tap is onClick.Invoke().
+    public class Button : MonoBehaviour
+    {
+        [System.Serializable]
+        public class ButtonClickedEvent : UnityEngine.Events.UnityEvent
+        {
+        }
+
+        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get
+            {
+                m_OnClick.m_holder = gameObject;
+                return m_OnClick;
+            }
+            set { m_OnClick = value; }
+        }
+
+        string argument
+        {
+            get { return m_OnClick.m_argument; }
+            set { m_OnClick.m_argument = value; }
+        }
+
+        GameObject target
+        {
+            get { return m_OnClick.m_target; }
+            set { m_OnClick.m_target = value; }
+        }
+    }
+
     // A text field: what is typed goes into its text component.
     public class InputField : MonoBehaviour
     {
