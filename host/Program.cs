@@ -18,6 +18,8 @@ public static class Program
 {
     public static void Main()
     {
+        // as on the device, quitting the game (its exit button) ends the program
+        Application.quitting += () => Environment.Exit(0);
         Boot.Start();
         EngineLoop.Step(3f);
         PrintScreen();

@@ -50,21 +50,10 @@ public class EndTests : GameTest
         return int.Parse(string.Concat(SuccessPanel.instance.scorePanel.GetComponent<NumberController>().eachBitNums));
     }
 
-    // After the result screen: on to the chest, open it, and back from its rewards to the main city.
-    static void OpenChest()
-    {
-        Do("SuccessPanel.SetBtnContinue");
-        Assert.True(WaitFor(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf));
-        Do("TreasureOpenPanel.SetOpenTreasure");
-        Assert.True(WaitFor(() => Screen().Contains("[GainThingPanel]")));
-        Wait(0.5f);
-        Do("GainThingPanel.SetBackFunc");
-    }
-
     // The chest, and back to hero select.
     static void BackHome()
     {
-        OpenChest();
+        Play.OpenChest();
         Home();
     }
 
@@ -108,8 +97,18 @@ public class EndTests : GameTest
         Assert.Equal(2, Items(4));
         Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
 
-        // the next run (the newest level, now the second) is settled on its own result screen too
+        // the level select is built afresh after the run: the first level shows the stars just won
         BackHome();
+        Play.ClosePopups();
+        Do("SelectRolePanelMgr.SetToStateMode");
+        Wait(1);
+        Do("OtherUpgradePanel.SetNextState");
+        Wait(1);
+        Assert.True(System.Array.Find(SelectLevelPanelMgr.instance.GetComponentsInChildren<LevelData>(), n => n.levelId == 1).stars[stars - 1].activeSelf);
+        Do("SelectLevelPanelMgr.SetBackFunc");
+        Do("OtherUpgradePanel.SetBackFunc");
+
+        // the next run (the newest level, now the second) is settled on its own result screen too
         coins = Items(2);
         StartRun();
         Assert.Equal(1, UImgr.instance.curLevelId);
@@ -281,7 +280,7 @@ public class EndTests : GameTest
         Assert.Equal(score, RankDataMgr.instance.curRankExp);
         Assert.Equal(3 - score / 800, RankDataMgr.instance.curRankStage);
         Assert.Equal(RankUpgradType.StageUpgrade, RankDataMgr.instance.rankUpgradeType);
-        OpenChest();
+        Play.OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankStageUpgradeObj.activeSelf);
@@ -293,7 +292,7 @@ public class EndTests : GameTest
         StartRun();
         Win();
         Assert.Equal(6, RankDataMgr.instance.curRankLevel);
-        OpenChest();
+        Play.OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);
@@ -307,7 +306,7 @@ public class EndTests : GameTest
         Assert.Equal(1, RankDataMgr.instance.curRankLevel);
         Assert.Equal(0, RankDataMgr.instance.curRankExp);
         Assert.Equal(RankUpgradType.RankUpgrade, RankDataMgr.instance.rankUpgradeType);
-        OpenChest();
+        Play.OpenChest();
         Assert.True(WaitFor(() => { Play.ClosePopups(); return Screen().Contains("[RankUpgradePanel]"); }));
         Wait(1.5f);
         Assert.True(RankUpgradePanel.instance.rankUpgradeObj.activeSelf);

@@ -50,7 +50,7 @@ public class HeroTests : GameTest
     public void J08_ModeButtons_FollowTheGuideAndTheOpenedLevels()
     {
         Wait(7);
-        UImgr.instance.guideIndex = GuideIndex.None;
+        Play.OpenLevels(1);
         Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Assert.Contains("关卡模式", Screen());

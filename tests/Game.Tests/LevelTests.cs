@@ -123,23 +123,56 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J25_Training_LockedDuringTheGuideThenStartsTheRun()
+    public void J25_Guide_ANewPlayerWinsBothTutorialsInTurnThenStoryLevelOneOpens()
     {
-        Wait(4);
+        System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+        Application.logMessageReceived += (text, stack, type) => { if (text.StartsWith("Message: ")) lines.Add(text.Substring(9)); };
+        Wait(7);
+        Play.PastNotice();
         Do("LoginPanelMgr.SetToSelectRolePanel");
+        Assert.Throws<System.ArgumentException>(() => Do("SelectRolePanelMgr.SetToStateMode"));    // training only
         Do("SelectRolePanelMgr.SetToTrainMode");
         Do("TrainSelectLevelPanel.SetBackFunc");
         Assert.Contains("[SelectRolePanelMgr]", Screen());
         Do("SelectRolePanelMgr.SetToTrainMode");
         Wait(0.1f);
         Do("LevelData@Level27.SetEnterLevel");
-        Assert.Equal("请先通过前面的关卡！", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
+        Assert.Equal("请先通过前面的关卡！", lines.Last());
         Do("LevelData@Level26.SetEnterLevel");
         Assert.Equal(25, UImgr.instance.curLevelId);
         Assert.Equal(BossType.None, BossDataMgr.instance.currentBossType);
-        Wait(4);
-        Assert.Equal("test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.True(FightUIPanelMgr.instance.gameObject.activeSelf);
+        Play.Begun();
+        Play.Fight(() => SuccessPanel.instance != null && SuccessPanel.instance.gameObject.activeInHierarchy, 60);
+        Assert.Contains(GuideMgr.Instance.guideTalks[0].Split('|')[0], lines);
+        Assert.Equal(GuideIndex.SecondStep, UImgr.instance.guideIndex);
+        Play.OpenChest();
+
+        // back at hero select, the second tutorial is open now and shows its own lines
+        Play.Until(() => Screen().Contains("[SelectRolePanelMgr]") && LoadingPanelMgr.instance == null, 10);
+        Play.ClosePopups();
+        Do("SelectRolePanelMgr.SetToTrainMode");
+        Wait(0.1f);
+        Do("LevelData@Level27.SetEnterLevel");
+        Assert.Equal(26, UImgr.instance.curLevelId);
+        Play.Begun();
+        Play.Fight(() => SuccessPanel.instance != null && SuccessPanel.instance.gameObject.activeInHierarchy, 60);
+        Assert.Contains(GuideMgr.Instance.guideTalks[1].Split('|')[0], lines);
+        Assert.Equal(GuideIndex.None, UImgr.instance.guideIndex);
+        Assert.Equal(1, LItemManager.Instance.GetItem(4).Count);
+        Play.OpenChest();
+
+        // story mode now, and its first level
+        Play.Until(() => Screen().Contains("[SelectRolePanelMgr]") && LoadingPanelMgr.instance == null, 10);
+        Play.ClosePopups();
+        Do("SelectRolePanelMgr.SetToStateMode");
+        Wait(0.5f);
+        Do("OtherUpgradePanel.SetNextState");
+        Wait(0.5f);
+        Do("LevelData@Level1.SetSlecetLevel");
+        Do("PreGamePanelMgr.SetStartGame");
+        Play.Begun();
+        Assert.Equal(0, UImgr.instance.curLevelId);
+        Assert.Empty(Exceptions);
     }
 
     [Fact]

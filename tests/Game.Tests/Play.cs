@@ -60,7 +60,8 @@ public static class Play
     public static void HeroSelect(int level, int hero = -1)
     {
         EngineLoop.Step(7);
-        OpenLevels(Math.Max(level, LItemManager.Instance.GetItem(4).Count));
+        // a new player's count is the guide's, not levels opened
+        OpenLevels(UImgr.instance.guideIndex == GuideIndex.None ? Math.Max(level, LItemManager.Instance.GetItem(4).Count) : level);
         PastNotice();
         Program.Run("LoginPanelMgr.SetToSelectRolePanel");
         EngineLoop.Step(1);
@@ -105,10 +106,25 @@ public static class Play
         Begun();
     }
 
-    static void Begun()
+    /// <summary>Until the run has begun: the HUD shows and the game is on.</summary>
+    public static void Begun()
     {
         Until(() => FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeInHierarchy
             && !GameManager.instance.stateBeforeBeginGame, 10);
+    }
+
+    /// <summary>After the result screen (backing out of the gift offer it may bring): on to the chest, open it, and back
+    /// from its rewards to the main city.</summary>
+    public static void OpenChest()
+    {
+        Until(() => SuccessPanel.instance.btnContinue.activeSelf, 15);
+        ClosePopups();
+        Program.Run("SuccessPanel.SetBtnContinue");
+        Until(() => TreasureOpenPanel.instance.btnOpenTreasure.activeSelf, 10);
+        Program.Run("TreasureOpenPanel.SetOpenTreasure");
+        Until(() => Program.Screen().Contains("[GainThingPanel]"), 10);
+        EngineLoop.Step(0.5f);
+        Program.Run("GainThingPanel.SetBackFunc");
     }
 
     /// <summary>Plays as a player does until the condition holds: taps attack now and then, jumps a hole that comes

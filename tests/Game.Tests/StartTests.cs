@@ -65,6 +65,13 @@ public class StartTests : GameTest
         Wait(4);
         Assert.Equal("Managers", UImgr.instance.sceneManager.name);
         Assert.False(UImgr.instance.sceneManager.activeSelf);
+        // the exit button quits the game through the channel SDK (the host then ends)
+        int quits = 0;
+        System.Action quit = () => quits++;
+        Application.quitting += quit;
+        Do("LoginPanelMgr.SetExitGame");
+        Application.quitting -= quit;
+        Assert.Equal(1, quits);
         Do("LoginPanelMgr.SetToSelectRolePanel");
         Wait(1);
         Assert.DoesNotContain("[LoginPanelMgr]", Screen());

@@ -32,10 +32,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Saves PlayerPrefs; the host decides what ends.</summary>
+        /// <summary>Raised when the application quits; the host ends the program on it.</summary>
+        public static event Action quitting;
+
+        /// <summary>Saves PlayerPrefs, then raises quitting.</summary>
         public static void Quit()
         {
             PlayerPrefs.Save();
+            quitting?.Invoke();
         }
 
         /// <summary>The old scene API: the switch happens at the start of a later frame once allowSceneActivation is true.</summary>
