@@ -66,15 +66,17 @@ public class EnemyTests : GameTest
         return GameManager.instance.currentBoss.GetComponent<BaseBossController>();
     }
 
-    // Shots at the boss: the shooting attack's bullet event (PlayerAnimatorReciver.AnimationLaunchBulletEve) casts a ray
-    // from the player; the engine stand-in simulates no rays, so the ray's hit is delivered here as the event's code
-    // takes it (the hero's damage on the boss it hit).
+    // Shots at the boss: the shooting attack's bullet event (PlayerAnimatorReciver.AnimationLaunchBulletEve), delivered
+    // as the engine delivers an animation event, casts a ray back from the player that hurts the boss it hits. Each shot
+    // waits until the boss is right behind the player with none of its attacks that the player ran past between them.
     public static void Shoot(BaseBossController boss, int shots)
     {
         for (int i = 0; i < shots; i++)
         {
+            Play.RunUntil(() => Math.Abs(boss.transform.position.x) < 1 && !SceneManager.GetActiveScene().GetRootGameObjects()
+                .SelectMany(r => r.GetComponentsInChildren<Collider>()).Any(c => c.gameObject.layer == LayerMask.NameToLayer(Layers.Monster)
+                && c.transform.position.z > boss.transform.position.z && c.transform.position.z < Player.transform.position.z), 5);
             Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchBulletEve();
-            boss.SetReciveDamage((int)PlayerDataMgr.instance.GetPlayerDamage(Player.m_testRoleID));
             EngineLoop.Frame();
         }
     }

@@ -43,10 +43,16 @@ public class WorldTests : GameTest
         Vector3 start = Player.transform.position;
         Wait(0.5f);
         Assert.True(Player.transform.position.z > start.z + 1);
+        // on the road the floor shadow shows; the camera follows at the road's height, in a jump too
+        Assert.True(Player.newShadowEffect.activeSelf);
         Do("FightUIPanelMgr.SetJump");
         Wait(0.2f);
         float high = Player.transform.position.y;
         Assert.True(high > start.y + 0.5f);
+        Assert.False(Player.newShadowEffect.activeSelf);
+        Vector3 cam = CameraFollow.instace.transform.position - CameraFollow.instace.m_offset;
+        Assert.Equal(Player.transform.position.z, cam.z, 2);
+        Assert.Equal(start.y, cam.y, 2);
         Do("FightUIPanelMgr.SetJump");
         Wait(0.2f);
         Assert.Equal(ActionType.DJump, Player.m_stateMachine.GetCurrentState());
@@ -240,9 +246,9 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J48_SpringAndBalloonCarryThePlayer()
+    public void J48_SpringBalloonAndRopeCarryThePlayer()
     {
-        Replay(4);
+        Replay(16);
         Transform road = Roads()[2].transform;
         Play.Until(() => Player.m_flags.m_isOnSpring, 10);
         Assert.True(CameraFollow.instace.m_isCloseFollow);
@@ -256,9 +262,15 @@ public class WorldTests : GameTest
         Assert.Null(Player.transform.parent);
         Play.Until(() => Player.m_physics.GetIsOnFloor(), 1);
         Assert.Equal(0, Player.transform.position.y, 2);
-        // the rope hangs there, but the plain engine's Linecast never finds the player on it
-        Assert.NotEmpty(road.Find("Rope").GetComponent<Rope>().m_pathPoint);
-        Assert.False(Player.m_flags.m_isOnRope);
+        // a jump up to the rope: it takes the player by the hands and carries it down to its end
+        Transform rope = road.Find("Rope");
+        Do("FightUIPanelMgr.SetJump");
+        Play.Until(() => Player.m_flags.m_isOnRope, 1);
+        Assert.Same(rope, Player.transform.parent.parent);
+        Play.Until(() => !Player.m_flags.m_isOnRope, 3);
+        Assert.Null(Player.transform.parent);
+        Assert.Equal(rope.Find("P1").position.z, Player.transform.position.z, 0);
+        Play.Until(() => Player.m_stateMachine.GetCurrentState() == ActionType.Run, 1);
     }
 
     [Fact]

@@ -1,8 +1,10 @@
-// Part of the Unity engine stand-in: the one part of physics that is done, contacts. A Collider is a box (center and
-// size in its object's space, a 1 m cube by default). After each frame's updates every pair of active colliders, one
+// Part of the Unity engine stand-in: the parts of physics that are done, contacts and rays. A Collider is a box (center
+// and size in its object's space, a 1 m cube by default). After each frame's updates every pair of active colliders, one
 // of them on or under a Rigidbody, whose boxes newly overlap gets OnTriggerEnter (OnCollisionEnter when neither is a
 // trigger) on both objects, and OnTriggerExit / OnCollisionExit when they part. A collider that goes inactive or is
-// destroyed leaves its contacts without a message, as in Unity.
+// destroyed leaves its contacts without a message, as in Unity. A ray (Physics.Raycast, Physics.Linecast) hits the
+// nearest active box that it crosses within its distance and layer mask, triggers included; a box that holds the ray's
+// start is not hit.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -61,7 +63,8 @@ namespace UnityEngine
             s_touching.Clear();
         }
 
-        internal static void Run()
+        /// <summary>The boxes of the active colliders in the scene.</summary>
+        static List<Shape> Shapes()
         {
             List<Shape> shapes = new List<Shape>();
             foreach (GameObject go in EngineLoop.s_objects.ToArray())
@@ -78,6 +81,49 @@ namespace UnityEngine
                     shapes.Add(s);
                 }
             }
+            return shapes;
+        }
+
+        /// <summary>The nearest box on a layer of the mask that the ray from start along the unit direction enters
+        /// within the distance; a box that holds the start is passed over.</summary>
+        internal static bool Cast(Vector3 start, Vector3 direction, float distance, int layerMask, out RaycastHit hitInfo)
+        {
+            hitInfo = new RaycastHit();
+            foreach (Shape s in Shapes())
+            {
+                if ((layerMask & (1 << s.collider.m_gameObject.layer)) == 0) continue;
+                float near = 0, far = distance;
+                if (Slab(start.x, direction.x, s.min.x, s.max.x, ref near, ref far)
+                    && Slab(start.y, direction.y, s.min.y, s.max.y, ref near, ref far)
+                    && Slab(start.z, direction.z, s.min.z, s.max.z, ref near, ref far)
+                    && !Holds(s, start))
+                {
+                    hitInfo.collider = s.collider;
+                    hitInfo.point = start + direction * near;
+                    distance = near;
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        /// <summary>Narrows [near, far] to where the ray lies between min and max on one axis; false when nothing is left.</summary>
+        static bool Slab(float start, float direction, float min, float max, ref float near, ref float far)
+        {
+            if (direction == 0) return start >= min && start <= max;
+            float a = (min - start) / direction, b = (max - start) / direction;
+            near = System.Math.Max(near, System.Math.Min(a, b));
+            far = System.Math.Min(far, System.Math.Max(a, b));
+            return near <= far;
+        }
+
+        static bool Holds(Shape s, Vector3 p)
+        {
+            return s.min.x < p.x && p.x < s.max.x && s.min.y < p.y && p.y < s.max.y && s.min.z < p.z && p.z < s.max.z;
+        }
+
+        internal static void Run()
+        {
+            List<Shape> shapes = Shapes();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < shapes.Count; i++)
             {

@@ -1,5 +1,5 @@
-// Part of the Unity engine stand-in: physics, plain. No body moves and no ray hits; the contacts of colliders
-// (Collider, and the trigger and collision messages) are done in Core/Contacts.cs.
+// Part of the Unity engine stand-in: physics, plain but for rays and contacts. No body moves; the contacts of colliders
+// (Collider, and the trigger and collision messages) and the rays' hits are done in Core/Contacts.cs.
 namespace UnityEngine
 {
     public class Collision
@@ -23,9 +23,12 @@ namespace UnityEngine
         public Collider collider { get; set; }
     }
 
-    // No geometry is simulated, so a ray or a line never hits anything.
+    // A ray or a line hits the nearest collider box that it crosses (Contacts.Cast).
     public static class Physics
     {
+        // Unity's default for a ray without a mask: every layer but Ignore Raycast.
+        const int k_defaultRaycastLayers = ~(1 << 2);
+
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             return Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
@@ -33,8 +36,7 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Contacts.Cast(origin, Vector3.Normalize(direction), maxDistance, k_defaultRaycastLayers, out hitInfo);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
@@ -45,8 +47,7 @@ namespace UnityEngine
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Contacts.Cast(start, Vector3.Normalize(end - start), Vector3.Distance(start, end), layerMask, out hitInfo);
         }
     }
 }
