@@ -300,6 +300,7 @@ public class GameActorFlags : MonoBehaviour
             if (m_actor.UpdateMountEnergy(dt))
             {
                 m_isMountHit = true;
+                GameManager.instance.AddAchievemetnNum(AchievementType.CallMount, 1);
                 m_actor.SetShowCallMountUI();
             }
         }

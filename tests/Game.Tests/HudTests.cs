@@ -258,4 +258,12 @@ public class HudTests : GameTest
         Assert.NotEqual(AchievementType.DoubleJumpNum, AchievementDataMgr.curAchievementId);
         Assert.NotEqual(text, Hud.achievementDiscription.text);
     }
+
+    [Fact]
+    public void J37_EndlessChallenge_AMountCalledByItsEnergyCounts()
+    {
+        Play.Endless();
+        Play.Fight(() => GameManager.instance.Player.m_flags.m_isEquipMount, 30);
+        Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.CallMount));
+    }
 }
