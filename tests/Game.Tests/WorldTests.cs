@@ -120,8 +120,10 @@ public class WorldTests : GameTest
         Assert.Equal(1, GameManager.instance.enterBossModeNum);
         Play.Until(() => GameManager.instance.isInBossState && GroundManager.instance.currentRoad.name.StartsWith("Road_Future_6"), 5);
         Assert.Same(BackGroundCameraController.instance.bossSkyBox[0], BackGroundCameraController.instance.m_skyBox.material);
-        // the portal's protection lasts a few seconds, then the boss stage can hurt
+        float skyTurn = BackGroundCameraController.instance.transform.eulerAngles.y;
+        // the portal's protection lasts a few seconds, then the boss stage can hurt; the boss sky turns meanwhile
         Play.Until(() => !Player.m_flags.m_isUltraMode, 8);
+        Assert.NotEqual(skyTurn, BackGroundCameraController.instance.transform.eulerAngles.y);
         Play.Until(() => GameManager.instance.currentBoss != null, 10);
 
         // the boss and then its robot shot down, a portal ahead leads out to the harder roads
