@@ -153,7 +153,8 @@ public class ActAccelerate : BaseAction
         {
             m_physics.ResetNormalSpeed();
         }
-        if (FightUIPanelMgr.instance != null)
+        //胜利后战斗界面已关闭
+        if (FightUIPanelMgr.instance != null && FightUIPanelMgr.instance.gameObject.activeSelf)
         {
             FightUIPanelMgr.instance.SetEndOverWall();
         }

@@ -1,4 +1,5 @@
 // The end of a run (J60-J63): the result screen, the revive offer, the treasure chest and the rank, reached from a fight.
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -92,12 +93,17 @@ public class EndTests : GameTest
         Assert.Equal(2, Items(4));
         Assert.Equal(1, LPlayerUtils.GetInt("passLevelNum", 0));
 
-        // the next run (the newest level, now the second) is settled on its own result screen too
+        // the next run (the newest level, now the second) is settled on its own result screen too; the trial mount
+        // met on its way dashes over the finish line, and the dash ends without a fault though the HUD has gone
         BackHome();
         coins = Items(2);
         StartRun();
         Assert.Equal(1, UImgr.instance.curLevelId);
+        List<string> errors = new List<string>();
+        Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Error) errors.Add(text); };
         Win();
+        Assert.True(GameManager.instance.Player.m_flags.m_isTrialMount);
+        Assert.Empty(errors);
         got = Items(2) - coins;
         Assert.True(got >= 10);
         Assert.Contains("[SuccessPanel] " + got + " |", Screen());
