@@ -26,8 +26,8 @@ namespace UnityEngine.UI
     }
 
     // A button. Its view writes the inspector's onClick binding as "onClick": "Class.Method", with "argument" where the
-    // view fixes one and "target" (a path in the view) where another object's component runs it; by default the
-    // button's own object or the nearest above it that has that component. A tap is onClick.Invoke().
+    // view fixes one; the handler runs on that component of the button's own object or the nearest above it that has
+    // one. A tap is onClick.Invoke().
     public class Button : MonoBehaviour
     {
         [System.Serializable]
@@ -49,14 +49,7 @@ namespace UnityEngine.UI
 
         string argument
         {
-            get { return m_OnClick.m_argument; }
             set { m_OnClick.m_argument = value; }
-        }
-
-        GameObject target
-        {
-            get { return m_OnClick.m_target; }
-            set { m_OnClick.m_target = value; }
         }
     }
 
