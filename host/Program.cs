@@ -81,14 +81,17 @@ public static class Program
         EngineLoop.Frame();
     }
 
-    /// <summary>Not shrunk to nothing (the way a menu folds its buttons away).</summary>
+    /// <summary>Not shrunk to nothing (the way a menu folds its buttons away), and its centre on the UI's 1280×720 screen
+    /// around its root (a button moved off it is hidden).</summary>
     static bool Shown(Transform t)
     {
+        Vector3 centre = t.position;
         for (; t != null; t = t.parent)
         {
             if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+            if (t.parent == null) centre -= t.position;
         }
-        return true;
+        return Mathf.Abs(centre.x) <= 640 && Mathf.Abs(centre.y) <= 360;
     }
 
     /// <summary>The active components of the type in the scene, in screen order.</summary>

@@ -485,7 +485,20 @@ public class GameManager : MonoBehaviour
             isInAwardLevel = false;
             outFromAwardLevel = UImgr.instance.currentLevelType == LevelType.Endless;
             Player.m_flags.canCDInSkillState = true;
-            StartCoroutine(FightUIPanelMgr.instance.SetLeaveTransportDoor((int)endlessModeDifficulty));
+            StartCoroutine(SetLeaveAwardLevel());
+        }
+    }
+
+    IEnumerator SetLeaveAwardLevel()
+    {
+        yield return StartCoroutine(FightUIPanelMgr.instance.SetLeaveTransportDoor((int)endlessModeDifficulty));
+        if (UImgr.instance.currentLevelType == LevelType.Endless)
+        {
+            //无尽模式回到新路段的出生点，同Boss传送门
+            Player.transform.position = GroundManager.instance.currentRoad.birthTran.position;
+            oldPlayerPos = Player.transform.position;
+            Player.transform.forward = Vector3.forward;
+            Player.m_rigid.useGravity = true;
         }
     }
 

@@ -136,10 +136,18 @@ public class HeroTests : GameTest
         Play.ClosePopups();
         Assert.Contains("[SelectRolePanelMgr]", Screen());
         Do("SelectRolePanelMgr.SetRightBtn");
+        Wait(1);
         Do("SelectRolePanelMgr.SetToEndlessState");
         Assert.Equal(LevelType.Endless, UImgr.instance.currentLevelType);
         Assert.Contains("英雄2？", Screen());
         Assert.Contains("[SelectRolePanelMgr]", Screen());
+        // "no" goes on with the owned hero; back at hero select its property panel shows again, upgrade and all
+        Do("WhetherContinuePanel.SetBtnNo");
+        Wait(1);
+        Do("OtherUpgradePanel.SetBackFunc");
+        Wait(1);
+        Do("PlayerPropertyPanelMgr.SetUpgradeProperty");
+        Assert.Equal("金币不足", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
     }
 
     [Fact]
@@ -304,6 +312,7 @@ public class HeroTests : GameTest
         OpenHeroSelect(4);
         Do("SelectRolePanelMgr.SetToEndlessState");
         Do("OtherUpgradePanel.SetNextState");
+        Wait(1);
         Do("PreGamePanelMgr.SetEnterWeaponPanel");
         Assert.Contains("武器1", Screen());
         Assert.DoesNotContain("武器2", Screen());

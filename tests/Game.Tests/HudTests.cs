@@ -47,7 +47,7 @@ public class HudTests : GameTest
         Wait(0.1f);
         Assert.True(Hud.overWallPanel.activeSelf);
         int before = GameManager.instance.GetScore();
-        Play.Fight(() => !GameManager.instance.Player.m_flags.isDragonAcceState, 4);
+        Play.Fight(() => !GameManager.instance.Player.m_flags.isDragonAcceState, 9);
         Wait(0.1f);
         // the dash ends with its bonus added to the score and shown at the player
         int bonus = int.Parse(Hud.GetComponentsInChildren<AddScorePanel>().Last().addScoreText.text);
@@ -182,13 +182,12 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void J34_CastSkill_RefusedInABossLevel()
+    public void J34_CastSkill_HiddenInABossLevel()
     {
         StartRun(5);
-        Do("FightUIPanelMgr.SetCastSkill");
-        Assert.Equal(1f, Time.timeScale);
+        // the skill button is moved off the screen: no tap reaches it
+        Assert.Throws<System.ArgumentException>(() => Do("FightUIPanelMgr.SetCastSkill"));
         Assert.True(PlayerSkillCDController.instance.canCastSkill);
-        Assert.Equal("此模式下不能释放该技能", UImgr.instance.GetComponentInChildren<MessageController>().messageText.text);
     }
 
     [Fact]

@@ -155,6 +155,8 @@ public class LevelTests : GameTest
         Do("LevelData@Level27.SetEnterLevel");
         Assert.Equal(26, UImgr.instance.curLevelId);
         Play.Begun();
+        // the skill button waits off the screen until the tutorial shows it
+        Assert.Throws<System.ArgumentException>(() => Do("FightUIPanelMgr.SetCastSkill"));
         Play.Fight(() => SuccessPanel.instance != null && SuccessPanel.instance.gameObject.activeInHierarchy, 60);
         Assert.Contains(GuideMgr.Instance.guideTalks[1].Split('|')[0], lines);
         Assert.Equal(GuideIndex.None, UImgr.instance.guideIndex);

@@ -33,9 +33,24 @@ public static class Play
         if (type != LevelType.Endless)
         {
             EngineLoop.Step(1);
+            if (level > 0)
+            {
+                Chapter(level);
+            }
             Program.Run(level > 0 ? "LevelData@Level" + level + ".SetSlecetLevel" : "SelectLevelPanelMgr.SetNextState");
         }
         Start();
+    }
+
+    /// <summary>On the level select, the chapter arrows page to the one that shows level N.</summary>
+    public static void Chapter(int level)
+    {
+        Transform node = GameObject.Find("Chapter" + (level - 1) / 5 + "/Level" + level).transform;
+        while (Math.Abs(node.position.x) > 640)
+        {
+            Program.Run(node.position.x > 0 ? "SelectLevelPanelMgr.SetBtnRight" : "SelectLevelPanelMgr.SetBtnLeft");
+            EngineLoop.Step(0.6f);
+        }
     }
 
     /// <summary>A training (tutorial) level, 26 or 27, from the home screen, until the run begins.</summary>
@@ -138,7 +153,8 @@ public static class Play
             CloseTrialOffer();
             PlayerControl player = GameManager.instance.Player;
             if (FightUIPanelMgr.instance == null || !FightUIPanelMgr.instance.gameObject.activeInHierarchy) return false;
-            if (Time.time >= nextAttack)
+            // while the attack button is on the screen (the boss's entrance moves it away)
+            if (Time.time >= nextAttack && Math.Abs(FightUIPanelMgr.instance.btnAttack.position.x) <= 640)
             {
                 nextAttack = Time.time + 0.3f;
                 Program.Run("FightUIPanelMgr.SetAttack");

@@ -167,6 +167,19 @@ public class WorldTests : GameTest
         Play.Until(() => Player.transform.position.y == 0 && Player.m_physics.GetIsOnFloor(), 2);
     }
 
+    [Fact]
+    public void J44_AwardLevel_InEndlessItsDoorLeadsOnToTheNewRoads()
+    {
+        Play.Endless(3);
+        Do("FightUIPanelMgr.SetCastSkill");
+        Play.Until(() => Player.transform.position.y > 150, 5);
+        Play.Fight(() => !GameManager.instance.isInAwardLevel, 20);
+        // the hero comes down on the new road's birth point and runs on to the next roads
+        Play.Until(() => Player.transform.position.y == 0 && Player.m_physics.GetIsOnFloor(), 3);
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex >= 2, 15);
+        Assert.True(Player.transform.position.y < 1);
+    }
+
     // Story level N replayed by a player who has opened seven levels, so that no level's guide stops the run.
     static void Replay(int level)
     {
@@ -204,9 +217,12 @@ public class WorldTests : GameTest
     {
         Replay(4);
         Play.Until(() => Player.m_flags.isDragonAcceState, 14);
-        float z = Player.transform.position.z;
+        float z = Player.transform.position.z, start = Time.time;
         Wait(0.4f);
         Assert.Equal(z + 0.4f * 25, Player.transform.position.z, 0);
+        // the dragon carries the player for its 8 s
+        Play.Fight(() => !Player.m_flags.isDragonAcceState, 9);
+        Assert.Equal(8, Time.time - start, 0);
     }
 
     [Fact]

@@ -101,7 +101,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>OnDisable for the enabled components of an object that became inactive, and its children; their coroutines stop.</summary>
+        /// <summary>OnDisable for the live components of an object that became inactive, and of all its children (also those
+        /// hidden meanwhile, by an OnDisable above them); their coroutines stop.</summary>
         internal static void Deactivate(GameObject go)
         {
             foreach (Component c in go.m_components.ToArray())
@@ -113,7 +114,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.m_transform.m_children.ToArray())
             {
-                if (child.m_gameObject.m_activeSelf) Deactivate(child.m_gameObject);
+                Deactivate(child.m_gameObject);
             }
         }
 
