@@ -4,6 +4,8 @@
 //   Class@Object.Method [...]  the same on the one of them whose object (or the object whose handler it runs) has that
 //                              name, or on the N-th of them on the screen for a number N from 0 (a cell of a strip)
 //   type TEXT                  writes TEXT into the active input field
+//   drag [NAME] DX             drags one finger DX pixels across the shown EventTrigger: the topmost (last on the
+//                              screen), or the one whose object has that name, or the N-th; down, one move, up
 //   wait N                     runs N seconds of frames
 // After each line it prints the active panels with their visible texts; log lines print as they come.
 using System;
@@ -11,6 +13,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -56,8 +59,13 @@ public static class Program
             EngineLoop.Frame();
             return;
         }
+        if (words[0] == "drag" && words.Length > 1)
+        {
+            Drag(words.Length > 2 ? words[1] : null, float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture), line);
+            return;
+        }
         int dot = words[0].LastIndexOf('.');
-        if (dot < 0) throw new ArgumentException("Class.Method [argument], Class@Object.Method [argument], type TEXT or wait N");
+        if (dot < 0) throw new ArgumentException("Class.Method [argument], Class@Object.Method [argument], type TEXT, drag [NAME] DX or wait N");
         string className = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1), objectName = null;
         int at = className.IndexOf('@');
         if (at >= 0)
@@ -78,6 +86,24 @@ public static class Program
             ?? (int.TryParse(objectName, out place) && place >= 0 && place < found.Count ? found[place] : null);
         if (button == null) throw new ArgumentException("no button " + line + " on the screen");
         button.onClick.Invoke();
+        EngineLoop.Frame();
+    }
+
+    /// <summary>One finger down on the middle of the shown trigger (the topmost, or by its object's name, or the N-th), a
+    /// move of DX pixels to the right, up; a frame after each.</summary>
+    static void Drag(string objectName, float dx, string line)
+    {
+        List<EventTrigger> found = UiObjects(typeof(EventTrigger)).Cast<EventTrigger>().Where(t => t.enabled && Shown(t.transform)).ToList();
+        int place;
+        EventTrigger trigger = objectName == null ? found.LastOrDefault() : found.FirstOrDefault(t => t.name == objectName)
+            ?? (int.TryParse(objectName, out place) && place >= 0 && place < found.Count ? found[place] : null);
+        if (trigger == null) throw new ArgumentException("nothing to " + line + " on the screen");
+        Vector2 at = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+        Input.FingerDown(trigger, at);
+        EngineLoop.Frame();
+        Input.FingerMove(new Vector2(at.x + dx, at.y));
+        EngineLoop.Frame();
+        Input.FingerUp();
         EngineLoop.Frame();
     }
 

@@ -143,6 +143,31 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
+    public void J77_Swipe_SwitchesTheHeroAndTurnsTheEquipmentPreview()
+    {
+        Play.HeroSelect(4);
+        Do("drag 30");
+        Assert.Equal(0, PlayerDataMgr.instance.curTempPlayerId);
+        Do("drag -200");    // as the right arrow
+        Assert.Equal(1, PlayerDataMgr.instance.curTempPlayerId);
+        Assert.True(AllRoleMgr.instance.players[1].activeSelf);
+        Wait(1);
+        Do("drag 200");
+        Assert.Equal(0, PlayerDataMgr.instance.curTempPlayerId);
+
+        Wait(1);
+        Do("SelectRolePanelMgr.SetToStateMode");
+        Wait(1);
+        Transform preview = SceneAndCameraManager.instance.cameraParent;
+        float before = preview.localEulerAngles.y;
+        Do("drag 200");
+        Assert.InRange(preview.localEulerAngles.y - before, 20f, 40f);    // turned, and turning back once let go
+        Wait(1);
+        Assert.Equal(before, preview.localEulerAngles.y, 2);
+        Assert.Empty(Exceptions);
+    }
+
+    [Fact]
     public void J75_TextureOffset_ScalesTheTextureToOneFrame()
     {
         GameObject go = Spawn("Flipbook");

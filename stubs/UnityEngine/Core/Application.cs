@@ -96,16 +96,48 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    /// <summary>No finger or mouse on the stand-in: no touches, the mouse at the origin.</summary>
+    /// <summary>No mouse on the stand-in (at the origin); one finger, while a drag lasts: it goes down on the EventTrigger
+    /// it presses, moves and comes up, and the trigger raises its entries as it goes (logging what they throw, as the
+    /// engine's event system does).</summary>
     public static class Input
     {
-        public static int touchCount { get { return 0; } }
+        static EventSystems.EventTrigger s_pressed;
+        static Touch s_touch;
+
+        public static int touchCount { get { return s_pressed == null ? 0 : 1; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool multiTouchEnabled { get; set; }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (index != 0 || s_pressed == null) throw new ArgumentException("Index out of bounds.");
+            return s_touch;
+        }
+
+        internal static void FingerDown(EventSystems.EventTrigger on, Vector2 at)
+        {
+            s_pressed = on;
+            s_touch.position = at;
+            Raise(on.OnBeginDrag);
+        }
+
+        internal static void FingerMove(Vector2 to)
+        {
+            s_touch.position = to;
+            Raise(s_pressed.OnDrag);
+        }
+
+        internal static void FingerUp()
+        {
+            Raise(s_pressed.OnEndDrag);
+            s_pressed = null;
+        }
+
+        static void Raise(Action<EventSystems.PointerEventData> entry)
+        {
+            try { entry(new EventSystems.PointerEventData()); }
+            catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 
