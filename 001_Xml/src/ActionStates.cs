@@ -326,7 +326,15 @@ public class ActAttack : ActAttackBase
     private void SetBeginOneAttack()
     {
         SetBeginAttack(m_actor.m_attackInfo.groundeAttack, m_flags.m_currentAttackI);
-        m_animation.AttackAnim();
+        //有Boss时向身后的Boss射击
+        if (GameManager.instance.currentBoss != null)
+        {
+            m_animation.ShootAnim();
+        }
+        else
+        {
+            m_animation.AttackAnim();
+        }
         SetPlayMusic((MusicClipFight)((int)MusicClipFight.SoundPlayerAttack1 + m_flags.m_currentAttackI % 3));
     }
 

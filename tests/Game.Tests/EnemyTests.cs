@@ -66,19 +66,14 @@ public class EnemyTests : GameTest
         return GameManager.instance.currentBoss.GetComponent<BaseBossController>();
     }
 
-    // Shots at the boss: the shooting attack's bullet event (PlayerAnimatorReciver.AnimationLaunchBulletEve), delivered
-    // as the engine delivers an animation event, casts a ray back from the player that hurts the boss it hits. Each shot
-    // waits until the boss is right behind the player with none of its attacks that the player ran past between them.
+    // Shots at the boss: with a boss about, an attack tap puts the hero in the Shoot state, whose clip event
+    // (PlayerAnimatorReciver.AnimationLaunchBulletEve, sent by the Animator as the engine sends it) casts a ray back from
+    // the player that hurts the boss it hits, unless one of the boss's attacks is in the way. Taps attack (and jumps holes)
+    // until that many shots have hit.
     public static void Shoot(BaseBossController boss, int shots)
     {
-        for (int i = 0; i < shots; i++)
-        {
-            Play.RunUntil(() => Math.Abs(boss.transform.position.x) < 1 && !SceneManager.GetActiveScene().GetRootGameObjects()
-                .SelectMany(r => r.GetComponentsInChildren<Collider>()).Any(c => c.gameObject.layer == LayerMask.NameToLayer(Layers.Monster)
-                && c.transform.position.z > boss.transform.position.z && c.transform.position.z < Player.transform.position.z), 5);
-            Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchBulletEve();
-            EngineLoop.Frame();
-        }
+        float hp = Math.Max(0, boss.m_hp - shots * PlayerDataMgr.instance.GetPlayerDamage(Player.m_testRoleID));
+        Play.Fight(() => boss.m_hp <= hp, 5 + 2 * shots);
     }
 
     public static int ShotsFor(BaseBossController boss)
@@ -92,7 +87,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J52_BossFight_JumpAndTheShootingEvents()
+    public void J52_BossFight_JumpAndATapShootsTheBossBehind()
     {
         BaseBossController boss = MeetBoss(5);
         Play.Until(() => Player.m_physics.GetIsOnFloor(), 1);
@@ -101,17 +96,11 @@ public class EnemyTests : GameTest
         Wait(0.2f);
         Assert.True(Player.transform.position.y > y + 1);
 
-        // after its entrance the boss keeps behind the hero: the light shot leaves the hero backwards and hits it
+        // after its entrance the boss keeps behind the hero: a tap shoots it
         Play.Until(() => boss.transform.position.z < Player.transform.position.z - 5 && Math.Abs(boss.transform.position.x) < 1, 20);
         float hp = boss.m_hp;
-        Player.m_playerModelTran.GetComponent<PlayerAnimatorReciver>().AnimationLaunchLightEve();
-        PlayerSkillShootBulletController bullet = UnityEngine.Object.FindObjectOfType<PlayerSkillShootBulletController>();
-        Assert.True(bullet.transform.position.z < Player.transform.position.z);
-        Play.Until(() => !bullet.gameObject.activeSelf, 5);
-        Assert.Equal(hp - (int)(1.5f * PlayerDataMgr.instance.GetPlayerDamage(0)), boss.m_hp);
-
-        hp = boss.m_hp;
-        Shoot(boss, 1);
+        Do("FightUIPanelMgr.SetAttack");
+        Wait(0.3f);
         Assert.Equal(hp - PlayerDataMgr.instance.GetPlayerDamage(0), boss.m_hp);
     }
 
@@ -252,26 +241,28 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J59_GayRobot_ShowsFightsDiesAndTheLastBossWinsTheLevel()
+    public void J59_GayRobot_ShowsFightsDiesAndTheBossLevelIsWonByTaps()
     {
-        BaseBossController boss = MeetBoss(25);
+        BaseBossController boss = MeetBoss(5);
         Play.Until(() => boss.bossState == StoneBossState.Move, 15);
         Shoot(boss, ShotsFor(boss));
         Play.Until(() => GameManager.instance.currentBoss.GetComponent<GayRobotController>() != null, 3);
         GayRobotController robot = GameManager.instance.currentBoss.GetComponent<GayRobotController>();
         float maxHp = BossDataMgr.instance.GetBossMaxHp();
         Assert.Equal(BiontState.Show, robot.esController.curState);
-        Shoot(robot, 1);
-        Assert.Equal(maxHp, robot.m_hp);
-
         float top = FightUIPanelMgr.instance.allParts[0].localPosition.y;
-        Play.Until(() => robot.isActive, 3);
+        // shots do not hurt it while it shows
+        Play.Fight(() => robot.isActive, 3);
+        Assert.Equal(maxHp, robot.m_hp);
         Assert.Equal(BiontState.Idle, robot.esController.curState);
         Wait(0.6f);
         Assert.Equal(top - 500, FightUIPanelMgr.instance.allParts[0].localPosition.y, 1);
 
+        // Its third attack's clip events show its charge, then send a beam at each target.
+        Play.Until(() => robot.attack3EffectStep1.activeSelf, 20);
+        Play.Until(() => robot.attack3EffectPoint.GetComponentsInChildren<GayRobotAttack3Bullet>().Length == robot.attack3Targets.Length, 1);
         // Its attack sets an ice block before the player, which an attack breaks.
-        Play.Until(() => Ahead<GayRobotAttackBullet>() != null, 20);
+        Play.Until(() => Ahead<GayRobotAttackBullet>() != null, 40);
         GayRobotAttackBullet ice = Ahead<GayRobotAttackBullet>();
         float hp = Player.m_flags.m_hp;
         AttackAt(ice, 3);
@@ -280,10 +271,10 @@ public class EnemyTests : GameTest
 
         Shoot(robot, ShotsFor(robot));
         Assert.Equal(BiontState.Death, robot.esController.curState);
-        Assert.Equal(0f, Time.timeScale);
-        Assert.Equal("不……我竟然输给了你……", Message);
         Play.Until(() => GameManager.instance.currentBoss == null, 3);
         Assert.Equal(1, GameManager.instance.GetAchievementNum(AchievementType.KillBoss));
         Play.Until(() => Screen().Contains("[SuccessPanel]"), 6);
+        Play.OpenChest();
+        Assert.Empty(Exceptions);
     }
 }

@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in: the frame driver (the only entry that is not Unity API) and the world it runs.
 // A frame, in Unity's order: pending scene switch, Start, FixedUpdate (0.02 s steps of scaled time), Update,
-// coroutines, contacts (Contacts.cs), LateUpdate, OnGUI, WaitForEndOfFrame coroutines; Destroy requests are carried out after each phase.
+// coroutines, contacts (Contacts.cs), the Animators' clip events (Animation.cs), LateUpdate, OnGUI, WaitForEndOfFrame coroutines; Destroy requests are carried out after each phase.
 // An exception thrown by a game message is logged with Debug.LogException and the loop goes on, as in Unity.
 using System;
 using System.Collections;
@@ -59,6 +59,8 @@ namespace UnityEngine
             // Start runs before an object's first contacts, as in Unity
             RunStarts();
             Contacts.Run();
+            FlushDestroy();
+            Animator.SendClipEvents();
             FlushDestroy();
             foreach (MonoBehaviour mb in s_behaviours.ToArray()) if (Runs(mb)) Send(mb, "LateUpdate");
             FlushDestroy();
