@@ -1,8 +1,9 @@
 /*
  * The hero-select camera in the menu scene. SetTarget shows the hero model and moves the camera in
  * front of it along the current track: trackId is the number of places between the two heroes
- * (GetTrack), and the origin track places the camera at once. On arrival the hero-select panel
- * shows the hero's price and its property panel (shown again, so that it refreshes for this hero).
+ * (GetTrack), and the origin track places the camera at once. The hero's property panel is hidden
+ * while the camera moves; on arrival the hero-select panel shows the hero's price and the property
+ * panel (shown again, so that it refreshes for this hero).
  */
 using System.Collections;
 using DG.Tweening;
@@ -36,6 +37,10 @@ public class CameraMgr : MonoBehaviour
     {
         GameHelper.SetActiveSafely(hero, true);
         targetHero = hero;
+        if (SelectRolePanelMgr.instance != null)
+        {
+            GameHelper.SetActiveSafely(SelectRolePanelMgr.instance.playerPropertyPanel, false);
+        }
         Vector3 targetpos = hero.transform.position + hero.transform.forward * offsetToTarget.z + Vector3.up * offsetToTarget.y;
         moveTime = trackId == originTrackId ? 0 : Mathf.Abs(trackId - originTrackId) * moveTimePerTrack;
         myCamera.transform.DOMove(targetpos, moveTime);
@@ -52,7 +57,6 @@ public class CameraMgr : MonoBehaviour
         if (SelectRolePanelMgr.instance != null)
         {
             SelectRolePanelMgr.instance.SetShowPlayerPrice();
-            GameHelper.SetActiveSafely(SelectRolePanelMgr.instance.playerPropertyPanel, false);
             GameHelper.SetActiveSafely(SelectRolePanelMgr.instance.playerPropertyPanel, true);
         }
     }

@@ -148,9 +148,14 @@ public class UtilityTests : GameTest
         Play.HeroSelect(4);
         Do("drag 30");
         Assert.Equal(0, PlayerDataMgr.instance.curTempPlayerId);
+        LItemManager.Instance.AddItem(2, 32000);
         Do("drag -200");    // as the right arrow
         Assert.Equal(1, PlayerDataMgr.instance.curTempPlayerId);
         Assert.True(AllRoleMgr.instance.players[1].activeSelf);
+        // the hero isn't owned: no upgrade while the camera moves to it
+        Assert.Throws<System.ArgumentException>(() => Do("PlayerPropertyPanelMgr.SetUpgradeProperty"));
+        Assert.Equal(1, LItemManager.Instance.GetItem(1002).level);
+        Assert.Equal(32000, LItemManager.Instance.GetItem(2).Count);
         Wait(1);
         Do("drag 200");
         Assert.Equal(0, PlayerDataMgr.instance.curTempPlayerId);
