@@ -329,7 +329,7 @@ public class FightUIPanelMgr : UIPanelBase
         else
             UImgr.SetShowPanel(instance.gameObject);
         UImgr.SetOpenOtherThings(instance);
-        GameHelper.SetActiveSafely(instance.gameObject, false);
+        GameHelper.SetActiveSafely(instance.gameObject, true);
         if (!UImgr.instance.isNeedUIGuide)
             GuideMgr.Instance.ShowFightGuide(instance.gameObject);
     }
@@ -387,11 +387,11 @@ public class FightUIPanelMgr : UIPanelBase
         airPropWarning[1].transform.localPosition = new Vector3((airPropWarning[1].transform.localPosition.x - 1200), airPropWarning[1].transform.localPosition.y, airPropWarning[1].transform.localPosition.z);
         leftWarningImgPos = airPropWarning[1].transform.position;
 
-        //初始化角色控制面板ui
-        RoleInfoPanelMgr.instance.SetPlayerImg(GameManager.instance.Player.m_testRoleID);
         //设置显示玩家血量信息
         if (RoleInfoPanelMgr.instance != null)
         {
+            //初始化角色控制面板ui
+            RoleInfoPanelMgr.instance.SetPlayerImg(GameManager.instance.Player.m_testRoleID);
             RoleInfoPanelMgr.instance.SetShowRoleInfo(GameManager.instance.Player.m_testRoleID, (int)GameManager.instance.Player.m_flags.m_maxHp, (int)GameManager.instance.Player.m_flags.m_maxHp);
         }
 
@@ -648,7 +648,7 @@ public class FightUIPanelMgr : UIPanelBase
         Vector3 v = UImgr.instance.uiCamera.ScreenToWorldPoint(pos);
         v = new Vector3(v.x, v.y, 0);
         coinTrailEffectTrack[0] = v;
-        float temprandom = UnityEngine.Random.Range(-1, 1) * 0.5f;
+        float temprandom = UnityEngine.Random.Range(-1f, 1f) * 0.5f;
         coinTrailEffectTrack[1] = new Vector3(v.x - xOffset, v.y + yOffset+temprandom, v.z);
         coinTrailEffectTrack[2] = coinShowTran.position;
 
@@ -1104,7 +1104,7 @@ public class FightUIPanelMgr : UIPanelBase
     /// </summary>
     public void SetShowHurtImg()
     {
-        playerHurtImg.transform.DOKill();
+        playerHurtImg.DOKill();
         GameHelper.SetActiveSafely(playerHurtImg.gameObject, true);
         playerHurtImg.color = new Color(1, 1, 1, 1);
         playerHurtImg.DOFade(0, 1f).SetEase(Ease.InQuart).OnComplete(() => {

@@ -65,7 +65,7 @@ public class GainThingPanel : UIPanelBase
 			instance.animPanel = instance.childPanel.GetComponent<Animator>();
 			instance.animPanel.SetBool("StateI", false);
 		}
-		else
+		else if (instance.animPanel != null)
 		{
 			instance.animPanel.SetBool("StateI", false);
 		}
@@ -100,7 +100,11 @@ public class GainThingPanel : UIPanelBase
 
 	private IEnumerator SetDelayShowPowerUpPanel()
 	{
-		yield return new WaitForSeconds(0.3f);
+		float temptime = Time.unscaledTime + 0.3f;
+		while (Time.unscaledTime < temptime)
+		{
+			yield return null;
+		}
 		if (isShowPowerUppanel && UImgr.instance.GetCurTotalPower(CurTypeOfPower.None) > UImgr.instance.oldTotalPower)
 		{
 			PowerUpPanel.SetOpenSelf(UImgr.instance.GetCurTotalPower(CurTypeOfPower.None));

@@ -473,7 +473,7 @@ public class GameActor : MonoBehaviour, IGameActor
                 {
                     GroundManager.instance.isOriginPosRevive = true;
                 }
-                else
+                else if (GameManager.instance.endlessModeDifficulty != EndlessModeDifficulty.Boss)
                 {
                     GroundManager.instance.isOriginPosRevive = false;
                 }

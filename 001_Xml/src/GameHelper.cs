@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
  
 public static class GameHelper
 {
@@ -28,7 +29,7 @@ public static class GameHelper
 		List<float> fList = new List<float>();
 		for(int i = 0; i < strRaw.Length; i++)
 		{
-			fList.Add(float.Parse(strRaw[i]));
+			fList.Add(float.Parse(strRaw[i], CultureInfo.InvariantCulture));
 		}
 	 
 		return fList.ToArray();

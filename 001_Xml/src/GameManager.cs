@@ -125,14 +125,14 @@ public class GameManager : MonoBehaviour
         //战斗只在战斗场景中创建，主城的Managers不创建
         if (UImgr.isInFighting && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != UImgr.mainCitySceneName)
         {
-            StartCoroutine(SetInitFight());
+            SetInitFight();
         }
     }
 
     /// <summary>
-    /// 创建路段和玩家，之后打开战斗界面
+    /// 创建路段和玩家（战斗界面在加载界面关闭后由LoadingPanelMgr.loadingCallBack打开）
     /// </summary>
-    IEnumerator SetInitFight()
+    void SetInitFight()
     {
         // 教学关（25、26）用0号英雄，与PlayerControl显示的模型一致
         int levelId = UImgr.instance.GetCurLevelId();
@@ -150,13 +150,6 @@ public class GameManager : MonoBehaviour
         }
         oldPlayerPos = Player.transform.position;
         m_mainCameraFollow.Refollow();
-
-        // 加载界面关闭后才打开的战斗界面（LoadingPanelMgr.loadingCallBack）
-        while (LoadingPanelMgr.instance != null || FightUIPanelMgr.instance == null)
-        {
-            yield return null;
-        }
-        GameHelper.SetActiveSafely(FightUIPanelMgr.instance.gameObject, true);
     }
 
     void Update()

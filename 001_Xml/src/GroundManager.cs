@@ -726,7 +726,7 @@ public class GroundManager : MonoBehaviour
         else
         {
             int rand = 0;
-            if (UImgr.instance.currentLevelType == LevelType.Boss && isBossLevelFirstRoad)
+            if (UImgr.instance != null && UImgr.instance.currentLevelType == LevelType.Boss && isBossLevelFirstRoad)
             {
                 isBossLevelFirstRoad = false;
                 rand = 0;
@@ -756,6 +756,7 @@ public class GroundManager : MonoBehaviour
         if (temp.asset == null)
         {
             Debug.LogError("empty");
+            m_isLoadOver = true;
             yield break;
         }
 

@@ -56,7 +56,7 @@ public class ItemPanel : MonoBehaviour
 	public bool SetWhetherSlideCanMoveItemView(int itemid)
 	{
 		float itemX = itemView.transform.localPosition.x;
-		if(itemX == originPos.x - itemid * (elementWidth + elementSpace))
+		if(Mathf.Approximately(itemX, originPos.x - itemid * (elementWidth + elementSpace)))
 		{
 			return true;
 		}
@@ -89,7 +89,7 @@ public class ItemPanel : MonoBehaviour
 		itemListRect.sizeDelta = new Vector2(viewWidth, itemListRect.rect.height);
 		for (int i = 0; i <= curselectedid - 5; i++)
 		{
-			SetBtnRight();
+			SetMoveItemView(originPos.x - (i + 1) * (elementWidth + elementSpace));
 		}
 	}
 }

@@ -110,6 +110,7 @@ public class LoadingPanelMgr : UIPanelBase {
 				schduleImage.sizeDelta = new Vector2(percent * originSchduleWidth, schduleImage.rect.height);
 				yield return new WaitForEndOfFrame();
 			}
+			yield return new WaitForEndOfFrame();
 		}
 
 		tempprogress = 100;

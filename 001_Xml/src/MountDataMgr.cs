@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security;
 using Mono.Xml;
 
@@ -56,7 +57,7 @@ public class MountDataMgr : MonoBehaviour
 			mount.maxHp = element.SearchForTextOfTag("maxHp").ToFloatArr(';');
 			mount.scoreAddition = element.SearchForTextOfTag("scoreAddition").ToFloatArr(';');
 			mount.coinAddition = element.SearchForTextOfTag("coinAddition").ToFloatArr(';');
-			mount.energy = float.Parse(element.SearchForTextOfTag("energy"));
+			mount.energy = float.Parse(element.SearchForTextOfTag("energy"), CultureInfo.InvariantCulture);
 
 			allMountProperties.Add(i, mount);
 		}

@@ -100,14 +100,14 @@ public class NumberController : MonoBehaviour {
 					if ( i == (eachBitNums.Length - 1)) {
 						isFinalState = true;
 					}
-					numberPanel.transform.DOScale(new Vector3(3,3,1),0.2f).SetUpdate(true).SetLoops(1,LoopType.Yoyo);
+					numberPanel.transform.DOScale(new Vector3(3,3,1),0.2f).SetUpdate(true).SetLoops(2,LoopType.Yoyo);
 					SetSlideNumber (numberParents [i], eachBitNums [i]);
 					yield return new WaitForSeconds (intervalTime);
 				}
 			} else {
 				if ( i == (eachBitNums.Length - 1)) {
 					isFinalState = true;
-					numberPanel.transform.DOScale(new Vector3(1.5f,1.5f,1),0.2f).SetLoops(1,LoopType.Yoyo);
+					numberPanel.transform.DOScale(new Vector3(1.5f,1.5f,1),0.2f).SetLoops(2,LoopType.Yoyo);
 				}
 				SetSlideNumber (numberParents [i], eachBitNums [i]);
 				yield return new WaitForSeconds (intervalTime);

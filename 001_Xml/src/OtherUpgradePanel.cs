@@ -705,7 +705,7 @@ public class OtherUpgradePanel : UIPanelBase
 			}
 			return;
 		}
-		if (oldItemSelectedImg != null && oldItemSelectedImg != tempItems [itemId]) {
+		if (oldItemSelectedImg != null && oldItemSelectedImg != tempItems [itemId].GetComponent<ItemElement> ().itemSelectedImg) {
 			oldItemSelectedImg.transform.DOKill ();
 			oldItemSelectedImg.transform.localScale = Vector3.one;
 			GameHelper.SetSprite (oldItemSelectedImg, "ItemNormalBackImg");
@@ -1041,7 +1041,7 @@ public class OtherUpgradePanel : UIPanelBase
 			buyItemId = tempWingProperty [itemId].itemId;
 			break;
 		case 2:
-			buyItemId = tempMountProperty [itemId].itemId;
+			buyItemId = itemId < 0 ? -1 : tempMountProperty [itemId].itemId;
 			break;
 		case 3:
 			break;

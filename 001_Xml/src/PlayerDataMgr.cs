@@ -5,6 +5,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security;
 using Mono.Xml;
 
@@ -53,7 +54,7 @@ public class PlayerDataMgr : MonoBehaviour
 			player.playerName = element.SearchForTextOfTag("playerName");
 			player.maxHp = element.SearchForTextOfTag("maxHp").ToFloatArr(';');
 			player.damage = element.SearchForTextOfTag("damage").ToFloatArr(';');
-			player.skillLastTime = float.Parse(element.SearchForTextOfTag("skillLastTime"));
+			player.skillLastTime = float.Parse(element.SearchForTextOfTag("skillLastTime"), CultureInfo.InvariantCulture);
 
 			allPlayerProperties.Add(i, player);
 		}

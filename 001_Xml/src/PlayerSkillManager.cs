@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System.Security;
+using System.Globalization;
 using Mono.Xml;
 
 
@@ -125,9 +126,9 @@ public class PlayerSkillManager
                 }
                 else
                 {
-                    // A single value, not a list; float.Parse reads it with the current culture's
-                    // decimal separator.
-                    attack.damageDistance = float.Parse(hitPoint);
+                    // A single value, not a list, written with a point as the decimal separator
+                    // whatever the device's culture.
+                    attack.damageDistance = float.Parse(hitPoint, CultureInfo.InvariantCulture);
                 }
 
 				// 秒
@@ -201,7 +202,7 @@ public class PlayerSkillManager
                 }
                 else
                 {
-                    attack.damageDistance = float.Parse(hitPoint);
+                    attack.damageDistance = float.Parse(hitPoint, CultureInfo.InvariantCulture);
                 }
 				
 				// 秒
@@ -270,7 +271,7 @@ public class PlayerSkillManager
                 }
                 else
                 {
-                    attack.damageDistance = float.Parse(hitPoint);
+                    attack.damageDistance = float.Parse(hitPoint, CultureInfo.InvariantCulture);
                 }
 				
 				// 秒
@@ -341,7 +342,7 @@ public class PlayerSkillManager
                 }
                 else
                 {
-                    attack.damageDistance = float.Parse(hitPoint);
+                    attack.damageDistance = float.Parse(hitPoint, CultureInfo.InvariantCulture);
                 }
 				
 				// 秒

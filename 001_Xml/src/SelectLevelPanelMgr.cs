@@ -142,9 +142,13 @@ public class SelectLevelPanelMgr : UIPanelBase
     {
         UImgr.instance.SetSendPageLog(true, ConstString.selectLevelPanel, ConstString.preGamePanel);
         MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound);
-        // The level id is the count of item 4 minus one, capped at 24 (5 chapters × 5 levels − 1):
-        // a count of 30 gives 24. Only the upper bound is clamped, so a count of 0 gives -1.
+        // The level id is the count of item 4 minus one, kept within 0 and 24 (5 chapters × 5
+        // levels − 1): a count of 30 gives 24, and a count of 0 gives 0, as the chapter code does.
         UImgr.instance.curLevelId = LItemManager.Instance.GetItem(4).Count - 1;
+        if (UImgr.instance.curLevelId < 0)
+        {
+            UImgr.instance.curLevelId = 0;
+        }
         if (UImgr.instance.curLevelId > characterNum * levelNumEachCharacter - 1)
         {
             UImgr.instance.curLevelId = characterNum * levelNumEachCharacter - 1;

@@ -51,15 +51,13 @@ public class SlideEventTrigger : MonoBehaviour
             if (Input.touchCount == 1)
             {
                 curDisplacement = Input.GetTouch(0).position.x - LastMousePositionX;
-                // On Android, rightward movement calls BtnRight; on the mouse path below,
-                // rightward movement calls BtnLeft.
                 if (curDisplacement > 0)
                 {
-                    BtnRight();
+                    BtnLeft();
                 }
                 else if (curDisplacement < 0)
                 {
-                    BtnLeft();
+                    BtnRight();
                 }
                 // Re-anchoring after each event makes the next displacement relative to this
                 // event, not to where the drag began.

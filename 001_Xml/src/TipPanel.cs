@@ -133,7 +133,7 @@ public class TipPanel : UIPanelBase
 
             instance.animPanel.SetBool("StateI", false);
         }
-        else
+        else if (instance.animPanel != null)
         {
             instance.animPanel.SetBool("StateI", false);
         }

@@ -1,7 +1,6 @@
 /*
- * Shows the trial character panel and pauses the game with timeScale 0 in Start, restoring 1 when
- * SetExitSelf closes it. Start runs only once, so a reshow through SetShowPanel does not pause
- * again.
+ * Shows the trial character panel and pauses the game with timeScale 0 each time it is enabled,
+ * restoring 1 when SetExitSelf closes it.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +14,7 @@ public class TrailRolePanel : UIPanelBase
         instance = this;
     }
 
-    void Start()
+    void OnEnable()
     {
         if (Time.timeScale != 0)
         {

@@ -179,7 +179,7 @@ public class TreasureOpenPanel : UIPanelBase
 
 	private void SetDoScaleTreasureFlag(Transform tran)
 	{
-		tran.DOScale(new Vector3(1.2f, 1.2f, 1f), 0.3f).SetLoops(1, LoopType.Yoyo);
+		tran.DOScale(new Vector3(1.2f, 1.2f, 1f), 0.3f).SetLoops(2, LoopType.Yoyo);
 	}
 
 	private void SetShowTreasureModel()

@@ -1,10 +1,10 @@
 /*
  * Moves an object along a SplineController path at an even pace by turning a travelled distance
- * into a point on the curve. Init samples the spline at splinePointCount even parameter steps,
- * stores each step's straight-line length in curSplinePoint and sums them into sForSpline. The two
- * lookup methods walk the shared cursor (index, curSForSpline) forward one segment at a time, so
- * they keep state between calls and expect distances that never decrease; Init must run again to
- * start over.
+ * into a point on the curve. Init samples the spline at splinePointCount evenly spaced points from
+ * its start to its end, stores each step's straight-line length in curSplinePoint and sums them
+ * into sForSpline. The two lookup methods walk the shared cursor (index, curSForSpline) forward
+ * one segment at a time, so they keep state between calls and expect distances that never
+ * decrease; Init must run again to start over.
  */
 using UnityEngine;
 
@@ -45,9 +45,9 @@ public class yunsuSpline : MonoBehaviour {
 			if (i != 0) {
 				
 				// Segment i is the chord from sample i-1 to sample i; with 4 points, segment 2
-				// spans parameter 0.25 to 0.5. Entry 0 stays zero, so the first lookup always
+				// spans parameter 1/3 to 2/3. Entry 0 stays zero, so the first lookup always
 				// steps past it.
-				curSplinePoint [i] = Vector3.Distance (spline.getPoint (((float)1 / splinePointCount) * i), spline.getPoint (((float)1 / splinePointCount) * (i - 1)));
+				curSplinePoint [i] = Vector3.Distance (spline.getPoint (((float)1 / (splinePointCount - 1)) * i), spline.getPoint (((float)1 / (splinePointCount - 1)) * (i - 1)));
 				sForSpline += curSplinePoint [i];
 
 			} else {
@@ -62,13 +62,13 @@ public class yunsuSpline : MonoBehaviour {
 		{
 			if(curSForSpline + curSplinePoint[index] > curS)
 			{
-				// Fraction of segment index already covered, scaled to parameter space. Example: 4
+				// Fraction of segment index already covered, scaled to parameter space. Example: 5
 				// points, index 2, curSForSpline 10, segment length 5, curS 12 gives 0.4, then
 				// 0.1, so the parameter is 0.25 + 0.1 = 0.35.
 				float tempDis = (curS - curSForSpline) / curSplinePoint[index];//记录尚未规范好前的路径长度
 			/**计算相对位置**/
-				tempDis = ((float)1 /splinePointCount)  * tempDis ;
-				curPosition = spline.getPoint((1.0f /splinePointCount) * (index-1) + tempDis);
+				tempDis = ((float)1 /(splinePointCount - 1))  * tempDis ;
+				curPosition = spline.getPoint((1.0f /(splinePointCount - 1)) * (index-1) + tempDis);
 				break;
 			}
 			else//否则检测下一段细分
@@ -105,10 +105,10 @@ public class yunsuSpline : MonoBehaviour {
 			{
 				float tempDis = (curS - curSForSpline);
 
-				// Steps tempDis units along the straight line from sample index toward sample
-				// index+1, so the speed is even but the point follows chords rather than the
-				// curve.
-				curPosition = Vector3.Normalize(spline.getPoint((1.0f /splinePointCount) * (index+1)) - spline.getPoint((1.0f /splinePointCount) * index)) * tempDis + spline.getPoint((1.0f /splinePointCount) * index);
+				// Steps tempDis units along segment index, the straight line from sample index-1
+				// toward sample index, so the speed is even but the point follows chords rather
+				// than the curve.
+				curPosition = Vector3.Normalize(spline.getPoint((1.0f /(splinePointCount - 1)) * index) - spline.getPoint((1.0f /(splinePointCount - 1)) * (index-1))) * tempDis + spline.getPoint((1.0f /(splinePointCount - 1)) * (index-1));
 				break;
 			}
 			else//否则检测下一段细分

@@ -89,6 +89,8 @@ public class EndTests : GameTest
         int stars = score < standard.secondStarStandar ? 1 : score < standard.thirdStarStandar ? 2 : 3;
         Assert.Equal(stars, LevelStarDataMgr.thisLevelStarNum);
         Assert.True(SuccessPanel.instance.stars[stars - 1].activeSelf);
+        // the score's pulse swells and comes back to its size
+        Assert.Equal(Vector3.one, SuccessPanel.instance.scorePanel.GetComponent<NumberController>().numberPanel.transform.localScale);
         Assert.Equal(stars, LevelStarDataMgr.instance.curLevelStarNum);
         Assert.True(SuccessPanel.instance.btnContinue.activeSelf);
         // the cup on the second road gave ten coins, raised by the mount's coin bonus

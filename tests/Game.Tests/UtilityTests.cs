@@ -1,5 +1,6 @@
 // Jobs J71-J78: data loaders and utilities, started after boot the way the game or a scene holds them.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -49,6 +50,21 @@ public class UtilityTests : GameTest
 
         Assert.Equal(3, RankDataMgr.instance.curRankStage);
         Assert.False(RankDataMgr.instance.GetIsFinalRank());
+    }
+
+    [Fact]
+    public void J71_DataTables_ReadTheSameOnAPhoneWhoseDecimalIsAComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(3.5f, PlayerSkillManager.Instance.GetPlayerSkill(0).groundeAttack[0].damageDistance);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -261,6 +261,9 @@ public class WorldTests : GameTest
         Assert.StartsWith("Player1", Player.m_playerModelTran.name);
         Assert.Single(Player.GetComponentsInChildren<EquipmentController>());
         Assert.Contains(Player.HeadTran, Player.m_playerModelTran.GetComponentsInChildren<Transform>());
+        // the level's second trial road shows the panel again, and again the run waits behind it
+        Play.Fight(() => TrailRolePanel.instance.gameObject.activeSelf, 60);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

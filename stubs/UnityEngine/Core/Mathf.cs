@@ -13,6 +13,8 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
+        /// <summary>True when the two differ by no more than float rounding at their size.</summary>
+        public static bool Approximately(float a, float b) { return Abs(b - a) <= 1E-05f * Max(1f, Max(Abs(a), Abs(b))); }
         public static float Repeat(float t, float length)
         {
             float r = t - (float)Math.Floor(t / length) * length;
@@ -33,6 +35,12 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : s_random.Next(min, max);
+        }
+
+        /// <summary>A float from min up to max.</summary>
+        public static float Range(float min, float max)
+        {
+            return min + (float)s_random.NextDouble() * (max - min);
         }
 
         public static float value { get { return (float)s_random.NextDouble(); } }
