@@ -170,7 +170,7 @@ public class AchievementDataMgr : MonoBehaviour
 
 	IEnumerator DelayRefreshNewAchi()
 	{
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[11], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundAchieveAchievement], MusicType.Sound);
         GameHelper.SetActiveSafely(FightUIPanelMgr.instance.achievementDisappEffect, true);
         yield return new WaitForSeconds(1.5f);
         FightUIPanelMgr.instance.SetDisappAchi();

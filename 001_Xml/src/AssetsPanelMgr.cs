@@ -15,7 +15,7 @@ public class AssetsPanelMgr : UIPanelBase {
 
 	public void SetToShopPanel()
 	{
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm], MusicType.Sound);
         ShopPanel.SetOpenSelf();
 	}
 }

@@ -1035,7 +1035,7 @@ public class FightUIPanelMgr : UIPanelBase
     /// </summary>
     public void SetBossAppearFunc()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[26], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundAppearBoss], MusicType.Sound, false);
         StartCoroutine(SetShowBossAppearWarning());
     }
 

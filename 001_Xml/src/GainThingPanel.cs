@@ -69,7 +69,7 @@ public class GainThingPanel : UIPanelBase
 		{
 			instance.animPanel.SetBool("StateI", false);
 		}
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[21], MusicType.Sound, false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPowerUp], MusicType.Sound, false);
 		instance.StartCoroutine(instance.SetDelayShowOpenEffect());
 	}
 

@@ -24,6 +24,6 @@ public class GayRobotAnimationReciver : MonoBehaviour
     public void SetPlayerCompoentMusic()
     {
         // 组件音效
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[27], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotCompoent], MusicType.Sound, false);
     }
 }

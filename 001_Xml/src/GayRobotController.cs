@@ -74,7 +74,7 @@ public class GayRobotController : BaseBossController
         esController.SetChangeState(BiontState.Show);
 
         //Boss的进场声音
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[32], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotBeginCompo], MusicType.Sound, false);
     }
 
     public void SetActiveSelf()
@@ -104,7 +104,7 @@ public class GayRobotController : BaseBossController
                 GuideMgr.Instance.ShowGuideWithTalks(roadGuideTrigger._talks, roadGuideTrigger._panelName, roadGuideTrigger._btnName, true,true);
             }
 
-            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[34], MusicType.Sound, false);
+            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotDeath], MusicType.Sound, false);
 
             isActive = false;
             esController.SetChangeState(BiontState.Death);
@@ -121,7 +121,7 @@ public class GayRobotController : BaseBossController
 
     public void SetShowAttack3EffectStep1()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[30], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotDiskAttack], MusicType.Sound, false);
         GameHelper.SetActiveSafely(attack3EffectStep1, true);
     }
 
@@ -145,7 +145,7 @@ public class GayRobotController : BaseBossController
     {
         for (int i = 0; i < attack2EffectOffset.Length; i++)
         {
-            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[29], MusicType.Sound, false);
+            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotIceAttack], MusicType.Sound, false);
             UIObjectPool.instance.GetObjectByName(attack2Effect, null, true, false, new Vector3(player.transform.position.x, GroundManager.instance.m_preRoad.StartPoint.position.y, player.transform.position.z) + attack2EffectOffset[i]);
 
             yield return new WaitForSeconds(0.1f);
@@ -154,7 +154,7 @@ public class GayRobotController : BaseBossController
 
     public void SetShowAttackEffect()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[29], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotIceAttack], MusicType.Sound, false);
         GameObject go = UIObjectPool.instance.GetObjectByName(attackEffect, null, true, false, new Vector3(player.transform.position.x, GroundManager.instance.m_preRoad.StartPoint.position.y, player.transform.position.z) + attackEffectOffset);
         for (int i = 0; i < go.transform.childCount; i++)
         {

@@ -30,7 +30,7 @@ public class GayRobotShowState : BiontBaseAction
         curTime = esController.curStateInfo.normalizedTime;
         if (curTime > 0.2f && lastTime < 0.2f)
         {
-            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[28], MusicType.Sound, false);
+            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundGayRobotCompoent2], MusicType.Sound, false);
         }
         if (curTime > 0.89f && lastTime < 0.89f)
         {

@@ -150,7 +150,7 @@ public class LevelData : MonoBehaviour
 		}
 		else
 		{
-			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[9], MusicType.Sound, false);
+			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundOpenLevel], MusicType.Sound, false);
 			UImgr.instance.curLevelId = levelId - 1;
 
 			UImgr.instance.mountMaxEnergyTimes = mountEnergyTimes;
@@ -184,7 +184,7 @@ public class LevelData : MonoBehaviour
 			MessageController.SetShowMessage(ConstString.cannotOpenThisLevel, Color.red, "middle");
 			return;
 		}
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[9], MusicType.Sound, false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundOpenLevel], MusicType.Sound, false);
 		UImgr.instance.curLevelId = levelId - 1;
 
 		UImgr.instance.mountMaxEnergyTimes = mountEnergyTimes;

@@ -58,7 +58,7 @@ public class LoginPanelMgr : UIPanelBase {
 			SetAdjustSevenDayBtn ();
 		}
 		MusicMgr.instance.audioSource [1].Stop();		//停止战斗中的声音
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [23], MusicType.Sound,false);	//播放游戏中的声音
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [(int)MusicClipUI.SoundHomePage], MusicType.Sound,false);	//播放游戏中的声音
 		GameHelper.SetActiveSafely (AllRoleMgr.instance.gameObject, false);
 		GameHelper.SetActiveSafely (openPanelEffect, false);
 		StopCoroutine ("SetDelayShowEffect");
@@ -100,11 +100,11 @@ public class LoginPanelMgr : UIPanelBase {
 
 		UImgr.instance.oldTotalPower = UImgr.instance.GetCurTotalPower (CurTypeOfPower.None);
 
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [1], MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [(int)MusicClipUI.SoundStartGame], MusicType.Sound,false);
 
 		SetExitSelf ();
 
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [0], MusicType.BGM,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI [(int)MusicClipUI.BGMMainCity], MusicType.BGM,false);
 
 		SelectRolePanelMgr.SetOpenSelf ();
 	}

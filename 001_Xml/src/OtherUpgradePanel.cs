@@ -337,7 +337,7 @@ public class OtherUpgradePanel : UIPanelBase
 	}
 
 	public void SetAutoToNextPanel(){
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[1],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame],MusicType.Sound,false);
 		if (UImgr.instance.currentLevelType == LevelType.Easy || UImgr.instance.currentLevelType ==LevelType.Boss) {
 			UImgr.instance.SetSendPageLog (true, ConstString.equipmentPanel, ConstString.selectLevelPanel);
 			SetExitSelf ();
@@ -353,7 +353,7 @@ public class OtherUpgradePanel : UIPanelBase
 			return;
 		}
 		autoEquipThingWhenToNextPanel = true;
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[10],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPageTurn],MusicType.Sound,false);
 		typeId = typeid;
 		SetTypeSelectedEffect (typeid);
 		GameHelper.SetActiveSafely (fragmentObj,false);
@@ -602,7 +602,7 @@ public class OtherUpgradePanel : UIPanelBase
 		}
 		autoEquipThingWhenToNextPanel = true;
 
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[10],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPageTurn],MusicType.Sound,false);
 		itemId = indexid;
 		SetShowSlideBtn ();
 		if (SetJudgeItemIsBuied (itemId)) {
@@ -1144,7 +1144,7 @@ public class OtherUpgradePanel : UIPanelBase
 		if (tempItemCount == 0) {
 			return;
 		}
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[10],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPageTurn],MusicType.Sound,false);
 		GetSlideLeftIndex ();
 		//根据条件现实其他按钮
 		if (itemPanel.btnRight.activeSelf) {
@@ -1160,7 +1160,7 @@ public class OtherUpgradePanel : UIPanelBase
 		if (tempItemCount == 0) {
 			return;
 		}
-		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[10],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic (MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPageTurn],MusicType.Sound,false);
 		GetSlideRightIndex ();
 		if (itemPanel.btnLeft.activeSelf) {
 			int tempItemId = 0;

@@ -262,7 +262,7 @@ public class PlayerAnimatorReciver : MonoBehaviour
 
     public void AnimationLaunchBulletEve()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[22], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundPlayerBackAttackOnMoto], MusicType.Sound, false);
         RaycastHit hit;
         if (Physics.Raycast(player.specialShootBulletEffect.transform.position, -Vector3.forward, out hit, 32768f))
         {
@@ -287,7 +287,7 @@ public class PlayerAnimatorReciver : MonoBehaviour
 
     public void AnimationLaunchLightEve()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[23], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundPlayerBackGunOnMoto], MusicType.Sound, false);
         GameHelper.SetActiveSafely(player.skillShootEffect, true);
         player.skillShootEffect.transform.SetParent(null);
         player.skillShootEffect.transform.position = player.skillShootLaunchPoint.position;

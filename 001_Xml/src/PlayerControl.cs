@@ -381,7 +381,7 @@ public class PlayerControl : GameActor
         yield return new WaitForSeconds(0.1f);
         if (go != null)
         {
-            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[60], MusicType.Sound, false);
+            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundHitWinZone], MusicType.Sound, false);
             GameHelper.SetActiveSafely(go.transform.GetChild(0).gameObject, false);
             Object effectObject = Resources.Load("Effect/KillMonsterEffect");
             UIObjectPool.instance.GetObjectByName((GameObject)effectObject, GameManager.instance.m_mainCameraFollow.transform, true, true, new Vector3(0, 0, 5f), true);

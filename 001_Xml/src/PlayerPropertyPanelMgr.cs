@@ -82,7 +82,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 	public void SetUpgradeProperty()
 	{
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm], MusicType.Sound);
 
 		int playerLevel = PlayerDataMgr.instance.GetPlayerCurGrade (PlayerDataMgr.instance.curTempPlayerId);
 
@@ -139,7 +139,7 @@ public class PlayerPropertyPanelMgr : BasePropertyPanel
 
 	public void SetOneKeyFullLevel()
 	{
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm], MusicType.Sound);
 
 		if (UImgr.instance.isSpecialUser) {
 			UImgr.instance.SetSpecialBuyThing (PlayerDataMgr.instance.GetCurPlayerData ().itemId, PlayerDataMgr.maxGrade, SpecialBillintType.SuperAwake, SetOneKeyFullLevelAction);

@@ -51,7 +51,7 @@ public class PowerUpPanel : UIPanelBase
         GameHelper.SetActiveSafely(instance.powerPanel.gameObject, true);
         instance.powerPanel.SetTargetNumber(instance.powerValue);
         UImgr.instance.oldTotalPower = power;
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[21], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundPowerUp], MusicType.Sound, false);
     }
 
     private System.Collections.IEnumerator SetDelayDisappearSelf()

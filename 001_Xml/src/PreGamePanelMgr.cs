@@ -83,7 +83,7 @@ public class PreGamePanelMgr : UIPanelBase
     public void SetStartGame()
     {
         System.GC.Collect();
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound, false);
         if (UImgr.instance.currentLevelType == LevelType.Endless)
         {
             UImgr.instance.curLevelId = -1;

@@ -37,7 +37,7 @@ public class RankUpgradePanel : UIPanelBase
         UImgr.instance.canExecuteEsc = false;
         SetInitRank();
         yield return new WaitForSeconds(1.0f);
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[4] , MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundRankUpgrade] , MusicType.Sound);
         if (RankDataMgr.instance.rankUpgradeType == RankUpgradType.RankUpgrade)
         {
             StartCoroutine(SetRankUpgrade());

@@ -141,7 +141,7 @@ public class SelectLevelPanelMgr : UIPanelBase
     public void SetNextState()
     {
         UImgr.instance.SetSendPageLog(true, ConstString.selectLevelPanel, ConstString.preGamePanel);
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound);
         // The level id is the count of item 4 minus one, kept within 0 and 24 (5 chapters × 5
         // levels − 1): a count of 30 gives 24, and a count of 0 gives 0, as the chapter code does.
         UImgr.instance.curLevelId = LItemManager.Instance.GetItem(4).Count - 1;
@@ -173,7 +173,7 @@ public class SelectLevelPanelMgr : UIPanelBase
     public void SetToNextScene()
     {
         GC.Collect();
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound);
         UImgr.instance.gotCoinThinsLevel = 0;
         UImgr.isInFighting = true;
         LevelAwardDataMgr.instance.SetInitAwardInfo();

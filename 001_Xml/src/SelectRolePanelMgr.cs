@@ -176,7 +176,7 @@ public class SelectRolePanelMgr : UIPanelBase
         if (UImgr.isBackFromFight)
         {
             UImgr.isInFighting = false;
-            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[0], MusicType.BGM, false);
+            MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.BGMMainCity], MusicType.BGM, false);
             UImgr.instance.SetDeleteUnnecessaryEscAction(instance.SetExitSelf);
             UImgr.instance.SetDeleteUnnecessaryPanel(instance.gameObject);
         }
@@ -277,7 +277,7 @@ public class SelectRolePanelMgr : UIPanelBase
     public void SetToStateMode()
     {
         UImgr.instance.currentLevelType = LevelType.Normal;
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound, false);
         if (UImgr.instance.isDemo)
         {
             SetExitSelf();
@@ -326,7 +326,7 @@ public class SelectRolePanelMgr : UIPanelBase
     public void SetToEndlessState()
     {
         UImgr.instance.currentLevelType = LevelType.Endless;
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound, false);
         if (UImgr.instance.isDemo)
         {
             SetExitSelf();
@@ -357,7 +357,7 @@ public class SelectRolePanelMgr : UIPanelBase
     public void SetToTrainMode()
     {
         UImgr.instance.currentLevelType = LevelType.Normal;
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[1], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundStartGame], MusicType.Sound, false);
         if (UImgr.instance.isDemo)
         {
             SetExitSelf();
@@ -437,7 +437,7 @@ public class SelectRolePanelMgr : UIPanelBase
 
     public void SetRightBtn(int turnplayerid = -1)
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[8], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundSelectRole], MusicType.Sound, false);
         CameraMgr.instance.SetStopCurAllDoTween();
         CameraMgr.instance.SetStopCurAllCoroutine();
         SetHidePlayerPrice();
@@ -469,7 +469,7 @@ public class SelectRolePanelMgr : UIPanelBase
 
     public void SetLeftBtn()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[8], MusicType.Sound, false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundSelectRole], MusicType.Sound, false);
         CameraMgr.instance.SetStopCurAllDoTween();
         CameraMgr.instance.SetStopCurAllCoroutine();
         SetHidePlayerPrice();

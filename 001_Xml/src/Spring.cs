@@ -26,7 +26,7 @@ public class Spring : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             if (MusicMgr.instance != null)
-                MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[56], MusicType.Sound, false);
+                MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundSpring], MusicType.Sound, false);
             GameManager.instance.AddAchievemetnNum(AchievementType.StepOnSpring, 1);
             //进入触发弹跳
             m_isHit = true;

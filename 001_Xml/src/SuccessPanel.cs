@@ -157,7 +157,7 @@ public class SuccessPanel : UIPanelBase
 		GameManager.instance.gameOver = true;
         UImgr.instance.canExecuteEsc = false;
 		MusicMgr.instance.audioSource[0].Stop ();
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[7],MusicType.Sound,false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundWinPanel],MusicType.Sound,false);
         gotCoinThisLevel = (int)(UImgr.instance.gotCoinThinsLevel * (1 + MountDataMgr.instance.GetMountCoinAddi(GameManager.instance.Player.m_testMountID) + PetDataMgr.instance.GetPetCoinAddi(GameManager.instance.Player.m_testPetID) + WingDataMgr.instance.GetWingCoinAddi(WingDataMgr.instance.curWingId)));
         LItemManager.Instance.AddItem(2, gotCoinThisLevel);
 		float mountaddiscoreau = (MountDataMgr.instance.GetMountScoreAddition (GameManager.instance.Player.m_testMountID));
@@ -356,7 +356,7 @@ public class SuccessPanel : UIPanelBase
 	//继续游戏
     public void SetBtnContinue()
     {
-        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2],MusicType.Sound,false);
+        MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm],MusicType.Sound,false);
         SetExitSelf();
         TreasureOpenPanel.SetOpenSelf();
     }

@@ -20,7 +20,7 @@ public class TransportController : MonoBehaviour
             curPlayer.m_physics.m_rigid.useGravity = false;
             if (GameManager.instance.endlessModeDifficulty != EndlessModeDifficulty.Boss) {
                 GameManager.instance.sheildJumpBtn = true;
-                MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[25], MusicType.Sound, false);
+                MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundEnterAwardLevel], MusicType.Sound, false);
                 if (FightUIPanelMgr.instance != null)
                 {
                     FightUIPanelMgr.instance.SetDisappearSkillBtn();
@@ -137,7 +137,7 @@ public class TransportController : MonoBehaviour
         } else {
             Camera.main.transform.SetParent(null);
 			GameManager.instance.sheildJumpBtn = false;
-			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[3],MusicType.BGM,false);
+			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.BGMFightBoss],MusicType.BGM,false);
 			GameManager.instance.SetResetCameraCullingWhenEnterBossLevel();
             GameManager.instance.beginBossMode = true;
             GameManager.instance.SetShowBossWarning();

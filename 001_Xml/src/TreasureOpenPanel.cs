@@ -122,7 +122,7 @@ public class TreasureOpenPanel : UIPanelBase
 		while (i < achievementParent.childCount)
 		{
 			yield return new WaitForSeconds(0.8f);
-			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[11], MusicType.Sound, false);
+			MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundAchieveAchievement], MusicType.Sound, false);
 			achievementParent.DOLocalMoveY(achievementParent.transform.localPosition.y + movedistance, achievementMoveTime);
 			yield return new WaitForSeconds(achievementMoveTime + achievementDelayTime);
 			if (i == 0)
@@ -199,13 +199,13 @@ public class TreasureOpenPanel : UIPanelBase
 
 	public void SetBackToMainCity()
 	{
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2], MusicType.Sound, false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm], MusicType.Sound, false);
 		UImgr.instance.SetBackToMainCity(SetExitSelf);
 	}
 
 	public void SetOpenTreasure()
 	{
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[2], MusicType.Sound, false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundConfirm], MusicType.Sound, false);
 		GameHelper.SetActiveSafely(btnOpenTreasure, false);
 		if (treasureEffects[(int)treasureQuality] != null)
 		{
@@ -255,7 +255,7 @@ public class TreasureOpenPanel : UIPanelBase
 	private IEnumerator DelayShowAwardPanel()
 	{
 		UImgr.instance.autoBackToMainCity = true;
-		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[5], MusicType.Sound, false);
+		MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsUI[(int)MusicClipUI.SoundOpenTreasure], MusicType.Sound, false);
 		yield return new WaitForSeconds(2.5f);
 		SetShowItem();
 	}
