@@ -11,7 +11,7 @@ public class CupController : MonoBehaviour
         {
             UIObjectPool.instance.GetObjectByName(cupCoinEffect, GameManager.instance.Player.transform, true,true, Vector3.zero,true);
             GameHelper.SetActiveSafely(gameObject, false);
-            GameManager.instance.AddCoin(10);
+            GameManager.instance.AddCoin((int)TypeCoinValue.GoldCup);
         }
     }
 }

@@ -6,7 +6,7 @@ public class GayRobotAttack2Bullet : MonoBehaviour
 
     private void OnEnable()
     {
-        damage = 11 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+        damage = (int)ObtacleBaseDamage.GayRobotFireLightBase + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
     }
 
     void OnTriggerEnter(Collider other)

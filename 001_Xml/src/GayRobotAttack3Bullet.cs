@@ -8,7 +8,7 @@ public class GayRobotAttack3Bullet : MonoBehaviour
 
     private void OnEnable()
     {
-        damage = 0 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+        damage = (int)ObtacleBaseDamage.GayRobotDiskBase + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
     }
 
     void FixedUpdate()

@@ -11,11 +11,11 @@ public class GayRobotAttackBullet : NormalEnemyController
     {
         if (BossDataMgr.instance.currentBossType == BossType.GayBoss)
         {
-            damage = 19 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+            damage = (int)ObtacleBaseDamage.GayBossIceBase + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
         }
         else
         {
-            damage = 18 + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
+            damage = (int)ObtacleBaseDamage.GayRobotIceBase + GameManager.instance.currentBoss.GetComponent<BaseBossController>().m_damage;
         }
     }
 

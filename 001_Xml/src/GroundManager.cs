@@ -290,7 +290,7 @@ public class GroundManager : MonoBehaviour
             rand = 0;
         }
 
-        if ((int) difficulty != 2)
+        if (difficulty != (int) EndlessModeDifficulty.Boss)
         {
             BackGroundCameraController.instance.transform.localEulerAngles = Vector3.zero;
             BackGroundCameraController.instance.SetChangeNormalSkyBox((ThemeType) rand);
@@ -846,17 +846,17 @@ public class GroundManager : MonoBehaviour
     {
         switch (themetype)
         {
-            case 0:
+            case (int) ThemeType.Future:
                 RenderSettings.fogColor = new Color(0.36862746f, 0.68235296f, 1.0f, 1.0f);
                 RenderSettings.fogStartDistance = 5;
                 RenderSettings.fogEndDistance = 270;
                 break;
-            case 1:
+            case (int) ThemeType.FlowerHouse:
                 RenderSettings.fogColor = new Color(0.40784314f, 0.28627452f, 0.79607844f, 1.0f);
                 RenderSettings.fogStartDistance = 5;
                 RenderSettings.fogEndDistance = 72;
                 break;
-            case 2:
+            case (int) ThemeType.Forest:
                 RenderSettings.fogColor = new Color(0.25490198f, 0.73333335f, 0.85882354f, 1.0f);
                 RenderSettings.fogStartDistance = 5;
                 RenderSettings.fogEndDistance = 95;

@@ -91,7 +91,7 @@ public class NormalEnemyController : EnemyActor
             // Random.Range(0, 3) returns 0, 1 or 2 with even odds.
             if (gameObject.layer == LayerMask.NameToLayer(Layers.Monster) && GetComponent<GreenBox>() == null)
             {
-                GameManager.instance.AddScore(80);
+                GameManager.instance.AddScore((int)TypeScoreValue.Monster);
 
                 MusicMgr.instance.SetPlayMusic(MusicMgr.instance.audioClipsFight[(int)MusicClipFight.SoundMonseterDeath], MusicType.Sound, false);
                 MusicClipFight musicClip = MusicClipFight.SoundMonsterDeathUnNecessaryOne;              
@@ -196,11 +196,11 @@ public class NormalEnemyController : EnemyActor
             // hurt no one.
             if (gameObject.layer == LayerMask.NameToLayer(Layers.Monster))
             {
-                player.OnHurt(25* UImgr.instance.obtacleDifficulty,true);
+                player.OnHurt((int)ObtacleBaseDamage.Monster * UImgr.instance.obtacleDifficulty,true);
             }
             else if (gameObject.layer == LayerMask.NameToLayer(Layers.ChiLun))
             {
-                player.OnHurt(20 * UImgr.instance.obtacleDifficulty, true);
+                player.OnHurt((int)ObtacleBaseDamage.GearBase * UImgr.instance.obtacleDifficulty, true);
             }
         }
     }

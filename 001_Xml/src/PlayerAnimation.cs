@@ -29,7 +29,7 @@ public class PlayerAnimation : GameActorAnimation
     #region 人物基本动作
     public override void AccelerateAnim()
     {
-        m_animator.SetInteger(PlayerAnimatorString.StateI, 3);
+        m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Sprint);
     }
     public override void Jump()
     {
@@ -56,7 +56,7 @@ public class PlayerAnimation : GameActorAnimation
     }
     public override void Run()
     {
-        m_animator.SetInteger(PlayerAnimatorString.StateI, 0);
+        m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Run);
         m_animator.SetInteger(PlayerAnimatorString.LookI, m_lookState);
         m_animator.SetBool(PlayerAnimatorString.IsOnMount, m_flags.m_isEquipMount);
         if (UImgr.isInFighting)
@@ -71,13 +71,13 @@ public class PlayerAnimation : GameActorAnimation
         if (m_moutAnimator != null && m_actor.m_mount != null)
         {
             m_animator.SetInteger(PlayerAnimatorString.MountI, m_actor.m_mount.m_mountAnimID);
-            m_moutAnimator.SetInteger(PlayerAnimatorString.StateI, 0);
+            m_moutAnimator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Run);
             m_moutAnimator.SetInteger(PlayerAnimatorString.MountI, m_actor.m_mount.m_mountAnimID);
         }
     }
     public override void OnRope()
     {
-        m_animator.SetInteger(PlayerAnimatorString.StateI, 2);
+        m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.RoleSlide);
         m_animator.SetBool(PlayerAnimatorString.IsOnMount,false);
     }
     public override void Fall()
@@ -92,7 +92,7 @@ public class PlayerAnimation : GameActorAnimation
         }
         else
         {
-            m_animator.SetInteger(PlayerAnimatorString.StateI, 5);
+            m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Fall);
             m_animator.SetBool(PlayerAnimatorString.IsFall, true); 
         }
 
@@ -100,7 +100,7 @@ public class PlayerAnimation : GameActorAnimation
     public override void EndFall()
     {
             m_animator.SetBool(PlayerAnimatorString.IsFall, false);			
-			m_animator.SetInteger(PlayerAnimatorString.StateI, 0);
+			m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Run);
     }
 
     public override void OnSpring()
@@ -119,7 +119,7 @@ public class PlayerAnimation : GameActorAnimation
         }
         else
         {
-            m_animator.SetInteger(PlayerAnimatorString.StateI, 6);
+            m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Roll);
             m_animator.SetBool(PlayerAnimatorString.IsOnMount, false);
             m_animator.SetInteger(PlayerAnimatorString.RollI,UnityEngine.Random.Range(0,3));
         }
@@ -140,7 +140,7 @@ public class PlayerAnimation : GameActorAnimation
     }
     public override void AttackAnim()
     {
-        m_animator.SetInteger(PlayerAnimatorString.StateI, 7);
+        m_animator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Attack);
         m_animator.SetBool(PlayerAnimatorString.IsOnMount, m_flags.m_isEquipMount);
         m_animator.SetInteger(PlayerAnimatorString.AttackI, m_flags.m_currentAttackI);
         m_animator.SetInteger(PlayerAnimatorString.RoleI, m_flags.m_roleID);
@@ -228,7 +228,7 @@ public class PlayerAnimation : GameActorAnimation
         {
             m_animator.SetInteger(PlayerAnimatorString.MountI, m_actor.m_mount.m_mountAnimID);
             GameHelper.SetInteger(m_moutAnimator, PlayerAnimatorString.StateI, AnimationType.Idle);
-            m_moutAnimator.SetInteger(PlayerAnimatorString.StateI, -1);
+            m_moutAnimator.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Idle);
             m_moutAnimator.SetInteger(PlayerAnimatorString.MountI, m_actor.m_mount.m_mountAnimID);
         }  
     }

@@ -37,7 +37,7 @@ public class TransportController : MonoBehaviour
                 }
 
                 BossDataMgr.instance.currentBossType = (BossType)appearIndex;
-                StartCoroutine(SetDelayInitPlayerInfo(2));
+                StartCoroutine(SetDelayInitPlayerInfo((int)EndlessModeDifficulty.Boss));
                 GameManager.instance.endlessModeDifficulty = EndlessModeDifficulty.Boss;
                 GameManager.instance.enterBossModeNum++;
             } else {

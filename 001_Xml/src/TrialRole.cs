@@ -10,7 +10,7 @@ public class TrialRole : GameUnilt
         {
             m_anim = GetComponent<Animator>();
         }
-        m_anim.SetInteger(PlayerAnimatorString.StateI, -1);
+        m_anim.SetInteger(PlayerAnimatorString.StateI, (int)AnimationType.Idle);
     }
     protected override void OnHitByActor(GameActor actor, Collider other)
     {

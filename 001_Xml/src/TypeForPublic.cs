@@ -491,7 +491,7 @@ public enum TypeScoreValue
 {
     NormalDistance = 10,
     BlueBox = 500,
-    RedStar = 0x64,
+    RedStar = 100,
     Monster = 80
 }
 
