@@ -237,7 +237,7 @@ public class LPayment : MonoBehaviour
             LChargeItem config = LPaymentConfigManager.GetCharge(chargeId);
             if (checkMonth && !LMonthGiftManager.IsMonthGiftCharge(config.cId) && IsNeedShowMonthGiftUI(config.money))
             {
-                var pageId = logData == null ? -1 : logData.pageName;
+                var pageId = logData == null ? -1 : logData.pageId;
                 ShowMonthGiftUI(config, pageId);
                 return;
             }
@@ -597,16 +597,16 @@ public class LPayment : MonoBehaviour
 
 public class LogData
 {
-    internal int pageName;
+    internal int pageId;
     public int type;        //支付留存还是消费留存
     public int forItemId;   //是为了官物品
     public int itemCount;   //物品数量
 
     LogData() { }
 
-    public static LogData Get(LPayReason type, int forItemId, int count, int pageName = -1)
+    public static LogData Get(LPayReason type, int forItemId, int count, int pageId = -1)
     {
-        return new LogData() {type = (int) type, forItemId = forItemId, itemCount = count, pageName = (pageName > 0 ? pageName : LLogPageManager.Instance == null ? -1 : LLogPageManager.Instance.TopPageId)};
+        return new LogData() {type = (int) type, forItemId = forItemId, itemCount = count, pageId = (pageId > 0 ? pageId : LLogPageManager.Instance == null ? -1 : LLogPageManager.Instance.TopPageId)};
     }
 
     public static bool IsNullOrEmpty(LogData data)
@@ -616,18 +616,18 @@ public class LogData
             LLog.d("日志数据为空");
             return true;
         }
-        var errorMsg = false;
+        var isEmpty = false;
         if(data.type<=0)
         {
             LLog.d("没有设置类型");
-            errorMsg = true;
+            isEmpty = true;
         }
         if (data.forItemId <= 0)
         {
             LLog.d("没有设置消费/计费是为了什么物品");
-            errorMsg = true;
+            isEmpty = true;
         }
-        return errorMsg;
+        return isEmpty;
     }
 }
 
