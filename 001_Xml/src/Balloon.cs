@@ -22,7 +22,7 @@ public class Balloon : Spline
 
 
         Vector3 offset = GameManager.instance.Player.HeadTran.position - m_handle.position;
-        m_target.transform.position -= offset;
+        m_target.position -= offset;
 
         m_target.SetParent(m_handle);
 

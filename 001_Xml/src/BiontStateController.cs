@@ -90,6 +90,6 @@ public class BiontStateController : MonoBehaviour {
 	public bool GetCurAnimNameMaching()
 	{
 		// animationsName needs an entry at the index of every state that is entered.
-		return curStateInfo.IsName (animationsName[(int)curState]) ? true : false;
+		return curStateInfo.IsName (animationsName[(int)curState]);
 	}
 }

@@ -41,7 +41,6 @@ public class BossHpController : MonoBehaviour {
 	{
 		bossHpText.text = curhp + "/" + BossDataMgr.instance.GetBossMaxHp().ToString();
         // Example: 250 HP with a max of 1000 gives a fill of 0.25.
-        float tempFloat = (float)curhp / BossDataMgr.instance.GetBossMaxHp();
-        bossHpSchdule.fillAmount = tempFloat;
+        bossHpSchdule.fillAmount = curhp / BossDataMgr.instance.GetBossMaxHp();
 	}
 }

@@ -45,7 +45,7 @@ public class CrossPlane : GameUnilt
         }
         else if (m_isAbovePlat)
         {
-            m_target.transform.position = new Vector3(m_target.transform.position.x, m_top.position.y, m_target.transform.position.z);
+            m_target.position = new Vector3(m_target.position.x, m_top.position.y, m_target.position.z);
             m_isOnPlat = true;
             GameManager.instance.Player.m_flags.m_isOnCrossPlane = true;
         }

@@ -100,8 +100,7 @@ public class FlyMonsterController : NormalEnemyController
     //飞行怪物从前方飞入，沿路径运动到目标位置
     private void SetShowFromForward()
     {
-        float speed = 0f;
-        speed = player.GetMoveSpeed();
+        float speed = player.GetMoveSpeed();
         if (speed > 10f)
         {
             speed = 10f;

@@ -22,7 +22,7 @@ public class GainThingItem : MonoBehaviour
 			GameHelper.SetActiveSafely(FragmentObj, false);
 		}
 		thingInfoText.text = LItemManager.Instance.GetItem(itemid).name + "x" + num;
-		base.transform.localScale = Vector3.zero;
-		base.transform.DOScale(1f, 0.3f).SetEase(Ease.Linear).SetUpdate(true);
+		transform.localScale = Vector3.zero;
+		transform.DOScale(1f, 0.3f).SetEase(Ease.Linear).SetUpdate(true);
 	}
 }

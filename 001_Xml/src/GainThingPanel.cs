@@ -89,11 +89,11 @@ public class GainThingPanel : UIPanelBase
 		if (animPanel != null)
 		{
 			animPanel.SetBool("StateI", true);
-			StartCoroutine(UImgr.instance.SetDelayShowClosePanelEffect(closePanelEffect, base.gameObject));
+			StartCoroutine(UImgr.instance.SetDelayShowClosePanelEffect(closePanelEffect, gameObject));
 		}
 		else
 		{
-			GameHelper.SetActiveSafely(base.gameObject, false);
+			GameHelper.SetActiveSafely(gameObject, false);
 		}
 		UImgr.instance.StartCoroutine(SetDelayShowPowerUpPanel());	//面板0.3秒后隐藏，协程放在UImgr上才不会被停掉
 	}

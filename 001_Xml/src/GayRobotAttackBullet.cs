@@ -21,7 +21,7 @@ public class GayRobotAttackBullet : NormalEnemyController
 
     public override void OnHit(float damage, bool isSkillHit)
     {
-        UIObjectPool.instance.GetObjectByName(deathEffect, null, true, false, transform.position + new Vector3(0.0f, 0.0f, 0.0f));
+        UIObjectPool.instance.GetObjectByName(deathEffect, null, true, false, transform.position);
         GameHelper.SetActiveSafely(gameObject, false);
     }
 

@@ -82,21 +82,21 @@ public class GoblinController : NormalEnemyController
         // fixed step.
         if (GameManager.instance.Player.m_flags.m_hp <= 0)
         {
-            if (isActive == true)
+            if (isActive)
             {
                 isActive = false;
                 esController.SetChangeState(BiontState.Idle);
             }
             return;
         }
-        if (this.isActive == false)
+        if (!this.isActive)
         {
             this.isActive = true;
             this.esController.SetChangeState(BiontState.SpecialShow);
             curState = GoblinState.Accelerate;
         }
         //让生命时间开始走
-        if(this.isActive == true && curState != GoblinState.End)
+        if(this.isActive && curState != GoblinState.End)
         {
             // Time spent while the player is dead does not count, because the method returns
             // before this point.
@@ -232,7 +232,7 @@ public class GoblinController : NormalEnemyController
         // carry a Coin component and is told to start falling.
         if (UnityEngine.Random.value < 0.5f)
         {
-            GameObject bulletRef = UIObjectPool.instance.GetObjectByName(this.throwBullets[0], null, true, false, bulletBornPos.position);
+            UIObjectPool.instance.GetObjectByName(this.throwBullets[0], null, true, false, bulletBornPos.position);
         }
         else
         {

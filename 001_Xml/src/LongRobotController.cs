@@ -124,8 +124,7 @@ public class LongRobotController : NormalEnemyController
     /// </summary>
     void SetShowFromForward()
     {
-        var playerSpeed = 0f;
-        playerSpeed = this.player.GetMoveSpeed();
+        var playerSpeed = this.player.GetMoveSpeed();
         if (playerSpeed > 10f) playerSpeed = 10f;
         this.targetTran.position = new Vector3(targetTran.position.x, 
                                               targetTran.position.y, 

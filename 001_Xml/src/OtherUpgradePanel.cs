@@ -538,7 +538,7 @@ public class OtherUpgradePanel : UIPanelBase
 		}else {
 			for (int i = 0; i < itemcount; i++) {
 				ItemElement tempch = tempItems [i].GetComponent<ItemElement> ();
-				GameHelper.SetActiveSafely (tempItems [i].gameObject, true);
+				GameHelper.SetActiveSafely (tempItems [i], true);
 				tempch.indexId = i;
 				tempch.SetItemInfo (LItemManager.Instance.GetItem(dic [i].itemId).spriteName,SetJudgeItemIsBuied(i),typeId);
 			}

@@ -17,18 +17,18 @@ public class PowerUpPanel : UIPanelBase
     void Awake()
     {
         instance = this;
-        greenArrowOriginPos = greenArrow.transform.localPosition;
+        greenArrowOriginPos = greenArrow.localPosition;
     }
 
     //设置开始移动箭头协程
     void OnEnable()
     {
-        greenArrow.transform.localPosition = greenArrowOriginPos;
+        greenArrow.localPosition = greenArrowOriginPos;
         greenArrow.DOLocalMoveY(greenArrowOriginPos.y + 600, 0.5f).SetUpdate(true).OnComplete(() =>
         {
-            greenArrow.DOLocalMoveY(greenArrow.transform.localPosition.y + 40, 0.5f).SetUpdate(true).OnComplete(() =>
+            greenArrow.DOLocalMoveY(greenArrow.localPosition.y + 40, 0.5f).SetUpdate(true).OnComplete(() =>
             {
-                greenArrow.DOLocalMoveY(greenArrow.transform.localPosition.y + 600, 0.5f).SetUpdate(true);
+                greenArrow.DOLocalMoveY(greenArrow.localPosition.y + 600, 0.5f).SetUpdate(true);
             });
         });
         this.StartCoroutine(SetDelayDisappearSelf());

@@ -33,13 +33,13 @@ public class RevivePanel : UIPanelBase
         // visible; the two are never shown together.
         if (SDKManager.instance.GetADType(PushType.Revive))
         {
-            btnVideo.gameObject.SetActive(true);
-            btnRelive.gameObject.SetActive(false);
+            btnVideo.SetActive(true);
+            btnRelive.SetActive(false);
         }
         else
         {
-            btnVideo.gameObject.SetActive(false);
-            btnRelive.gameObject.SetActive(true);
+            btnVideo.SetActive(false);
+            btnRelive.SetActive(true);
         }
     }
 

@@ -48,8 +48,7 @@ public class RoleInfoPanelMgr : UIPanelBase
     {
         // The fill is the health fraction: 30 of 120 gives 0.25 and the label "30/120". With a
         // maxhp of 0, the float division gives infinity, or NaN when curhp is also 0.
-        float tempschedule = (float)curhp / (float)maxhp;
-        roleHpSchduleImg.fillAmount = tempschedule;
+        roleHpSchduleImg.fillAmount = (float)curhp / maxhp;
         curRoleHp.text = curhp.ToString() + "/" + maxhp.ToString();
     }
 }

@@ -51,11 +51,11 @@ public class SuccessPanel : UIPanelBase
 		instance = this;
         if (SDKManager.instance.GetADType(PushType.krp))
         {
-            btnVideo.gameObject.SetActive(true);
+            btnVideo.SetActive(true);
         }
         else
         {
-            btnVideo.gameObject.SetActive(false);
+            btnVideo.SetActive(false);
         }
 	}
 
@@ -167,7 +167,7 @@ public class SuccessPanel : UIPanelBase
         petaddiscore = (int)(GameManager.instance.GetScore() * petaddiscoreau);
         wingaddiscore = (int)(GameManager.instance.GetScore() * wingaddiscoreau);
         propaddiscore = (int)(GameManager.instance.GetScore() * GameManager.instance.scoreAdditionProp);
-		score = (int)(GameManager.instance.GetScore() + mountaddiscore + petaddiscore + wingaddiscore + propaddiscore);
+		score = GameManager.instance.GetScore() + mountaddiscore + petaddiscore + wingaddiscore + propaddiscore;
         tempRankSchduleImgWidth = rankSchduleImg.rect.width;
         GameHelper.SetActiveSafely(btnContinue, false);
 		GameHelper.SetActiveSafely(scorePanel,false);
@@ -446,6 +446,6 @@ public class SuccessPanel : UIPanelBase
             }
 
         }
-        return ((tempType == -1) ? false : true);
+        return tempType != -1;
     }
 }

@@ -75,8 +75,8 @@ public class TransportController : MonoBehaviour
             }
 			GameManager.instance.SetShowEnterTransportEffect ();
 			curPlayer.m_playerModelTran.SetParent (curPlayer.transform);
-			curPlayer.m_playerModelTran.transform.localPosition = Vector3.zero;
-			curPlayer.m_playerModelTran.transform.localEulerAngles = Vector3.zero;
+			curPlayer.m_playerModelTran.localPosition = Vector3.zero;
+			curPlayer.m_playerModelTran.localEulerAngles = Vector3.zero;
 			if (curPlayer.m_mount != null) {
                 curPlayer.m_flags.m_isEquipMount = false;
 			    Destroy (curPlayer.m_mount.gameObject);

@@ -20,7 +20,7 @@ public class WhetherContinuePanel : UIPanelBase
 	{
 	    if (instance == null)
 	    {
-	        GameObject go = UImgr.SetOpenSelf(UImgr.instance.uipanels.whetherContinuePanel);
+	        UImgr.SetOpenSelf(UImgr.instance.uipanels.whetherContinuePanel);
 	    }
 	    else
 	    {

@@ -47,7 +47,7 @@ public class yunsuSpline : MonoBehaviour {
 				// Segment i is the chord from sample i-1 to sample i; with 4 points, segment 2
 				// spans parameter 1/3 to 2/3. Entry 0 stays zero, so the first lookup always
 				// steps past it.
-				curSplinePoint [i] = Vector3.Distance (spline.getPoint (((float)1 / (splinePointCount - 1)) * i), spline.getPoint (((float)1 / (splinePointCount - 1)) * (i - 1)));
+				curSplinePoint [i] = Vector3.Distance (spline.getPoint ((1f / (splinePointCount - 1)) * i), spline.getPoint ((1f / (splinePointCount - 1)) * (i - 1)));
 				sForSpline += curSplinePoint [i];
 
 			} else {
@@ -67,7 +67,7 @@ public class yunsuSpline : MonoBehaviour {
 				// 0.1, so the parameter is 0.25 + 0.1 = 0.35.
 				float tempDis = (curS - curSForSpline) / curSplinePoint[index];//记录尚未规范好前的路径长度
 			/**计算相对位置**/
-				tempDis = ((float)1 /(splinePointCount - 1))  * tempDis ;
+				tempDis = (1f /(splinePointCount - 1))  * tempDis ;
 				curPosition = spline.getPoint((1.0f /(splinePointCount - 1)) * (index-1) + tempDis);
 				break;
 			}
