@@ -44,25 +44,25 @@ public class AchievementDataMgr : MonoBehaviour
         allAchievements.Clear();
 		tempAllAchievements.Clear ();
         var p = new Mono.Xml.SecurityParser();
-        string achievementData = "data/Achievement";
-        p.LoadXml(Resources.Load(achievementData).ToString());
+        string path = "data/Achievement";
+        p.LoadXml(Resources.Load(path).ToString());
         SecurityElement se = p.ToXml();
 
         foreach (SecurityElement s in se.Children)
         {
-            var achievement1 = new Achievement();
-            achievement1.achievementId = int.Parse(s.SearchForTextOfTag("achievementId"));
+            var achievement = new Achievement();
+            achievement.achievementId = int.Parse(s.SearchForTextOfTag("achievementId"));
             string textDes = s.SearchForTextOfTag("description");
             // The text shown is part 0, then the target count, then part 1, so each description
             // needs at least one ';'.
             var desAry = textDes.Split(';');
             for (int i = 0; i < desAry.Length; i++)
             {
-                achievement1.description.Add(desAry[i]);
+                achievement.description.Add(desAry[i]);
             }
-            achievement1.count = int.Parse(s.SearchForTextOfTag("count"));
-            allAchievements.Add(achievement1);
-		 	tempAllAchievements.Add (achievement1);
+            achievement.count = int.Parse(s.SearchForTextOfTag("count"));
+            allAchievements.Add(achievement);
+		 	tempAllAchievements.Add (achievement);
 		}
     }
 

@@ -350,9 +350,9 @@ public class ActAttack : ActAttackBase
         if (m_flags.isNaWaBeginDisappearWeapon)
         {
             m_flags.isNaWaBeginDisappearWeapon = false;
-            if (m_actor.wingController != null)
+            if (m_actor.equipmentController != null)
             {
-                m_actor.wingController.SetDisappearCurWeapon(m_actor.m_testWeaponID);
+                m_actor.equipmentController.SetDisappearCurWeapon(m_actor.m_testWeaponID);
             }
         }
         if (m_flags.isNaWaNormalAttackOver)

@@ -14,30 +14,30 @@ public class AutoRotate : MonoBehaviour
 
 	void Update ()
 	{
-		float currentTime = 0f;
+		float deltaTime;
 
         if (m_isIgnoreTimeScale)
         {
-            currentTime = Time.realtimeSinceStartup - m_lastFrameTime;
+            deltaTime = Time.realtimeSinceStartup - m_lastFrameTime;
             m_lastFrameTime = Time.realtimeSinceStartup;
         }
         else
         {
-            currentTime = Time.deltaTime;
+            deltaTime = Time.deltaTime;
         }
         for (int i = 0; i < m_axis.Length; i++)
         {
             if (m_axis[i] == Axis.X)
             {
-                transform.Rotate(Vector3.right * m_speed * currentTime, m_space);
+                transform.Rotate(Vector3.right * m_speed * deltaTime, m_space);
             }
             else if (m_axis[i] == Axis.Y)
             {
-                transform.Rotate(Vector3.up * m_speed * currentTime, m_space);
+                transform.Rotate(Vector3.up * m_speed * deltaTime, m_space);
             }
             else
             {
-                transform.Rotate(Vector3.forward * m_speed * currentTime, m_space);
+                transform.Rotate(Vector3.forward * m_speed * deltaTime, m_space);
             }
         }
         

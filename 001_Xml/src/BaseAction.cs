@@ -72,9 +72,9 @@ public class BaseAction
 
     protected void SetShowCurWeapon()
     {
-        if (m_actor.wingController != null)
+        if (m_actor.equipmentController != null)
         {
-            m_actor.wingController.SetShowAppropriateWeapon(m_actor.m_testWeaponID);
+            m_actor.equipmentController.SetShowAppropriateWeapon(m_actor.m_testWeaponID);
         }
     }
 }

@@ -510,21 +510,21 @@ public class FightUIPanelMgr : UIPanelBase
     public  void SetShowStateImg(int skillNum)
     {
         const int segment = 5;
-        int tempnum = -1;
+        int stageIndex = -1;
         if (skillNum / segment > 0 && skillNum / segment <= 4 && skillNum % segment == 0)
         {
-            tempnum = (skillNum / segment) - 1;
+            stageIndex = (skillNum / segment) - 1;
         }
         else if (skillNum / segment > 4 && skillNum % segment == 0)
-            tempnum = 3;
+            stageIndex = 3;
 
-        if (tempnum == -1)
+        if (stageIndex == -1)
             return;
 
 
         for (int i = 0; i < stageimgs.Length; i++)
         {
-            if (i == tempnum)
+            if (i == stageIndex)
             {
                 if (!stageimgs[i].gameObject.activeSelf)
                 {
@@ -606,39 +606,39 @@ public class FightUIPanelMgr : UIPanelBase
     //设置显示冲刺得到钱的图片
     private void SetShowOverWallScore()
     {
-        int temptempoverwallscore = (int)tempOverWallScore;
+        int previousScore = (int)tempOverWallScore;
         tempOverWallScore += overWallAddScoreSpeed * Time.deltaTime;
-        int tempoverwallscore = (int)tempOverWallScore;
-        if (beginOverWall && tempoverwallscore != temptempoverwallscore)
+        int currentScore = (int)tempOverWallScore;
+        if (beginOverWall && currentScore != previousScore)
         {
             beginOverWall = false;
             overWallScoreNumber.DOScale(2f, 0.1f).SetLoops(-1, LoopType.Restart);
         }
-        if (tempoverwallscore < 10)
+        if (currentScore < 10)
         {
             GameHelper.SetActiveSafely(overWallScoreImgs[0].gameObject, true);
-            GameHelper.SetSprite(overWallScoreImgs[0],  "00" + tempoverwallscore);
+            GameHelper.SetSprite(overWallScoreImgs[0],  "00" + currentScore);
         }
-        else if (tempoverwallscore < 100)
+        else if (currentScore < 100)
         {
             GameHelper.SetActiveSafely(overWallScoreImgs[0].gameObject, true);
 
-            GameHelper.SetSprite(overWallScoreImgs[0], "00" + ((tempoverwallscore) % 10));
+            GameHelper.SetSprite(overWallScoreImgs[0], "00" + ((currentScore) % 10));
 
             GameHelper.SetActiveSafely(overWallScoreImgs[1].gameObject, true);
-            GameHelper.SetSprite(overWallScoreImgs[1], "00" + (tempoverwallscore) / 10);
+            GameHelper.SetSprite(overWallScoreImgs[1], "00" + (currentScore) / 10);
         }
-        else if (tempoverwallscore < 1000)
+        else if (currentScore < 1000)
         {
             GameHelper.SetActiveSafely(overWallScoreImgs[0].gameObject, true);
 
-            GameHelper.SetSprite(overWallScoreImgs[0], "00" + (((tempoverwallscore) % 100) % 10));
+            GameHelper.SetSprite(overWallScoreImgs[0], "00" + (((currentScore) % 100) % 10));
 
             GameHelper.SetActiveSafely(overWallScoreImgs[1].gameObject, true);
-            GameHelper.SetSprite(overWallScoreImgs[1], "00" + ((tempoverwallscore) % 100) / 10);
+            GameHelper.SetSprite(overWallScoreImgs[1], "00" + ((currentScore) % 100) / 10);
 
             GameHelper.SetActiveSafely(overWallScoreImgs[2].gameObject, true);
-            GameHelper.SetSprite(overWallScoreImgs[2], "00" + (tempoverwallscore) / 100);
+            GameHelper.SetSprite(overWallScoreImgs[2], "00" + (currentScore) / 100);
         }
     }
 
@@ -896,8 +896,8 @@ public class FightUIPanelMgr : UIPanelBase
                         GameHelper.SetActiveSafely(go, true);
                         go.transform.position = GameManager.instance.Player.transform.position;
 
-                        EffectRecy go_1 = go.GetComponent<EffectRecy>();
-                        go_1.SetTime(0.5f);
+                        EffectRecy effectRecy = go.GetComponent<EffectRecy>();
+                        effectRecy.SetTime(0.5f);
                     }
                     else
                     {

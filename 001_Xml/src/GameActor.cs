@@ -70,7 +70,7 @@ public class GameActor : MonoBehaviour, IGameActor
     //装备翅膀ID
     public int m_testWingId = -1;
 
-    public EquipmentController wingController;
+    public EquipmentController equipmentController;
 
     public GameObject accelerateDragon;
 
@@ -266,9 +266,9 @@ public class GameActor : MonoBehaviour, IGameActor
     /// <param name="hit"></param>
     public void SetMountRotate(RaycastHit hit)
     {
-        SceneItem m_sceneItem = hit.collider.transform.parent.GetComponent<SceneItem>();
+        SceneItem sceneItem = hit.collider.transform.parent.GetComponent<SceneItem>();
         Transform tempChoiceTran = hit.collider.gameObject.transform;
-        if (m_sceneItem != null && m_sceneItem.m_direction != null)
+        if (sceneItem != null && sceneItem.m_direction != null)
         {
             //射中的方向性物体，直接将欧拉角设置为0，
             if (m_flags.m_jumpNow || m_flags.m_jumpTimes > 0)
@@ -461,9 +461,9 @@ public class GameActor : MonoBehaviour, IGameActor
                 {
                     GroundManager.instance.isOriginPosRevive = true;
                 }
-                m_playerModelTran.transform.SetParent(this.transform);
-                m_playerModelTran.transform.localPosition = Vector3.zero;
-                m_playerModelTran.transform.localEulerAngles = Vector3.zero;
+                m_playerModelTran.SetParent(this.transform);
+                m_playerModelTran.localPosition = Vector3.zero;
+                m_playerModelTran.localEulerAngles = Vector3.zero;
                 if (m_mount != null)
                 {
                     Destroy(m_mount.gameObject);
@@ -651,7 +651,7 @@ public class GameActor : MonoBehaviour, IGameActor
         originMountId = m_testMountID;
         if (GameManager.instance.endlessModeDifficulty != EndlessModeDifficulty.AwardLevel && GameManager.instance.endlessModeDifficulty != EndlessModeDifficulty.Boss)
         {
-            m_flags.m_isMountDestroy = m_mount == null ? false : true;
+            m_flags.m_isMountDestroy = m_mount != null;
 
             m_flags.m_isMountHit = true;
             GameManager.instance.AddAchievemetnNum(AchievementType.CallMount, 1);

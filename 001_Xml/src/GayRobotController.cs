@@ -48,9 +48,9 @@ public class GayRobotController : BaseBossController
         if (bossState == StoneBossState.Move)
         {
             if (player != null && !GameManager.instance.m_mainCameraFollow.m_isCloseFollow) {
-                Vector3 v3 = player.transform.position + offsetToPlayer;
-                v3.y = posY;
-                transform.position = v3;
+                Vector3 followPos = player.transform.position + offsetToPlayer;
+                followPos.y = posY;
+                transform.position = followPos;
             }
         }
         else if (isDeathStateOver)
@@ -98,7 +98,7 @@ public class GayRobotController : BaseBossController
 
             if (UImgr.instance.currentLevelType == LevelType.Boss && LItemManager.Instance.GetItem(4).Count - 1 == UImgr.instance.curLevelId && UImgr.instance.curLevelId == 24)
             {
-                GameObject go = UIObjectPool.instance.GetObjectByName(GameManager.instance.killBossDialogTheLastCharacter, null, false); ;
+                GameObject go = UIObjectPool.instance.GetObjectByName(GameManager.instance.killBossDialogTheLastCharacter, null, false);
                 RoadGuideTrigger roadGuideTrigger = go.GetComponent<RoadGuideTrigger>();
 
                 GuideMgr.Instance.ShowGuideWithTalks(roadGuideTrigger._talks, roadGuideTrigger._panelName, roadGuideTrigger._btnName, true,true);
@@ -108,7 +108,7 @@ public class GayRobotController : BaseBossController
 
             isActive = false;
             esController.SetChangeState(BiontState.Death);
-            UIObjectPool.instance.GetObjectByName(deathEffect, transform, true, true, Vector3.zero + new Vector3(1.3f, 3.0f, 0.0f));
+            UIObjectPool.instance.GetObjectByName(deathEffect, transform, true, true, new Vector3(1.3f, 3.0f, 0.0f));
         }
     }
 

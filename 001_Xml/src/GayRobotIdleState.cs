@@ -31,16 +31,16 @@ public class GayRobotIdleState : BiontBaseAction
         {
             // One draw splits into 50% Attack, 30% Attack3 and 20% Attack2; for example, 0.65
             // falls in [0.5, 0.8) and selects Attack3.
-            float m_randomValue = UnityEngine.Random.value;
-            if (m_randomValue < 0.5f)
+            float randomValue = UnityEngine.Random.value;
+            if (randomValue < 0.5f)
             {
                 esController.SetChangeState(BiontState.Attack);
             }
-            else if (m_randomValue >= 0.5f && m_randomValue < 0.8f)
+            else if (randomValue >= 0.5f && randomValue < 0.8f)
             {
                 esController.SetChangeState(BiontState.Attack3);
             }
-            else if( m_randomValue >= 0.8f)
+            else if( randomValue >= 0.8f)
             {
                 esController.SetChangeState(BiontState.Attack2);
             }

@@ -45,10 +45,10 @@ public class GayRobotShowState : BiontBaseAction
                 FightUIPanelMgr.instance.SetAppearEveryPart();
             }
             esController.SetChangeState(BiontState.Idle);
-            GayRobotController m_girlRobotObj = eActor.GetComponent<GayRobotController>();
-            m_girlRobotObj.SetActiveSelf();
-            m_girlRobotObj.SetShowSelfEffect();
-            m_girlRobotObj.SetShowProp();
+            GayRobotController robotController = eActor.GetComponent<GayRobotController>();
+            robotController.SetActiveSelf();
+            robotController.SetShowSelfEffect();
+            robotController.SetShowProp();
         }
         this.lastTime = this.curTime;
     }

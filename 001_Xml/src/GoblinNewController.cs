@@ -99,8 +99,8 @@ public class GoblinNewController : NormalEnemyController
         {
             transform.Translate(Vector3.forward * GetDisappear() * Time.deltaTime);
 
-            var distanceII = Vector3.Distance(this.transform.position, GameManager.instance.Player.transform.position);
-            if(distanceII >= 15)
+            var distanceToPlayer = Vector3.Distance(this.transform.position, GameManager.instance.Player.transform.position);
+            if(distanceToPlayer >= 15)
             {
                 targetDoor = null;
                 GameManager.instance.curGoblin = null;

@@ -91,34 +91,34 @@ public class GroundManager : MonoBehaviour
         SecurityParser sp = new SecurityParser();
         string path = "data/LevelRoadInfo";
         sp.LoadXml(Resources.Load(path).ToString());
-        SecurityElement el = sp.ToXml();
+        SecurityElement levelRoadRoot = sp.ToXml();
 
-        m_levelRoadInfo = new LevelRoadInfo[el.Children.Count];
+        m_levelRoadInfo = new LevelRoadInfo[levelRoadRoot.Children.Count];
 
-        foreach (SecurityElement tsecond in el.Children)
+        foreach (SecurityElement levelElement in levelRoadRoot.Children)
         {
             // 关卡路段信息
             LevelRoadInfo lri = new LevelRoadInfo();
-            lri.levelID = int.Parse(tsecond.SearchForTextOfTag("levelId"));
-            lri.themeID = int.Parse(tsecond.SearchForTextOfTag("theme"));
-            lri.roadIndexArr = tsecond.SearchForTextOfTag("roadIndex").ToIntArr(';');
+            lri.levelID = int.Parse(levelElement.SearchForTextOfTag("levelId"));
+            lri.themeID = int.Parse(levelElement.SearchForTextOfTag("theme"));
+            lri.roadIndexArr = levelElement.SearchForTextOfTag("roadIndex").ToIntArr(';');
 
             m_levelRoadInfo[lri.levelID - 1] = lri;
         }
 
-        string path2 = "data/RoadInfo";
-        sp.LoadXml(Resources.Load(path2).ToString());
-        SecurityElement el2 = sp.ToXml();
+        string roadInfoPath = "data/RoadInfo";
+        sp.LoadXml(Resources.Load(roadInfoPath).ToString());
+        SecurityElement roadInfoRoot = sp.ToXml();
 
-        m_roadInfoArr = new RoadInfo[el2.Children.Count];
+        m_roadInfoArr = new RoadInfo[roadInfoRoot.Children.Count];
 
-        foreach (SecurityElement tsecond in el2.Children)
+        foreach (SecurityElement themeElement in roadInfoRoot.Children)
         {
             RoadInfo ri = new RoadInfo();
-            ri.themeID = int.Parse(tsecond.SearchForTextOfTag("theme"));
+            ri.themeID = int.Parse(themeElement.SearchForTextOfTag("theme"));
 
-            SecurityElement el3 = tsecond.SearchForChildByTag("details");
-            foreach (SecurityElement detail in el3.Children)
+            SecurityElement detailsElement = themeElement.SearchForChildByTag("details");
+            foreach (SecurityElement detail in detailsElement.Children)
             {
                 int difficultyValue = int.Parse(detail.SearchForTextOfTag("difficulty"));
                 int[] roadIndexArr = detail.SearchForTextOfTag("roadIndex").ToIntArr(';');
@@ -148,7 +148,7 @@ public class GroundManager : MonoBehaviour
     {
         if (m_isTestMode) // 屏蔽配档表，自己控制
         {
-            int a = 0; // 第几个路段，暂时只计算一个
+            int roadIndex = 0; // 第几个路段，暂时只计算一个
 
             UnityEngine.Object resObj;
             if (UImgr.instance != null && !UImgr.isInFighting)
@@ -177,14 +177,14 @@ public class GroundManager : MonoBehaviour
             }
 
             GameObject go = Instantiate(resObj) as GameObject;
-            if (a == 0)
+            if (roadIndex == 0)
             {
                 go.transform.position = new Vector3(0, 0, 0);
                 go.transform.rotation = Quaternion.identity;
                 m_preRoad = go.GetComponent<Ground>();
 
                 currentRoad = go.GetComponent<Ground>();
-                m_preRoad.RoadIndex = a;
+                m_preRoad.RoadIndex = roadIndex;
 
                 if (currentRoad.birthTran == null)
                 {
@@ -306,34 +306,34 @@ public class GroundManager : MonoBehaviour
             if (BossDataMgr.instance.currentBossType == BossType.CowBoss ||
                 BossDataMgr.instance.currentBossType == BossType.WolfBoss)
             {
-                for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[(int) difficulty].Length; i++)
+                for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[difficulty].Length; i++)
                 {
-                    if (m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i] > 1300)
+                    if (m_roadInfoArr[rand].roadInfoDic[difficulty][i] > 1300)
                     {
-                        endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
-                        m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
+                        endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
+                        m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
                     }
                 }
             }
             else if (BossDataMgr.instance.currentBossType == BossType.GayBoss ||
                      BossDataMgr.instance.currentBossType == BossType.None)
             {
-                for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[(int) difficulty].Length; i++)
+                for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[difficulty].Length; i++)
                 {
-                    if (m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i] < 1300)
+                    if (m_roadInfoArr[rand].roadInfoDic[difficulty][i] < 1300)
                     {
-                        endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
-                        m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
+                        endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
+                        m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
                     }
                 }
             }
         }
         else
         {
-            for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[(int) difficulty].Length; i++)
+            for (int i = 0; i < m_roadInfoArr[rand].roadInfoDic[difficulty].Length; i++)
             {
-                endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
-                m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[(int) difficulty][i]);
+                endlessRoadNumbers.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
+                m_roadNumList.Add(m_roadInfoArr[rand].roadInfoDic[difficulty][i]);
             }
         }
         m_themeType = (ThemeType) rand;
@@ -611,22 +611,22 @@ public class GroundManager : MonoBehaviour
             if (GameManager.instance.curGoblin == null && CurrentRoadIndex == 2)
             {
                 Vector3 roadEndPoint = m_preRoad.EndPoint.position;
-                GameObject listDoor = SetBornTransportDoor_Award(roadEndPoint);
+                GameObject awardDoor = SetBornTransportDoor_Award(roadEndPoint);
 
                 if (GameManager.instance.curGoblin != null)
                 {
                     GameManager.instance.curGoblin.GetComponent<GoblinNewController>().
-                        SetTransportAwardDoor(listDoor);
+                        SetTransportAwardDoor(awardDoor);
                 }
             }
             else if (GameManager.instance.curGoblin != null && CurrentRoadIndex == 2)
             {
                 Vector3 roadEndPoint = m_preRoad.EndPoint.position;
-                GameObject listDoor = SetBornTransportDoor_Award(roadEndPoint);
+                GameObject awardDoor = SetBornTransportDoor_Award(roadEndPoint);
                 if (GameManager.instance.curGoblin != null)
                 {
                     GameManager.instance.curGoblin.GetComponent<GoblinNewController>().
-                        SetTransportAwardDoor(listDoor);
+                        SetTransportAwardDoor(awardDoor);
                 }
             }
         }
@@ -703,21 +703,21 @@ public class GroundManager : MonoBehaviour
     {
         m_isLoadOver = false;
 
-        ResourceRequest temp;
+        ResourceRequest request;
 
         if (UImgr.instance != null && UImgr.instance.currentLevelType == LevelType.Normal)
         {
             if (GameManager.instance.endlessModeDifficulty == EndlessModeDifficulty.AwardLevel)
             {
                 int rand = UnityEngine.Random.Range(0, m_roadNumList.Count);
-                temp =
+                request =
                     Resources.LoadAsync("Road/" + m_themeType + "/" + "Road_" + m_themeType + "_" +
                                         m_roadNumList[rand]);
                 m_roadNumList.RemoveAt(rand);
             }
             else
             {
-                temp =
+                request =
                     Resources.LoadAsync("Road/" + m_themeType + "/" + "Road_" + m_themeType + "_" +
                                         m_roadNumList[0]);
                 m_roadNumList.RemoveAt(0);
@@ -736,7 +736,7 @@ public class GroundManager : MonoBehaviour
                 rand = UnityEngine.Random.Range(0, m_roadNumList.Count);
             }
 
-            temp =
+            request =
                 Resources.LoadAsync("Road/" + m_themeType + "/" + "Road_" + m_themeType + "_" + m_roadNumList[rand]);
             m_roadNumList.RemoveAt(rand);
             if (m_roadNumList.Count == 0 && GameManager.instance.endlessModeDifficulty != EndlessModeDifficulty.AwardLevel)
@@ -748,19 +748,19 @@ public class GroundManager : MonoBehaviour
             }
         }
 
-        while (!temp.isDone)
+        while (!request.isDone)
         {
             yield return new WaitForEndOfFrame();
         }
 
-        if (temp.asset == null)
+        if (request.asset == null)
         {
             Debug.LogError("empty");
             m_isLoadOver = true;
             yield break;
         }
 
-        GameObject road = Instantiate(temp.asset) as GameObject;
+        GameObject road = Instantiate(request.asset) as GameObject;
         Ground tempGround = road.GetComponent<Ground>();
         road.transform.rotation = m_preRoad.EndPoint.rotation;
         road.transform.position = m_preRoad.EndPoint.position;
@@ -785,12 +785,12 @@ public class GroundManager : MonoBehaviour
             return player.transform.position;
         }
 
-        int m = 0;
+        int currentRoadListIndex = 0;
         for (int i = 0; i < m_roadList.Count; i++)
         {
             if (m_roadList[i].RoadIndex == CurrentRoadIndex)
             {
-                m = i;
+                currentRoadListIndex = i;
                 if (m_roadList[i].m_relivePoint.Count > 0)
                 {
                     for (int j = 0; j < m_roadList[i].m_relivePoint.Count; j++)
@@ -803,13 +803,13 @@ public class GroundManager : MonoBehaviour
                 }
             }
         }
-        if (m_roadList[m].winPoint == null)
+        if (m_roadList[currentRoadListIndex].winPoint == null)
         {
-            return m_roadList[m].EndPoint.position + new Vector3(0, 1, -4); // 此处抬高1米高，防止卡地
+            return m_roadList[currentRoadListIndex].EndPoint.position + new Vector3(0, 1, -4); // 此处抬高1米高，防止卡地
         }
         else
         {
-            return m_roadList[m].winPoint.position + new Vector3(0, 1, -4); // 此处抬高1米高，防止卡地
+            return m_roadList[currentRoadListIndex].winPoint.position + new Vector3(0, 1, -4); // 此处抬高1米高，防止卡地
         }
     }
 

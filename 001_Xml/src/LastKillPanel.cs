@@ -89,23 +89,23 @@ public class LastKillPanel : MonoBehaviour
 	private void SetJudgeSkillNum()
 	{
 		FightUIPanelMgr.instance.SetShowStateImg(skillNum);
-		int bith = skillNum / 100;
-		if(bith == 0){
+		int hundreds = skillNum / 100;
+		if(hundreds == 0){
 			GameHelper.SetActiveSafely(skillNumImgs[0].gameObject, false);
 		}else{
 			GameHelper.SetActiveSafely(skillNumImgs[0].gameObject, true);
-			GameHelper.SetSprite(skillNumImgs[0], "00" + bith);
+			GameHelper.SetSprite(skillNumImgs[0], "00" + hundreds);
 		}
-		int ten = (skillNum % 100) / 10;
-		if(ten == 0 && bith == 0){
+		int tens = (skillNum % 100) / 10;
+		if(tens == 0 && hundreds == 0){
 			GameHelper.SetActiveSafely(skillNumImgs[1].gameObject, false);
 		}else{
 			GameHelper.SetActiveSafely(skillNumImgs[1].gameObject, true);
-			GameHelper.SetSprite(skillNumImgs[1], "00" + ten);
+			GameHelper.SetSprite(skillNumImgs[1], "00" + tens);
 		}
-		int qi = (skillNum % 100) % 10;
+		int ones = (skillNum % 100) % 10;
 		GameHelper.SetActiveSafely(skillNumImgs[2].gameObject, true);
-		GameHelper.SetSprite(skillNumImgs[2], "00" + qi);
+		GameHelper.SetSprite(skillNumImgs[2], "00" + ones);
 	}
 
 	public void SetDisappearKillPanel()

@@ -41,11 +41,11 @@ public class LoadingPanelMgr : UIPanelBase {
 
 	void OnEnable()
 	{
-		int isTips = Random.Range (0,tips.Length);
-		loadingTip.text = tips[isTips];
+		int tipIndex = Random.Range (0,tips.Length);
+		loadingTip.text = tips[tipIndex];
 
 		if (imgNames.Length > 0) {
-			GameHelper.SetSprite(loadingImg,imgNames[isTips]);
+			GameHelper.SetSprite(loadingImg,imgNames[tipIndex]);
 		}
 
 		if (isTrueLoading) {
@@ -93,9 +93,7 @@ public class LoadingPanelMgr : UIPanelBase {
 
 		float percent = 0f;
 
-		AsyncOperation asyncoperation = new AsyncOperation ();
-
-		asyncoperation = Application.LoadLevelAsync(scenename);
+		AsyncOperation asyncoperation = Application.LoadLevelAsync(scenename);
 
 		asyncoperation.allowSceneActivation = false;
 

@@ -12,7 +12,7 @@ public class MenuFunc : MonoBehaviour {
 
 	public bool btnMenuIsClose = true;
 
-	private float moveOffsetY = 65;
+	private float moveOffsetX = 65;
 
 	void Start()
 	{
@@ -45,7 +45,7 @@ public class MenuFunc : MonoBehaviour {
 			for (int i = 0; i < transform.childCount; i++) {
 				Transform child = transform.GetChild (i);
 				child.localScale = Vector3.one;
-				child.DOLocalMoveX ((i + 1) * moveOffsetY, 0.3f);
+				child.DOLocalMoveX ((i + 1) * moveOffsetX, 0.3f);
 			}
 		} else {
 			btnMenuIsClose = true;

@@ -51,9 +51,9 @@ public class NumberController : MonoBehaviour {
 
 	public void SetAlwaysSlideNumber(Transform numberparent)
 	{	
-		int i = Random.Range (0,10);
-		numberparent.transform.localPosition = new Vector3(numberparent.transform.localPosition.x,originPosY + i * 50,numberparent.transform.localPosition.z);
-		numberparent.DOLocalMoveY (originPosY + 450 - i * 50, intervalTime).SetUpdate (true).SetLoops (-1,LoopType.Restart);
+		int randomDigit = Random.Range (0,10);
+		numberparent.transform.localPosition = new Vector3(numberparent.transform.localPosition.x,originPosY + randomDigit * 50,numberparent.transform.localPosition.z);
+		numberparent.DOLocalMoveY (originPosY + 450 - randomDigit * 50, intervalTime).SetUpdate (true).SetLoops (-1,LoopType.Restart);
 	}
 
 	public void SetSlideNumber(Transform numberparent,int bitnumber)
@@ -86,13 +86,13 @@ public class NumberController : MonoBehaviour {
 
 	private IEnumerator SetDelaySlideNumber()
 	{
-		bool judgefirstbitiszero = false;
+		bool foundFirstNonZeroDigit = false;
 		for (int i = 0; i < eachBitNums.Length; i++) {
-			if ( !judgefirstbitiszero ) {
+			if ( !foundFirstNonZeroDigit ) {
 				if ( eachBitNums[i] == 0 ) {
 					continue;
 				} else {
-					judgefirstbitiszero = true;
+					foundFirstNonZeroDigit = true;
 					for (int j = i; j < numberObjs.Length; j++) {
 						GameHelper.SetActiveSafely (numberObjs [j], true);
 						SetAlwaysSlideNumber (numberParents [j]);
@@ -113,7 +113,7 @@ public class NumberController : MonoBehaviour {
 				yield return new WaitForSeconds (intervalTime);
 			}
 		}
-		if ( !judgefirstbitiszero ) {
+		if ( !foundFirstNonZeroDigit ) {
 			GameHelper.SetActiveSafely (numberObjs [numberObjs.Length - 1], true);
 			isFinalState = true;
 			SetSlideNumber (numberParents [eachBitNums.Length - 1], 0);

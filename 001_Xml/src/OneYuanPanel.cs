@@ -39,8 +39,8 @@ public class OneYuanPanel : UIPanelBase {
 	{
 		if (instance == null)
 		{
-			GameObject prefab = UImgr.SetOpenSelf(UImgr.instance.uipanels.oneYuanPanel);
-			prefab.transform.localPosition = new Vector3(prefab.transform.localPosition.x,prefab.transform.localPosition.y,-500);
+			GameObject panelObj = UImgr.SetOpenSelf(UImgr.instance.uipanels.oneYuanPanel);
+			panelObj.transform.localPosition = new Vector3(panelObj.transform.localPosition.x,panelObj.transform.localPosition.y,-500);
 
 		}
 		else

@@ -263,18 +263,18 @@ public class PackagePanel : UIPanelBase
 
                 GameHelper.SetActiveSafely(indexSymbols[tempPackageid], true);
 
-                int indinindex = 0;
+                int previousIndex = 0;
 
                 if (tempPackageid - 1 < 0)
                 {
-                    indinindex = 3;
+                    previousIndex = 3;
                 }
                 else
                 {
-                    indinindex = tempPackageid - 1;
+                    previousIndex = tempPackageid - 1;
 
                 }
-                GameHelper.SetActiveSafely(indexSymbols[indinindex], false);
+                GameHelper.SetActiveSafely(indexSymbols[previousIndex], false);
             });
 
 
@@ -311,18 +311,18 @@ public class PackagePanel : UIPanelBase
 
                 GameHelper.SetActiveSafely(indexSymbols[tempPackageid], true);
 
-                int indinindex = 0;
+                int nextIndex = 0;
 
                 if (tempPackageid + 1 > 3)
                 {
-                    indinindex = 0;
+                    nextIndex = 0;
                 }
                 else
                 {
-                    indinindex = tempPackageid + 1;
+                    nextIndex = tempPackageid + 1;
 
                 }
-                GameHelper.SetActiveSafely(indexSymbols[indinindex], false);
+                GameHelper.SetActiveSafely(indexSymbols[nextIndex], false);
 
             });
 

@@ -89,8 +89,8 @@ public class PlayerControl : GameActor
 
         if (UImgr.instance != null && UImgr.isInFighting)
         {
-            wingController = modelobject.GetComponent<EquipmentController>();
-            wingController.SetShowAppropriateWing(m_testWingId);
+            equipmentController = modelobject.GetComponent<EquipmentController>();
+            equipmentController.SetShowAppropriateWing(m_testWingId);
         }
 
 
@@ -180,8 +180,8 @@ public class PlayerControl : GameActor
         Object playerPrefab = Resources.Load(string.Format("Player/Player{0}", m_testRoleID));
         GameObject modelobject = Instantiate(playerPrefab) as GameObject;
 
-        Vector3 position = m_playerModelTran.transform.position;
-        Quaternion rotation = m_playerModelTran.transform.rotation;
+        Vector3 position = m_playerModelTran.position;
+        Quaternion rotation = m_playerModelTran.rotation;
 
         modelobject.transform.SetParent(transform);
         if (m_mount != null)
@@ -214,8 +214,8 @@ public class PlayerControl : GameActor
 
         m_playerModelTran = modelobject.transform;
 
-        wingController = modelobject.GetComponent<EquipmentController>();
-        wingController.SetShowAppropriateWing(m_testWingId);
+        equipmentController = modelobject.GetComponent<EquipmentController>();
+        equipmentController.SetShowAppropriateWing(m_testWingId);
 
         RuntimeAnimatorController playerController = Resources.Load("Animator/Player0") as RuntimeAnimatorController;
         modelobject.GetComponent<Animator>().runtimeAnimatorController = playerController;
@@ -336,10 +336,10 @@ public class PlayerControl : GameActor
     void OnTriggerEnter(Collider other)
     {
 
-        GameUnilt go = other.GetComponent<GameUnilt>();
-        if (go)
+        GameUnilt unit = other.GetComponent<GameUnilt>();
+        if (unit)
         {
-            go.HitByPlayer(this, other);
+            unit.HitByPlayer(this, other);
         }
         else if (other.CompareTag(TagKey.DeadZone))
         {

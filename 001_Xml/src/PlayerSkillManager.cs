@@ -37,12 +37,12 @@ public class PlayerSkillManager
 	{
 		// Path under a Resources folder, given without an extension; the loaded asset's text is
 		// passed to the Mono XML parser.
-		string s = "data/RoleSkill";
-		SecurityParser p = new SecurityParser();
+		string path = "data/RoleSkill";
+		SecurityParser parser = new SecurityParser();
 		
-		p.LoadXml(Resources.Load(s).ToString());
+		parser.LoadXml(Resources.Load(path).ToString());
 		
-		SecurityElement e = p.ToXml();
+		SecurityElement e = parser.ToXml();
 		
 		// Four fixed slots indexed by each entry's playerI, so playerI must be 0 to 3. Any other
 		// value throws at the store below, and heroes absent from the table leave null slots.
@@ -66,7 +66,7 @@ public class PlayerSkillManager
 			// Sized by the child count but filled by attackI, so the attackI values in a list must
 			// run exactly from 0 to Count-1. A gap or duplicate leaves a null slot, and a value
 			// that is too large throws.
-			SkillInfo[] arr1 = new SkillInfo[attackSkill.Children.Count];
+			SkillInfo[] groundAttacks = new SkillInfo[attackSkill.Children.Count];
 
 
 			foreach (SecurityElement ach in attackSkill.Children)
@@ -141,17 +141,17 @@ public class PlayerSkillManager
 				}
 
 				// Stored by its own attackI, not by its position in the XML.
-				arr1[attack.attackI] = attack;
+				groundAttacks[attack.attackI] = attack;
 			}
 
 			
 			
 			// Mounted attacks, parsed exactly like the ground list above, go into the
 			// onAnimalAttackSkill array.
-			SecurityElement attackSkill2 = sf.SearchForChildByTag("attackOnMountSkill");
-			SkillInfo[] arr2 = new SkillInfo[attackSkill2.Children.Count];
+			SecurityElement attackOnMountSkill = sf.SearchForChildByTag("attackOnMountSkill");
+			SkillInfo[] mountAttacks = new SkillInfo[attackOnMountSkill.Children.Count];
 			
-			foreach (SecurityElement ach in attackSkill2.Children)
+			foreach (SecurityElement ach in attackOnMountSkill.Children)
 			{
 				SkillInfo attack = new SkillInfo();
 				attack.attackI = int.Parse(ach.SearchForTextOfTag("attackI"));
@@ -213,14 +213,14 @@ public class PlayerSkillManager
 					attack.effectTime[i] = attack.effectTime[i] / 1000;
 				}
 				
-				arr2[attack.attackI] = attack;
+				mountAttacks[attack.attackI] = attack;
 			}
 
 			// Dragon-form attacks are parsed the same way and end up in dragonAttackSkill.
-			SecurityElement attackSkill3 = sf.SearchForChildByTag("attackOnDragonSkill");
-			SkillInfo[] arr3 = new SkillInfo[attackSkill3.Children.Count];
+			SecurityElement attackOnDragonSkill = sf.SearchForChildByTag("attackOnDragonSkill");
+			SkillInfo[] dragonAttacks = new SkillInfo[attackOnDragonSkill.Children.Count];
 			
-			foreach (SecurityElement ach in attackSkill3.Children)
+			foreach (SecurityElement ach in attackOnDragonSkill.Children)
 			{
 				SkillInfo attack = new SkillInfo();
 				attack.attackI = int.Parse(ach.SearchForTextOfTag("attackI"));
@@ -282,16 +282,16 @@ public class PlayerSkillManager
 					attack.effectTime[i] = attack.effectTime[i] / 1000;
 				}
 				
-				arr3[attack.attackI] = attack;
+				dragonAttacks[attack.attackI] = attack;
 			}
 
 			
 			// The shootNormalSkill list is parsed into SkillInfo, not MotoShootNormalInfo, and
 			// becomes onMotoNormalAttackSkill.
-			SecurityElement attackSkill4 = sf.SearchForChildByTag("shootNormalSkill");
-			SkillInfo[] arr4 = new SkillInfo[attackSkill4.Children.Count];
+			SecurityElement shootNormalSkill = sf.SearchForChildByTag("shootNormalSkill");
+			SkillInfo[] motoNormalAttacks = new SkillInfo[shootNormalSkill.Children.Count];
 			
-			foreach (SecurityElement ach in attackSkill4.Children)
+			foreach (SecurityElement ach in shootNormalSkill.Children)
 			{
 				SkillInfo attack = new SkillInfo();
 				attack.attackI = int.Parse(ach.SearchForTextOfTag("attackI"));
@@ -353,15 +353,15 @@ public class PlayerSkillManager
 					attack.effectTime[i] = attack.effectTime[i] / 1000;
 				}
 				
-				arr4[attack.attackI] = attack;
+				motoNormalAttacks[attack.attackI] = attack;
 			}
 
 			// The arrays are attached only after all four lists have parsed, so a hero entry
 			// either gets all four or loading stops with an exception.
-			roleSkill.groundeAttack = arr1;
-			roleSkill.onAnimalAttackSkill = arr2;
-			roleSkill.dragonAttackSkill = arr3;
-			roleSkill.onMotoNormalAttackSkill = arr4;
+			roleSkill.groundeAttack = groundAttacks;
+			roleSkill.onAnimalAttackSkill = mountAttacks;
+			roleSkill.dragonAttackSkill = dragonAttacks;
+			roleSkill.onMotoNormalAttackSkill = motoNormalAttacks;
 
 			// Stored by playerI, not roleI, so a later entry with the same playerI replaces an
 			// earlier one.

@@ -23,16 +23,16 @@ public class PlayerSkillShootBulletController : MonoBehaviour
     {
         if (other.gameObject.layer == LayerMask.NameToLayer("Boss"))
         {
-            int _weaponPlusDamage = 1;
+            int weaponDamageMultiplier = 1;
             if (WeaponDataMgr.instance.GetWeaponIsFullLevel(GameManager.instance.Player.m_testRoleID))
             {
-                _weaponPlusDamage = 2;
+                weaponDamageMultiplier = 2;
             }
             // Damage is damageRate × hero damage, doubled when the weapon is at full level, then
             // truncated to an int; for example 1.5 × 40 × 2 = 120.
             other.GetComponent<BaseBossController>().SetReciveDamage((int)(damageRate *
                 (PlayerDataMgr.instance.GetPlayerDamage(GameManager.instance.Player.m_testRoleID) *
-                _weaponPlusDamage)));
+                weaponDamageMultiplier)));
             UIObjectPool.instance.GetObjectByName(hitEffect, null, true, false, transform.position + new Vector3(1f, 0, 2), true);
             GameHelper.SetActiveSafely(this.gameObject, false);
         }

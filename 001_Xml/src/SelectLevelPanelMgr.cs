@@ -16,7 +16,7 @@ public class SelectLevelPanelMgr : UIPanelBase
 {
     public static SelectLevelPanelMgr instance;
 
-    int characterNum = 5;
+    int chapterNum = 5;
     int chapterWidth = 1280;
 
     public Transform chapterView;
@@ -43,7 +43,7 @@ public class SelectLevelPanelMgr : UIPanelBase
     int tempBossLevel;
     float tempmountenergytimes;
 
-    int levelNumEachCharacter = 5;
+    int levelNumEachChapter = 5;
     public GameObject btnCoinGift;
     void Awake()
     {
@@ -61,11 +61,11 @@ public class SelectLevelPanelMgr : UIPanelBase
         // The video button uses the same revive ad setting as the revive panel.
         if (SDKManager.instance.GetADType(PushType.Revive))
         {
-            btnVideo.gameObject.SetActive(true);
+            btnVideo.SetActive(true);
         }
         else
         {
-            btnVideo.gameObject.SetActive(false);
+            btnVideo.SetActive(false);
         }
     }
 
@@ -149,9 +149,9 @@ public class SelectLevelPanelMgr : UIPanelBase
         {
             UImgr.instance.curLevelId = 0;
         }
-        if (UImgr.instance.curLevelId > characterNum * levelNumEachCharacter - 1)
+        if (UImgr.instance.curLevelId > chapterNum * levelNumEachChapter - 1)
         {
-            UImgr.instance.curLevelId = characterNum * levelNumEachCharacter - 1;
+            UImgr.instance.curLevelId = chapterNum * levelNumEachChapter - 1;
         }
         // These values come from SetTempValue, so it has to be called before this method;
         // otherwise the field defaults are copied.
@@ -197,27 +197,27 @@ public class SelectLevelPanelMgr : UIPanelBase
 
     int SetCalcChapterId(int count)
     {
-        int tempId = 0;
+        int chapterId;
         // An exact multiple of five stays on the chapter just completed. Counts of 10 and 11 give
         // chapters 1 and 2, a count of 0 gives -1, which is clamped to 0, and a count of 40 gives
         // 7, which is clamped to 4.
-        if (count % levelNumEachCharacter == 0)
+        if (count % levelNumEachChapter == 0)
         {
-            tempId = count / levelNumEachCharacter - 1;
+            chapterId = count / levelNumEachChapter - 1;
         }
         else
         {
-            tempId = count / levelNumEachCharacter;
+            chapterId = count / levelNumEachChapter;
         }
-        if (tempId < 0)
+        if (chapterId < 0)
         {
-            tempId = 0;
+            chapterId = 0;
         }
-        if (tempId > characterNum - 1)
+        if (chapterId > chapterNum - 1)
         {
-            tempId = characterNum - 1;
+            chapterId = chapterNum - 1;
         }
-        return tempId;
+        return chapterId;
     }
 
     void SetFixedChapterViewPos()
@@ -240,7 +240,7 @@ public class SelectLevelPanelMgr : UIPanelBase
             return;
         }
         curChapterId -= 1;
-        float curposx = chapterView.transform.localPosition.x;
+        float curposx = chapterView.localPosition.x;
         // The move is relative to the current position, so it relies on each earlier slide having
         // finished exactly one page away; the busy flag prevents overlapping slides.
         float destposx = curposx + chapterWidth;
@@ -253,13 +253,12 @@ public class SelectLevelPanelMgr : UIPanelBase
         {
             return;
         }
-        // Chapter 4 is the last page, the same as characterNum − 1.
-        if (curChapterId == 4)
+        if (curChapterId == chapterNum - 1)
         {
             return;
         }
         curChapterId += 1;
-        float tempcurposx = chapterView.transform.localPosition.x;
+        float tempcurposx = chapterView.localPosition.x;
         float tempdestposx = tempcurposx - chapterWidth;
         SetMoveChapterView(tempdestposx);
     }
@@ -277,7 +276,7 @@ public class SelectLevelPanelMgr : UIPanelBase
     }
     void SetAdjustChapterView()
     {
-        if (curChapterId == characterNum - 1)
+        if (curChapterId == chapterNum - 1)
         {
             GameHelper.SetActiveSafely(btnLeft, true);
             GameHelper.SetActiveSafely(btnRight, false);

@@ -57,11 +57,11 @@ public class SelectRolePanelMgr : UIPanelBase
 
         if (SDKManager.instance.GetADType(PushType.VideoAdRole))
         {
-            btnVideo.gameObject.SetActive(true);
+            btnVideo.SetActive(true);
         }
         else
         {
-            btnVideo.gameObject.SetActive(false);
+            btnVideo.SetActive(false);
         }
     }
 
@@ -550,9 +550,9 @@ public class SelectRolePanelMgr : UIPanelBase
         }
     }
 
-    private void OnItemCountChangeEvent(object sender, LGameEvent converter)
+    private void OnItemCountChangeEvent(object sender, LGameEvent evt)
     {
-        LItemCountChangeEvent itemCountChangeEvent = (LItemCountChangeEvent)converter;
+        LItemCountChangeEvent itemCountChangeEvent = (LItemCountChangeEvent)evt;
         if (itemCountChangeEvent.itemId == playerDataMgr.GetCurPlayerData().itemId)
         {
             SetRefresh();
@@ -769,7 +769,7 @@ public class SelectRolePanelMgr : UIPanelBase
                 CameraMgr.instance.SetTarget(AllRoleMgr.instance.players[playerDataMgr.curTempPlayerId]);
             }
         }
-        return tempGiftTypeInlet == -1 ? false : true;
+        return tempGiftTypeInlet != -1;
     }
 
     public void SetJudgeShowBtnPackage()

@@ -101,19 +101,19 @@ public class Spline : GameUnilt
         if(m_pathPoint == null || m_pathPoint.Length <= 0)
             return;
 
-        Vector3[] Vs = new Vector3[m_pathPoint.Length];
+        Vector3[] pathPositions = new Vector3[m_pathPoint.Length];
 
-        for(int i=0;i<Vs.Length;i++)
+        for(int i=0;i<pathPositions.Length;i++)
         {
             if(m_pathPoint[i] == null)
                 return;
-            Vs[i] = m_pathPoint[i].position;
+            pathPositions[i] = m_pathPoint[i].position;
         }
 
 
         if (m_isDrawCoinPos)
-            Tool.SetDrawGizmosCurved(Vs, m_coinNumPreSet);
+            Tool.SetDrawGizmosCurved(pathPositions, m_coinNumPreSet);
         else
-            Tool.SetDrawGizmosCurved(Vs);
+            Tool.SetDrawGizmosCurved(pathPositions);
     }
 }

@@ -43,13 +43,13 @@ public class Spring : MonoBehaviour
 
             Spline tempSpline = transform.parent.parent.GetComponent<Spline>();
 
-            int count = 0;
+            int pathIndex = 0;
 
             for (int i = 0; i < tempSpline.m_pathPoint.Length; i++)
             {
                 if (transform.parent == tempSpline.m_pathPoint[i])
                 {
-                    count = i;
+                    pathIndex = i;
                     break;
                 }
             }
@@ -64,7 +64,7 @@ public class Spring : MonoBehaviour
                 if (tw != null)
                     tw.Kill();
 
-                StartCoroutine(Jump(count, other.transform, tempSpline));
+                StartCoroutine(Jump(pathIndex, other.transform, tempSpline));
             }
             else
             {
@@ -73,7 +73,7 @@ public class Spring : MonoBehaviour
                 if (tw != null)
                     tw.Kill();
 
-                tw = tempSpline.SplineMove(other.transform, count);
+                tw = tempSpline.SplineMove(other.transform, pathIndex);
 
                 GameManager.instance.Player.OnGuideLine(tempSpline.speed, tw);
 

@@ -7,7 +7,7 @@ public class TextureOffset: MonoBehaviour
     public int SizeY;
     float offsetX;
     float offsetY;
-    int speed;
+    int frameIndex;
     float time;
     public float duration = 0.2f;
     public string pro = "_MainTex";
@@ -37,9 +37,9 @@ public class TextureOffset: MonoBehaviour
 
     void SetOffset()
     {
-        speed = (int)((Time.time - time) / Mathf.Max(duration, 0.001f));
-        float tempOffsetX = offsetX * (speed % SizeX);
-        float tempOffsetY = offsetY * (SizeY - 1 - (speed / SizeX) % SizeY);
+        frameIndex = (int)((Time.time - time) / Mathf.Max(duration, 0.001f));
+        float tempOffsetX = offsetX * (frameIndex % SizeX);
+        float tempOffsetY = offsetY * (SizeY - 1 - (frameIndex / SizeX) % SizeY);
 
         tempOffsetX = Mathf.Repeat(tempOffsetX, 1);
         tempOffsetY = Mathf.Repeat(tempOffsetY, 1);

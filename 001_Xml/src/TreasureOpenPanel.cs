@@ -95,7 +95,7 @@ public class TreasureOpenPanel : UIPanelBase
 
 	private void SetExitSelf()
 	{
-		GameHelper.SetActiveSafely(base.gameObject, false);
+		GameHelper.SetActiveSafely(gameObject, false);
 	}
 
 	public static void SetTreasureQuality(int quality)
@@ -107,9 +107,9 @@ public class TreasureOpenPanel : UIPanelBase
 	{
 		for (int i = 0; i < AchievementDataMgr.instance.GetCompleteAchievement().Count; i++)
 		{
-			GameObject objectByName = UIObjectPool.instance.GetObjectByName(achievementElement, achievementParent, true, true, Vector3.zero, true);
-			objectByName.transform.localScale = Vector3.one;
-			objectByName.GetComponentInChildren<Text>().text = AchievementDataMgr.instance.GetCompleteAchievement()[i].description[0] + AchievementDataMgr.instance.GetCompleteAchievement()[i].count + AchievementDataMgr.instance.GetCompleteAchievement()[i].description[1];
+			GameObject achievementItem = UIObjectPool.instance.GetObjectByName(achievementElement, achievementParent, true, true, Vector3.zero, true);
+			achievementItem.transform.localScale = Vector3.one;
+			achievementItem.GetComponentInChildren<Text>().text = AchievementDataMgr.instance.GetCompleteAchievement()[i].description[0] + AchievementDataMgr.instance.GetCompleteAchievement()[i].count + AchievementDataMgr.instance.GetCompleteAchievement()[i].description[1];
 		}
 	}
 
@@ -185,8 +185,8 @@ public class TreasureOpenPanel : UIPanelBase
 	private void SetShowTreasureModel()
 	{
 		GameHelper.SetActiveSafely(treasureModels[(int)treasureQuality], true);
-		Transform transform = treasureModels[(int)treasureQuality].transform;
-		transform.DOLocalMoveY(transform.localPosition.y - 700f, 1f).SetEase(Ease.OutBounce).OnComplete(delegate
+		Transform modelTran = treasureModels[(int)treasureQuality].transform;
+		modelTran.DOLocalMoveY(modelTran.localPosition.y - 700f, 1f).SetEase(Ease.OutBounce).OnComplete(delegate
 		{
 			treasureModels[(int)treasureQuality].GetComponent<Animator>().enabled = true;
 			if (treasureEffects[(int)treasureQuality] != null)
@@ -212,25 +212,24 @@ public class TreasureOpenPanel : UIPanelBase
 			GameHelper.SetActiveSafely(treasureEffects[(int)treasureQuality], true);
 		}
 		GameHelper.SetActiveSafely(openTreasureEffects[(int)treasureQuality], true);
-		Animator component = treasureModels[(int)treasureQuality].GetComponent<Animator>();
-		component.SetBool("StateI", value: true);
+		Animator treasureAnimator = treasureModels[(int)treasureQuality].GetComponent<Animator>();
+		treasureAnimator.SetBool("StateI", true);
 		StartCoroutine(DelayShowAwardPanel());
 	}
 
 	private void SetShowItem()
 	{
-		int num = 0;
 		int levelAwardNum = GetLevelAwardNum();
 		for (int i = 0; i < levelAwardNum; i++)
 		{
 			LevelAward awardItem = LevelAwardDataMgr.instance.GetAwardItem();
-			num = Random.Range(-1, 2) + awardItem.awardCount;
-			if (num < 1)
+			int count = Random.Range(-1, 2) + awardItem.awardCount;
+			if (count < 1)
 			{
-				num = 1;
+				count = 1;
 			}
-			GainThingPanel.SetOpenSelf(awardItem.itemId, num, false);
-			LItemManager.Instance.AddItem(awardItem.itemId, num);
+			GainThingPanel.SetOpenSelf(awardItem.itemId, count, false);
+			LItemManager.Instance.AddItem(awardItem.itemId, count);
 		}
 	}
 

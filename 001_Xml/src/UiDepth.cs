@@ -14,20 +14,20 @@ public class UiDepth : MonoBehaviour
     {
         if (isUI)
         {
-            Canvas c = GetComponent<Canvas>();
-            if(c == null)
+            Canvas canvas = GetComponent<Canvas>();
+            if(canvas == null)
             {
-                c = gameObject.AddComponent<Canvas>();
+                canvas = gameObject.AddComponent<Canvas>();
             }
-            c.overrideSorting = true;
-            c.sortingOrder = order;
+            canvas.overrideSorting = true;
+            canvas.sortingOrder = order;
         }
         else
         {
-            Renderer[] rens = GetComponentsInChildren<Renderer>();
-            for (int i = 0; i < rens.Length; i++)
+            Renderer[] renderers = GetComponentsInChildren<Renderer>();
+            for (int i = 0; i < renderers.Length; i++)
             {
-                rens[i].sortingOrder = order;
+                renderers[i].sortingOrder = order;
             }
         }
     }

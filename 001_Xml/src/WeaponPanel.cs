@@ -71,8 +71,8 @@ public class WeaponPanel : UIPanelBase
     {
         if (instance == null)
         {
-            GameObject go1 = UImgr.SetOpenSelf(UImgr.instance.uipanels.weaponPanel);
-            go1.transform.localPosition = new Vector3(go1.transform.localPosition.x, go1.transform.localPosition.y, -800);
+            GameObject panelObj = UImgr.SetOpenSelf(UImgr.instance.uipanels.weaponPanel);
+            panelObj.transform.localPosition = new Vector3(panelObj.transform.localPosition.x, panelObj.transform.localPosition.y, -800);
         }
         else
         {
