@@ -148,6 +148,24 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void J43_BossPortalOnARopeRoad_AJumpOntoTheRopeStillLeadsToTheBossStage()
+    {
+        Play.Endless();
+        // the tenth road, whose end holds the portal, is a Road_*_7 with its rope a few metres before the portal
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 8, 80);
+        GroundManager.instance.m_roadNumList.Clear();
+        GroundManager.instance.m_roadNumList.AddRange(new[] { 7, 7 });
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 20);
+        Transform rope = Roads().First(r => r.RoadIndex == 10).transform.Find("Rope");
+        Play.Until(() => Player.transform.position.z > rope.position.z + 0.5f, 5);
+        Do("FightUIPanelMgr.SetJump");
+        Play.Until(() => Player.m_flags.m_isOnRope, 1);
+        Play.Until(() => GameManager.instance.isInBossState && GroundManager.instance.currentRoad.name.StartsWith("Road_Future_6"), 5);
+        Play.Until(() => GameManager.instance.currentBoss != null, 20);
+        Assert.Empty(Exceptions);
+    }
+
+    [Fact]
     public void J44_AwardLevel_HeroThreesSkillLeadsIn_ThirdRoadsDoorLeadsBack()
     {
         Play.StoryLevel(1, 3);
