@@ -166,6 +166,21 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void J43_BossPortalOnAHoleRoad_AFallIntoTheHoleStillLeadsToTheBossStage()
+    {
+        Play.Endless();
+        // the tenth road, whose end holds the portal, is a Road_*_3 with its hole just before the portal
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 8, 80);
+        GroundManager.instance.m_roadNumList.Clear();
+        GroundManager.instance.m_roadNumList.AddRange(new[] { 3, 3 });
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 20);
+        Play.Fight(() => GameManager.instance.sheildJumpBtn, 5, false);
+        Assert.Equal(10, GroundManager.instance.CurrentRoadIndex);
+        Play.Until(() => GameManager.instance.isInBossState && GroundManager.instance.currentRoad.name.StartsWith("Road_Future_6"), 5);
+        Assert.Empty(Exceptions);
+    }
+
+    [Fact]
     public void J44_AwardLevel_HeroThreesSkillLeadsIn_ThirdRoadsDoorLeadsBack()
     {
         Play.StoryLevel(1, 3);
