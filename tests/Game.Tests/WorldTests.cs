@@ -147,15 +147,21 @@ public class WorldTests : GameTest
         Play.Fight(() => !Player.m_flags.m_isUltraMode, 8);
     }
 
+    /// <summary>An endless run up to its tenth road, that road and the next made the given road number.</summary>
+    static void EndlessUpToATenthRoad(int roadNum)
+    {
+        Play.Endless();
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 8, 80);
+        GroundManager.instance.m_roadNumList.Clear();
+        GroundManager.instance.m_roadNumList.AddRange(new[] { roadNum, roadNum });
+        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 20);
+    }
+
     [Fact]
     public void J43_BossPortalOnARopeRoad_AJumpOntoTheRopeStillLeadsToTheBossStage()
     {
-        Play.Endless();
         // the tenth road, whose end holds the portal, is a Road_*_7 with its rope a few metres before the portal
-        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 8, 80);
-        GroundManager.instance.m_roadNumList.Clear();
-        GroundManager.instance.m_roadNumList.AddRange(new[] { 7, 7 });
-        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 20);
+        EndlessUpToATenthRoad(7);
         Transform rope = Roads().First(r => r.RoadIndex == 10).transform.Find("Rope");
         Play.Until(() => Player.transform.position.z > rope.position.z + 0.5f, 5);
         Do("FightUIPanelMgr.SetJump");
@@ -168,12 +174,8 @@ public class WorldTests : GameTest
     [Fact]
     public void J43_BossPortalOnAHoleRoad_AFallIntoTheHoleStillLeadsToTheBossStage()
     {
-        Play.Endless();
         // the tenth road, whose end holds the portal, is a Road_*_3 with its hole just before the portal
-        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 8, 80);
-        GroundManager.instance.m_roadNumList.Clear();
-        GroundManager.instance.m_roadNumList.AddRange(new[] { 3, 3 });
-        Play.Fight(() => GroundManager.instance.CurrentRoadIndex == 10, 20);
+        EndlessUpToATenthRoad(3);
         Play.Fight(() => GameManager.instance.sheildJumpBtn, 5, false);
         Assert.Equal(10, GroundManager.instance.CurrentRoadIndex);
         Play.Until(() => GameManager.instance.isInBossState && GroundManager.instance.currentRoad.name.StartsWith("Road_Future_6"), 5);
